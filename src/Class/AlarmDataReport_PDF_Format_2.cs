@@ -1,0 +1,517 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using System.Globalization;
+
+using iTextSharp.text;
+using iTextSharp.text.pdf;
+
+using ZedGraph;
+using DalrodorUtility;
+
+using GraphicsUtility.CLASS;
+using GraphicsUtility.UI;
+using LMView.Class;
+
+namespace LMView.Class
+{
+    /// <summary>
+    /// Alarm data report layout that splits channels into pages of at most
+    /// MAXIMUM_CHANNELS_FOR_PAGE columns and breaks rows into pages of maxRecordPerPage records,
+    /// then appends a trend graph with a colour legend.
+    /// </summary>
+    class AlarmDataReport_PDF_Format_2 : AlarmDataReport
+    {
+        #region Variable Declaration
+
+        /// <summary>
+        /// Overwritten by SetMargins before any rows are counted, so this initial value only holds
+        /// until the first page is set up.
+        /// </summary>
+        private int maxRecordPerPage = ReportConstants.MAX_RECORDS_PER_PAGE;
+
+        #endregion
+
+
+
+        /// <summary>
+        /// Setting the margins of the page according to the number of channels to display in each report page.
+        /// </summary>
+        /// <param name="document"></param>
+        private void SetMargins(iTextSharp.text.Document document)
+        {
+            // This writes a shared static, so every report that reads MAXIMUM_CHANNELS_FOR_PAGE
+            // after this call sees 20 channels per page.
+            ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE = 20;
+            // Margins are scaled from the page size read here, before SetPageSize changes
+            // orientation, so they come from the previous page's width and height.
+            float documentWidth = document.PageSize.Width;
+            float documentHeight = document.PageSize.Height;
+
+
+            //If the number of channels is greater than the portrait limit, we need to switch to landscape
+            if ((BatchAlarmDataTable.Columns.Count - 1) > ReportConstants.MAXIMUM_CHANNELS_FOR_PORTRAIT)
+            {
+                // Fewer rows fit on a rotated A4 page, so the landscape row budget is 43 against
+                // 66 for portrait.
+                maxRecordPerPage = 43;
+                document.SetPageSize(PageSize.A4.Rotate());
+
+                // Width and height are those of the previous page, so after a
+                // portrait-to-landscape switch the left margin uses the portrait width; for
+                // example 595 × fraction instead of 842 × fraction.
+                document.SetMargins(
+                                    documentWidth * ReportConstants.LANDSCAPE_PAGE_MARGINS[ReportConstants.LEFT_MARGIN_INDEX],
+                                    documentWidth  * ReportConstants.LANDSCAPE_PAGE_MARGINS[ReportConstants.RIGHT_MARGIN_INDEX],
+                                    documentHeight * ReportConstants.LANDSCAPE_PAGE_MARGINS[ReportConstants.TOP_MARGIN_INDEX],
+                                    documentHeight * ReportConstants.LANDSCAPE_PAGE_MARGINS[ReportConstants.BOTTOM_MARGIN_INDEX]);
+            }
+
+            else
+            {
+                maxRecordPerPage = 66;
+                document.SetPageSize(PageSize.A4);
+
+                //Seeting the margins accordin gto the orientation of the page
+                document.SetMargins(
+                                    documentWidth * ReportConstants.PORTRAIT_PAGE_MARGINS[ReportConstants.LEFT_MARGIN_INDEX],
+                                    documentWidth * ReportConstants.PORTRAIT_PAGE_MARGINS[ReportConstants.RIGHT_MARGIN_INDEX],
+                                    documentHeight * ReportConstants.PORTRAIT_PAGE_MARGINS[ReportConstants.TOP_MARGIN_INDEX],
+                                    documentHeight * ReportConstants.PORTRAIT_PAGE_MARGINS[ReportConstants.BOTTOM_MARGIN_INDEX]);
+            }
+
+
+
+
+            //Check if this report is a combined report
+            if (ReportInputs.IsCombineReport)
+            {
+                // In a combined report the table follows other content on the same page, so the
+                // report name is written as a centred title instead of starting a new page.
+                document.Add(new Paragraph("\n"));
+                Paragraph paragraph = new Paragraph(ReportName, ReportConstants.TITLE_PAGE_TOPIC_FONT);
+
+                paragraph.SetAlignment("CENTER");
+
+                document.Add(paragraph);
+                document.Add(new Paragraph("\n"));
+            }
+            else
+            {
+                // The new page takes the size and margins just set; iTextSharp applies page size
+                // and margin changes only from the next page on.
+                document.NewPage();
+                // An empty paragraph puts content on the new page so the page is not skipped as
+                // blank.
+                document.Add(new Paragraph(""));
+            }
+        }
+
+
+        /// <summary>
+        /// Function that generate create a pdf report of alarm data from the given tables.
+        /// </summary>
+        /// <param name="document"></param>
+        internal override void Generate(iTextSharp.text.Document document)
+        {
+            // Any failure in the whole table build is swallowed, and the graph is still generated
+            // below.
+            try
+            {
+                int iPageCount, iRem;
+                // Page count is the channel count rounded up; 45 channels with 20 per page gives 2
+                // with remainder 5, so 3 pages. The timestamp column is excluded by the minus one.
+                iPageCount = Math.DivRem((BatchDataTable.Columns.Count - 1), ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE, out iRem);
+
+                if (iRem > 0)
+                    iPageCount++;
+
+                // channel index to use while constructing data table.
+                int iChannelIndex = 1;
+
+                // generate multiple tables for each report page.
+                // each report page consists of a fixed column wise channels.
+                for (int pageIndex = 0; pageIndex < iPageCount; pageIndex++)
+                {
+                    // Called before each channel page, so each block of channels starts on a fresh
+                    // page or, in a combined report, under a repeated title.
+                    SetMargins(document);
+                    // A failure on one channel page is swallowed and the loop moves to the next
+                    // page. iChannelIndex is then not advanced, so the next page repeats the same
+                    // channels.
+                    try
+                    {
+                        // create a separate chapter for each page.
+                        Chapter chapter = new Chapter("", 1);
+                        // Do not include chapter number in the heading trail.
+                        chapter.NumberDepth = 0;
+                        // Create new section for each report page.
+                        Section chapterSection = chapter.AddSection("", 0);
+
+                        // first column reserved for time stamp
+                        int rows = BatchAlarmDataTable.Rows.Count;
+                        // Cols ends up as the number of channel columns on this page, not counting
+                        // the timestamp column.
+                        int cols = BatchAlarmDataTable.Columns.Count;
+
+                        // if channels per page is less than the maximum channels per page, then no need to add extra channel.
+                        if (((BatchAlarmDataTable.Columns.Count - 1) / ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE) > 0)
+                        {
+                            // add extra column for time stamp field.
+                            if ((pageIndex + 1) == iPageCount)
+                                cols = BatchAlarmDataTable.Columns.Count - 1 - (pageIndex * ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE);
+                            else
+                                cols = ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE;
+                        }
+                        else
+                        {
+                            // With fewer than MAXIMUM_CHANNELS_FOR_PAGE channels there is a single
+                            // page, and all columns except the timestamp are shown.
+                            cols--;
+                        }
+
+                        // create table object.
+                        PdfPTable reportEntryTable = new PdfPTable(cols + 1);
+                        reportEntryTable.WidthPercentage = 98f;
+                        reportEntryTable.HorizontalAlignment = Element.ALIGN_CENTER;
+                        reportEntryTable.SpacingBefore = 3f;
+
+                        // Print the header is each page.
+                        reportEntryTable.HeaderRows = 1;
+
+                        // The header row holds "Time" and then one multi-line label per channel on
+                        // this page.
+                        string[] rowEntry = new string[cols + 1];
+
+                        rowEntry[0] = "Time";
+
+                        // construct the table data for each report page.
+                        // setup the device, channel name, tag and unit in the header of each channel column.
+                        int j = 1;
+                        // Channel data columns are 1-based because column 0 is the timestamp.
+                        // ChannelDataTable and AlarmDataTable are indexed 0-based, hence i - 1.
+                        for (int i = iChannelIndex; i < cols + iChannelIndex; i++)
+                        {
+                            rowEntry[j++] = this.ChannelDataTable.Rows[ReportConstants.CHANNELDATATABLE_DEVICE_INDEX][i - 1].ToString() + " \n " +
+                                            this.ChannelDataTable.Rows[ReportConstants.CHANNELDATATABLE_CHANNELNAME_INDEX][i - 1].ToString() + " \n " +
+                                            this.ChannelDataTable.Rows[ReportConstants.CHANNELDATATABLE_CHANNELTAG_INDEX][i - 1].ToString() + " \n " +
+                                            this.ChannelDataTable.Rows[ReportConstants.CHANNELDATATABLE_CHANNELUNIT_INDEX][i - 1].ToString();
+                        }
+
+                        // write the header row for each page.
+                        this.ReportFormat.createTableHeaders(reportEntryTable, rowEntry);
+
+                        // Day is -1 so the first row always gets a date banner.
+                        DateTime CurrentDateStamp = new DateTime();
+                        int day = -1;
+
+                        // Each page starts with the full row budget. Date banners reduce it.
+                        int currentPageRecordCount = maxRecordPerPage;
+
+                        // Counts the rows added to the current page table. It is reset whenever
+                        // the table is flushed.
+                        int numberOfRecordsPrinted = 0;
+                        // initialize the table data from the multiple channel tables.
+                        for (int i = 0; i < BatchAlarmDataTable.Rows.Count; i++)
+                        {
+                            // Rows are counted before the banner is added, so the banner's cost is
+                            // taken from the budget and not from this count.
+                            numberOfRecordsPrinted++;
+                            string dataValue = null;
+
+                            // Throws FormatException if the timestamp does not match
+                            // DATE_TIME_FORMAT. The outer catch then drops the rest of this
+                            // channel page.
+                            CurrentDateStamp = DateTime.ParseExact(BatchAlarmDataTable.Rows[i][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture);
+
+                            // check month and year name, insert day of the week display.
+                            if ((int)CurrentDateStamp.DayOfWeek != day)
+                            {
+                                dataValue = CurrentDateStamp.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
+
+                                Chunk chunk = new Chunk(dataValue, ReportConstants.DATA_TABLE_HEADER_FONT);
+                                Phrase phrase = new Phrase(chunk);
+
+                                PdfPCell cell = new PdfPCell(phrase);
+
+                                cell.BackgroundColor = Color.LIGHT_GRAY;
+                                cell.Border = 0;
+                                cell.HorizontalAlignment = Element.ALIGN_CENTER;
+                                // The banner spans the timestamp column and every channel column
+                                // on this page.
+                                cell.Colspan = cols + 1;
+
+                                reportEntryTable.AddCell(cell);
+
+                                day = (int)CurrentDateStamp.DayOfWeek;
+
+                                // A banner is counted as two records against the page budget,
+                                // leaving fewer data rows on pages that have date changes.
+                                currentPageRecordCount -= 2;
+                            }
+
+                            // set the time stamp for the current record.
+                            dataValue = CurrentDateStamp.ToString(ReportConstants.TIME_STAMP_FORMAT);
+
+                            // draw an highlight block for date and time field for every 5 records for easy readability.
+                            Color color = ((i + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;               // set cell interval to highlight the cell, if reached the end of block cell interval
+
+
+                            ReportFormat.createCell(reportEntryTable, dataValue, false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT,
+                                                    color, 0, 1, 5, 8f);
+
+                            // Create Cell for each channels of this row.
+                            for (int k = iChannelIndex; k < cols + iChannelIndex; k++)
+                            {
+                                // Get the actual value of each channel at the perticular row.
+                                double number = double.Parse(BatchAlarmDataTable.Rows[i][k].ToString());
+
+
+                                // Variable meant for text color property.
+                                Font fontStyle = ReportConstants.DATA_TABLE_TEXT_FONT;
+
+                                // Check if it is not higher alarm.
+                                if (double.Parse(this.AlarmDataTable.Rows[1][k - 1].ToString()) < double.Parse(this.AlarmDataTable.Rows[0][k - 1].ToString()))
+                                {
+                                    // Check if the value is exceeded or below the specified range set by the user.
+                                    if (number > double.Parse(this.AlarmDataTable.Rows[0][k - 1].ToString()) ||
+                                        number < double.Parse(this.AlarmDataTable.Rows[1][k - 1].ToString()))
+                                    {
+                                        // If higher alarm, change the font.
+                                        fontStyle = ReportConstants.DATA_TABLE_ALARM_TEXT_FONT;
+                                    }
+                                }
+                                else
+                                {
+                                    // Check if the value is exceeded or below the specified range set by the user.
+                                    if (number < double.Parse(this.AlarmDataTable.Rows[0][k - 1].ToString()) ||
+                                        number > double.Parse(this.AlarmDataTable.Rows[1][k - 1].ToString()))
+                                    {
+                                        fontStyle = ReportConstants.DATA_TABLE_ALARM_TEXT_FONT;
+                                    }
+                                }
+
+
+
+
+                                // set the value of the cell in the specified format.
+                                String value = String.Format(ReportInputs.GetPrecision, number);
+
+                                color = ((i + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+                                // set cell interval to highlight the cell, if reached the end of block cell interval
+
+                                ReportFormat.createCell(reportEntryTable, value, false, fontStyle,
+                                                        color, 0, 1, 5, 8f);
+                            }
+
+                            // print the rows page by page unless it is a combined report.
+                            if (ReportInputs.IsCombineReport == false)
+                            {
+                                // The flush happens when the budget is reached or on the last row,
+                                // so the final partial page is always written.
+                                if (numberOfRecordsPrinted >= currentPageRecordCount || BatchAlarmDataTable.Rows.Count == i + 1)
+                                {
+                                    document.Add(reportEntryTable);
+                                    // DeleteBodyRows keeps the header row (HeaderRows = 1) so the
+                                    // same table object can be reused for the next chunk.
+                                    reportEntryTable.DeleteBodyRows();
+
+                                    //start a new page for the remaining records
+                                    if (BatchAlarmDataTable.Rows.Count != i + 1)
+                                        SetMargins(document);
+
+                                    currentPageRecordCount = maxRecordPerPage;
+
+                                    numberOfRecordsPrinted = 0;
+                                }
+                            }
+                        }
+
+                        // write the resultant row data into the report document.
+                        if (ReportInputs.IsCombineReport || ReportInputs.IsFixedHeader == false)
+                            document.Add(reportEntryTable);
+
+
+                        // Moves to the first channel of the next page. It is not advanced if this
+                        // page threw an exception.
+                        iChannelIndex = iChannelIndex + ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE;
+                    }
+                    catch (Exception ex)
+                    {
+
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+
+
+            // Runs even if the table build threw, so the graph appears after a partial table.
+            GenerateGraph(document);
+
+        }
+
+
+
+        /// <summary>
+        /// Stand alone alarm data report is not supported by this format.
+        /// </summary>
+        /// <returns></returns>
+        internal override string Generate()
+        {
+            // This format only writes into a caller's document; the string overload always throws.
+            throw new NotSupportedException();
+        }
+
+
+        /// <summary>
+        /// Setting the margins of the page according to the number of channels to display in each report page.
+        /// </summary>
+        /// <param name="document"></param>
+        private void SetGraphMargins(iTextSharp.text.Document document)
+        {
+            // Margins are scaled from the page size read before it is changed, as in SetMargins.
+            float documentWidth = document.PageSize.Width;
+            float documentHeight = document.PageSize.Height;
+
+
+            // The rotated size only takes effect on the next page started; this method does not
+            // start a new page itself.
+            document.SetPageSize(PageSize.A4.Rotate());
+
+            document.SetMargins(
+                                documentWidth * ReportConstants.LANDSCAPE_PAGE_MARGINS[ReportConstants.LEFT_MARGIN_INDEX],
+                                documentWidth * ReportConstants.LANDSCAPE_PAGE_MARGINS[ReportConstants.RIGHT_MARGIN_INDEX],
+                                documentHeight * ReportConstants.LANDSCAPE_PAGE_MARGINS[ReportConstants.TOP_MARGIN_INDEX],
+                                documentHeight * ReportConstants.LANDSCAPE_PAGE_MARGINS[ReportConstants.BOTTOM_MARGIN_INDEX]);
+
+            if (ReportInputs.IsCombineReport)
+            {
+                //If the channels fit in portrait, switch back to portrait
+                if ((BatchDataTable.Columns.Count - 1) <= ReportConstants.MAXIMUM_CHANNELS_FOR_PORTRAIT)
+                {
+                    document.SetPageSize(PageSize.A4);
+
+                    //Seeting the margins accordin gto the orientation of the page
+                    document.SetMargins(
+                                        documentWidth * ReportConstants.PORTRAIT_PAGE_MARGINS[ReportConstants.LEFT_MARGIN_INDEX],
+                                        documentWidth * ReportConstants.PORTRAIT_PAGE_MARGINS[ReportConstants.RIGHT_MARGIN_INDEX],
+                                        documentHeight * ReportConstants.PORTRAIT_PAGE_MARGINS[ReportConstants.TOP_MARGIN_INDEX],
+                                        documentHeight * ReportConstants.PORTRAIT_PAGE_MARGINS[ReportConstants.BOTTOM_MARGIN_INDEX]);
+                }
+
+                document.Add(new Paragraph("\n"));
+                Paragraph paragraph = new Paragraph(ReportName, ReportConstants.TITLE_PAGE_TOPIC_FONT);
+
+                paragraph.SetAlignment("CENTER");
+
+                document.Add(paragraph);
+                document.Add(new Paragraph("\n"));
+            }
+        }
+        
+
+
+        /// <summary>
+        /// Function that generates the graph and pusblish into the pdf document.
+        /// </summary>
+        /// <param name="document"></param>
+        internal void GenerateGraph(iTextSharp.text.Document document)
+        {
+            // Page size and margins are set outside the try, so an exception in them propagates to
+            // the caller.
+            SetGraphMargins(document);
+
+            try
+            {
+
+                // create graph object for the current view of report.
+
+
+
+                Graph graph = new Graph();
+
+                ZedGraphControl tempGraph = null;
+                // The marker table is passed only when it exists and markers are requested; the
+                // boolean argument flags this.
+                if (MarkerDataTable == null || !IsGraphWithMarker)
+                    tempGraph = graph.getGraph(BatchAlarmDataTable, AlarmDataTable, null, "", GraphConstants.ChartType.line, false, false, null, ReportConstants.DATE_TIME_FORMAT);
+                else
+                    tempGraph = graph.getGraph(BatchAlarmDataTable, AlarmDataTable, MarkerDataTable, "", GraphConstants.ChartType.line, true, false, null, ReportConstants.DATE_TIME_FORMAT);
+
+                // The fixed 700×350 control size sets the pixel size of the image placed in the
+                // PDF.
+                tempGraph.Height = 350;
+                tempGraph.Width = 700;
+
+                // convert the zed-graph object into a image object for writing to document.
+                Image graphImage = Image.GetInstance(tempGraph.GetImage(), Color.WHITE);
+
+                // create graph as a separate chapter.
+                Chapter graphChapter = new Chapter("", 1);
+                // Do not include chapter number in the heading trail.
+                graphChapter.NumberDepth = 0;
+                // Create new section for each graph.
+                Section graphChapterSection = graphChapter.AddSection("", 0);
+
+
+                // The legend is a separate chapter so it follows the graph as its own block.
+                Chapter graphLegendChapter = new Chapter("", 1);
+                graphLegendChapter.NumberDepth = 0;
+                Section graphLegendChapterSection = graphLegendChapter.AddSection("", 0);
+
+
+                // get the series informations of the loaded plot data.
+                List<SeriesInfo> seriesInformationList = graph.getSeriesInfo();
+
+                // create a table to print the legend information separately.
+                Table table = new Table(10);
+                table.Padding = 1f;
+                table.TableFitsPage = true;
+                table.AutoFillEmptyCells = false;
+                table.Width = 98f;
+                table.Border = 0;
+                table.SetAlignment("CENTER");
+
+                // color key for the channels color of each series included in the plot data.
+                foreach (SeriesInfo seriesInformation in seriesInformationList)
+                {
+                    // convert the series color into a object type understandable by the pdf-doc.
+                    iTextSharp.text.Color seriesColor = new iTextSharp.text.Color(seriesInformation.Color().ToArgb());
+
+                    // Create chunk-type font to print the legends of the plot.
+                    Chunk chunk = new Chunk(seriesInformation.Name(), FontFactory.GetFont("Helvetica", 8f, 0, seriesColor));
+
+                    Cell cell = new Cell(chunk);
+
+                    cell.Leading = 10f;
+                    cell.HorizontalAlignment = 5;
+                    cell.Border = 0;
+
+                    table.AddCell(cell);
+
+                }
+
+                // print the graph and legends into the same document unless it is a separate page.
+                if (ReportInputs.IsCombineReport)
+                {
+                    document.Add(graphImage);
+                }
+                else
+                {
+                    graphChapterSection.Add(graphImage);
+                    // The indentation is set after the image is added but applies to the whole
+                    // section when it is rendered.
+                    graphChapterSection.Indentation = 50f;
+                    graphLegendChapterSection.Add(table);
+                    document.Add(graphChapter);
+                    document.Add(graphLegendChapter);
+                }
+            }
+            catch (Exception ex)
+            {
+            }
+        }
+    }
+}

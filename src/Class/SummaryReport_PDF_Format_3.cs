@@ -1,0 +1,424 @@
+using System;
+using iTextSharp.text;
+using iTextSharp.text.pdf;
+using iTextSharp.text.xml;
+using LMView.Common;
+using System.Windows.Forms;
+using System.Globalization;
+
+namespace LMView.Class
+{
+    /// <summary>
+    /// Renders the data pages of the summary report: one table of timestamped readings per group of
+    /// up to MAXIMUM_CHANNELS_FOR_PAGE channel columns.
+    /// </summary>
+    internal class SummaryReport_PDF_Format_3 : SummaryReport
+    {
+        #region Data Members
+
+        private int maxRecordPerPage = ReportConstants.MAX_RECORDS_PER_PAGE;
+        private Chapter dataChapter = null;
+        private Section dataSection = null;
+
+        #endregion
+
+        #region Constructor
+
+        public SummaryReport_PDF_Format_3()
+        {
+        }
+
+        #endregion
+
+        #region Methods
+
+        /// <summary>
+        /// Sets page size, margins and the per-page row budget from the column count, then starts
+        /// the next page or, in a combined report, writes the report name instead. It is called
+        /// again for every page group and every fixed-header page break, so everything it sets is
+        /// re-applied each time.
+        /// </summary>
+        private void SetMargins(Document document)
+        {
+            #region Max Channels per page
+
+            // This writes a shared static, so every report that reads MAXIMUM_CHANNELS_FOR_PAGE
+            // afterwards sees 20. The page count in Generate is computed before the first call
+            // here, so on the first run it uses whatever value the constant held before.
+            ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE = 20;                                    //To increase the number of channels per page in landscape mode, explicitly giving it.
+
+            #endregion
+
+            #region Height and Width of the document
+            
+            // These are read before SetPageSize, so the margins come from the previous page size.
+            // When the orientation flips, width and height are swapped relative to the new page.
+            float fWidth = document.PageSize.Width;
+            float fHeight = document.PageSize.Height;
+
+            #endregion
+
+            #region Change Page size and Page Orientation depending on the number of columns
+
+            // Check Page Orientation 
+            if (this.BatchDataTable.Columns.Count > ReportConstants.MAXIMUM_CHANNELS_FOR_PORTRAIT)
+            {
+                // Row budget for a landscape page. A date heading uses two of these slots.
+                maxRecordPerPage = 43;
+
+                #region Landscape Oriented Page
+                document.SetPageSize(PageSize.A4.Rotate());
+
+                document.SetMargins(fWidth * ReportConstants.LANDSCAPE_PAGE_MARGINS[ReportConstants.LEFT_MARGIN_INDEX],
+                    fWidth * ReportConstants.LANDSCAPE_PAGE_MARGINS[ReportConstants.RIGHT_MARGIN_INDEX],
+                    fHeight * ReportConstants.LANDSCAPE_PAGE_MARGINS[ReportConstants.TOP_MARGIN_INDEX],
+                    fHeight * ReportConstants.LANDSCAPE_PAGE_MARGINS[ReportConstants.BOTTOM_MARGIN_INDEX]);
+                #endregion
+
+            }
+            else
+            {
+                // Row budget for a portrait page. A date heading uses two of these slots.
+                maxRecordPerPage = 66;
+
+                #region Portrait Oriented Page
+                document.SetPageSize(PageSize.A4);
+
+                document.SetMargins(fWidth * ReportConstants.PORTRAIT_PAGE_MARGINS[ReportConstants.LEFT_MARGIN_INDEX],
+                   fWidth * ReportConstants.PORTRAIT_PAGE_MARGINS[ReportConstants.RIGHT_MARGIN_INDEX],
+                   fHeight * ReportConstants.PORTRAIT_PAGE_MARGINS[ReportConstants.TOP_MARGIN_INDEX],
+                   fHeight * ReportConstants.PORTRAIT_PAGE_MARGINS[ReportConstants.BOTTOM_MARGIN_INDEX]);
+                #endregion
+
+            }
+
+            #endregion
+
+            #region Setting Header and Page break
+
+            if (this.ReportInputs.IsCombineReport)
+            {
+                document.Add(new Paragraph("\n"));  //Addding line for sperating legends and the header
+                Paragraph name = new Paragraph(ReportName, ReportConstants.TITLE_PAGE_TOPIC_FONT);
+                name.SetAlignment("CENTER");
+                document.Add(name);
+                document.Add(new Paragraph("\n"));   //Addding line for segragting header and the table
+            }
+            else
+            {
+                // In a standalone report every channel group and every fixed-header break starts
+                // on a fresh page, which also picks up the size and orientation just set.
+                document.NewPage();                   // break page as chapters are handled here
+                document.Add(new Paragraph(""));      //  Adding a space in next page-- to ensure a new page is created.
+            }
+
+            #endregion
+        }
+
+        /// <summary>
+        /// Splits the channel columns into groups and writes one table per group. Each table
+        /// repeats every data row with its time and a date heading whenever the day changes. Any
+        /// exception is swallowed, so a bad value silently ends the output at whatever was already
+        /// added.
+        /// </summary>
+        internal override void Generate(Document document)
+        {
+            try
+            {
+                #region Management Of Columns per page - if columns exceed Max channels
+
+                int nRemainder;
+                // Column 0 holds the timestamp, so only Count - 1 columns are channels. For
+                // example, 45 channel columns with 20 per page give 2 remainder 5, so 3 page
+                // groups.
+                int nPages = Math.DivRem(this.BatchDataTable.Columns.Count - 1, ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE, out nRemainder);
+                if (nRemainder > 0) nPages++;
+                #endregion
+
+                #region Document Margin Setting
+
+                #region Column Criteria related changes
+
+                // 1-based column index of the first channel in the current group. Channel and
+                // alarm tables are indexed one lower because they have no time column.
+                int nCount = 1;
+
+                #endregion
+
+                for (int i = 0; i < nPages; i++)
+                {
+                    #region Document Margin Setting
+
+                    SetMargins(document);
+
+                    #endregion
+
+                    #region Block 2. Report Detail Section
+
+                    Chapter chapter = new Chapter("", 1);
+                    chapter.NumberDepth = 0;
+                    Section section = chapter.AddSection("", 0);
+                    int nBatchData = this.BatchDataTable.Rows.Count;
+                    int nChannelColumns = this.BatchDataTable.Columns.Count;
+
+                    // The group width is MAXIMUM_CHANNELS_FOR_PAGE except in the last group, which
+                    // takes the remainder. For example, 45 channels give 20, 20 and 5. With fewer
+                    // channels than one full page, all channels minus the time column go in one
+                    // group.
+                    if ((this.BatchDataTable.Columns.Count - 1) / ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE > 0)
+                    {
+                        if ((i + 1) == nPages)
+                            nChannelColumns = this.BatchDataTable.Columns.Count - 1 - (i * ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE);
+                        else
+                            nChannelColumns = ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE;
+                    }
+                    else
+                    {
+                        nChannelColumns--;
+                    }
+
+                    #region Create Table headers
+
+                    // One extra column for the time of day.
+                    PdfPTable table = new PdfPTable(nChannelColumns + 1);
+                    table.WidthPercentage = 98f;
+                    table.HorizontalAlignment = Element.ALIGN_CENTER;
+                    table.SpacingBefore = 3f;
+
+                    // The header row repeats whenever iTextSharp splits the table across pages.
+                    table.HeaderRows = 1;
+
+                    string[] strHeader = new string[nChannelColumns + 1];
+                    strHeader[0] = "\n Time \n";
+                    int nIndex = 1;
+
+                    #region Create header texts
+
+                    // Each header reads device, channel name, tag and unit from ChannelDataTable,
+                    // which has no time column, hence the -1.
+                    for (int nChannelData = nCount; nChannelData < (nChannelColumns + nCount); nChannelData++)
+                    {
+                        strHeader[nIndex++] = this.ChannelDataTable.Rows[ReportConstants.CHANNELDATATABLE_DEVICE_INDEX][nChannelData-1].ToString()
+                             + " \n " + this.ChannelDataTable.Rows[ReportConstants.CHANNELDATATABLE_CHANNELNAME_INDEX][nChannelData - 1].ToString()
+                             + " \n " + this.ChannelDataTable.Rows[ReportConstants.CHANNELDATATABLE_CHANNELTAG_INDEX][nChannelData - 1].ToString()
+                             + " \n " + this.ChannelDataTable.Rows[ReportConstants.CHANNELDATATABLE_CHANNELUNIT_INDEX][nChannelData - 1].ToString();
+                    }
+
+                    #endregion
+
+                    this.ReportFormat.createTableHeaders(table, strHeader);
+
+                    #endregion
+
+                    #region Print Data as Rows
+
+                    DateTime dtStartTime = new DateTime();
+                    // -1 is never a DayOfWeek value, so the first row always gets a date heading.
+                    int nPreviousDay = -1;
+                    int nMaxRecordPerPage = maxRecordPerPage;
+                    int nRecordCount = 0;
+                    for (int nRecNo = 0; nRecNo < this.BatchDataTable.Rows.Count; nRecNo++)
+                    {
+                        nRecordCount++;
+                        dtStartTime = DateTime.ParseExact(this.BatchDataTable.Rows[nRecNo][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture);
+
+                        #region Update date only when the day of the week changes
+
+                        string strCurrentTime = null;
+                        // This compares day of week, not date. Two rows exactly seven days apart
+                        // with no rows between them would get no new heading.
+                        if ((int)dtStartTime.DayOfWeek != nPreviousDay)
+                        {
+                            strCurrentTime = dtStartTime.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
+                            Chunk chunk = new Chunk(strCurrentTime, ReportConstants.DATA_TABLE_HEADER_FONT);
+                            Phrase phrase = new Phrase(chunk);
+                            PdfPCell cell = new PdfPCell(phrase);
+                            cell.BackgroundColor = Color.LIGHT_GRAY;
+                            cell.Border = ReportConstants.NO_BORDER;
+                            cell.HorizontalAlignment = Element.ALIGN_CENTER;
+                            cell.Colspan = nChannelColumns + 1;
+                            table.AddCell(cell);
+
+                            nPreviousDay = (int)dtStartTime.DayOfWeek;
+                            // The full-width date heading takes the place of two data rows in the
+                            // page budget.
+                            nMaxRecordPerPage = nMaxRecordPerPage - 2;
+                        }
+
+                        #endregion
+
+                        #region Add time of the day
+
+                        strCurrentTime = dtStartTime.ToString(ReportConstants.TIME_STAMP_FORMAT);
+                        // Every fifth row is shaded to make the rows easier to scan.
+                        Color cellBGColor = ((nRecNo + 1) % 5) == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+
+                        this.ReportFormat.createCell(table, strCurrentTime, false,
+                            ReportConstants.DATA_TABLE_TIME_STAMP_FONT, cellBGColor,
+                            ReportConstants.NO_BORDER, ReportConstants.DEFAULT_COLSPAN,
+                            Element.ALIGN_MIDDLE,
+                            8f);
+
+                        #endregion
+
+                        #region Add all data for the instance
+
+                        for (int nChannelData = nCount; nChannelData < (nChannelColumns + nCount); nChannelData++)
+                        {
+                            // Values are parsed with the current culture, unlike the
+                            // invariant-culture timestamps. A non-numeric cell throws and ends the
+                            // report through the outer catch.
+                            double dSensorValue = double.Parse(this.BatchDataTable.Rows[nRecNo][nChannelData].ToString());
+                            Font fontStyle = ReportConstants.DATA_TABLE_TEXT_FONT;
+                            string strDecimalPoints = string.Format(this.ReportInputs.GetPrecision, dSensorValue);
+
+                            // AlarmDataTable rows: 0 and 1 are the two limits, 2 is the channel
+                            // type, and 3 is a per-channel decimal count. Rows 2 and 3 are used
+                            // only when present.
+                            if (this.AlarmDataTable.Rows.Count > 2)
+                            {
+                                if (this.AlarmDataTable.Rows.Count > 3)
+                                    strDecimalPoints = string.Format(ReportConstants.GetPrecision(
+                                        int.Parse(this.AlarmDataTable.Rows[3][nChannelData-1].ToString())), dSensorValue);
+
+                                if (this.AlarmDataTable.Rows[2][nChannelData - 1].ToString() == "POT_FR_CONTACT")
+                                {
+                                    // Contact channels show OFF near 0 and ON near 100, each
+                                    // within ±10. Values outside both bands keep the formatted
+                                    // number.
+                                    if (dSensorValue > -10.0 && dSensorValue < 10.0)
+                                        strDecimalPoints = "OFF";
+
+                                    if (dSensorValue > 90.0 && dSensorValue < 110.0)
+                                        strDecimalPoints ="ON";
+                                }
+                                else if (this.AlarmDataTable.Rows[2][nChannelData - 1].ToString() == "TTL_LEVEL")
+                                {
+                                    if (dSensorValue > -10.0 && dSensorValue < 10.0)
+                                        strDecimalPoints = "LOW";
+
+                                    if (dSensorValue > 90.0 && dSensorValue < 110.0)
+                                        strDecimalPoints = "HIGH";
+                                }
+                                else
+                                {
+                                    // Limits are accepted in either order. A value outside the
+                                    // range between row 0 and row 1 is drawn in the alarm font.
+                                    // For example, limits 30 and 10 flag 35 and 5 but not 10 or
+                                    // 30.
+                                    if (double.Parse(this.AlarmDataTable.Rows[1][nChannelData - 1].ToString()) < double.Parse(this.AlarmDataTable.Rows[0][nChannelData - 1].ToString()))
+                                    {
+                                        if (dSensorValue > double.Parse(this.AlarmDataTable.Rows[0][nChannelData - 1].ToString()) ||
+                                            dSensorValue < double.Parse(this.AlarmDataTable.Rows[1][nChannelData - 1].ToString()))
+                                        {
+                                            fontStyle = ReportConstants.DATA_TABLE_ALARM_TEXT_FONT;
+                                        }
+                                    }
+                                    else
+                                    {
+                                        if (dSensorValue < double.Parse(this.AlarmDataTable.Rows[0][nChannelData - 1].ToString()) ||
+                                            dSensorValue > double.Parse(this.AlarmDataTable.Rows[1][nChannelData - 1].ToString()))
+                                        {
+                                            fontStyle = ReportConstants.DATA_TABLE_ALARM_TEXT_FONT;
+                                        }
+                                    }
+                                }
+                            }
+                            else
+                            {
+                                if (double.Parse(this.AlarmDataTable.Rows[1][nChannelData - 1].ToString()) < double.Parse(this.AlarmDataTable.Rows[0][nChannelData - 1].ToString()))
+                                {
+                                    if (dSensorValue > double.Parse(this.AlarmDataTable.Rows[0][nChannelData - 1].ToString()) ||
+                                        dSensorValue < double.Parse(this.AlarmDataTable.Rows[1][nChannelData - 1].ToString()))
+                                    {
+                                        fontStyle = ReportConstants.DATA_TABLE_ALARM_TEXT_FONT;
+                                    }
+                                }
+                                else
+                                {
+                                    if (dSensorValue < double.Parse(this.AlarmDataTable.Rows[0][nChannelData - 1].ToString()) ||
+                                        dSensorValue > double.Parse(this.AlarmDataTable.Rows[1][nChannelData - 1].ToString()))
+                                    {
+                                        fontStyle = ReportConstants.DATA_TABLE_ALARM_TEXT_FONT;
+                                    }
+                                }
+                            }
+
+                            cellBGColor = ((nRecNo + 1) % 5) == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+
+                            this.ReportFormat.createCell(table, strDecimalPoints, false,
+                                fontStyle, cellBGColor,
+                                ReportConstants.NO_BORDER, ReportConstants.DEFAULT_COLSPAN,
+                                Element.ALIGN_MIDDLE,
+                                8f);
+                        }
+
+                        #endregion
+
+                        #region If page extends due to number of records exceeding the maximum number per page, add page break and reset to new page
+
+                        // In fixed-header mode the table is flushed every nMaxRecordPerPage rows,
+                        // and after the last row, so each page gets its own heading and margins.
+                        // Otherwise the whole table is added once after the loop.
+                        if (!this.ReportInputs.IsCombineReport && this.ReportInputs.IsFixedHeader)
+                        {
+                            if (nRecordCount >= nMaxRecordPerPage || this.BatchDataTable.Rows.Count == (nRecNo+1))
+                            {
+                                document.Add(table);
+                                // This keeps the header row, so the next page repeats it.
+                                table.DeleteBodyRows();
+
+                                #region Changing page margins to accomodate 3 more lines for headers
+
+                                // After the last row nothing follows, so no new page is started.
+                                // That avoids a trailing blank page.
+                                if (this.BatchDataTable.Rows.Count != (nRecNo+1))
+                                    SetMargins(document);
+
+                                #endregion
+                                
+                                nMaxRecordPerPage = maxRecordPerPage;
+                                nRecordCount = 0;
+                            }
+                        }
+
+                        #endregion
+                    }
+
+                    #endregion
+
+                    #region Add table to document
+
+                    // In fixed-header mode the rows were already flushed inside the loop, and
+                    // DeleteBodyRows left only the header, so the table is not added again here.
+                    if (this.ReportInputs.IsCombineReport || !this.ReportInputs.IsFixedHeader) document.Add(table);
+
+                    #endregion
+
+                    #endregion
+
+                    #region Column Criteria related changes
+
+                    // Moves to the first channel of the next group.
+                    nCount += ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE;
+
+                    #endregion
+                }
+
+                #endregion
+
+            }
+            catch (Exception)
+            {
+            }
+
+        }
+
+        internal override string Generate()
+        {
+            return null;
+        }
+
+        #endregion
+    }
+}
