@@ -7,7 +7,6 @@ using System.ComponentModel;
 using System.Reflection;
 using LMView.Class;
 using com.gtek.audittrail;
-using LMView.Controls;
 
 namespace LMView
 {
@@ -18,7 +17,8 @@ namespace LMView
             LMDispo = 0,
             LM = 1,
             LMExternal = 2,
-            LMPro =3
+            LMPro =3,
+            DEFAULT = 4
         }
 
         public enum enumDataUnit
@@ -248,6 +248,9 @@ namespace LMView
         public static float METER_RH_HIGH = 100;
 
         public static bool OFFLINE = false;
+        public const long TEN_THOUSAND = 10000;
+        public const char UNIT_CELCIUS = 'C';
+        public const char UNIT_FAHRENHEIT = 'F';
         public static bool APPS_FIRST_TIME_RUN = true;
 
         /// <summary>

@@ -1,26 +1,24 @@
+using AuditTrail;
+using DevComponents.DotNetBar.Controls;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Configuration;
+using System.Data;
+using System.Diagnostics;
+using System.Drawing;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Security.AccessControl;
+using System.Threading;
+using System.Windows.Forms;
+using com.dalrodor.databaseutil;
+using global::LMView.UI;
+using GraphicsUtility.UI;
+
 namespace LMView
 {
-    using AuditTrail;
-    using com.dalrodor.lmview;
-    using DevComponents.DotNetBar.Controls;
-    using DalrodorUtility;
-    using System;
-    using System.Collections.Generic;
-    using System.ComponentModel;
-    using System.Configuration;
-    using System.Data;
-    using System.Diagnostics;
-    using System.Drawing;
-    using System.Globalization;
-    using System.IO;
-    using System.Linq;
-    using System.Security.AccessControl;
-    using System.Threading;
-    using System.Windows.Forms;
-    using ThreeRiversTechnologies;
-    using com.dalrodor.databaseutil;
-    using global::LMView.UI;
-    using GraphicsUtility.UI;
 
     public class LMView : Form
     {
@@ -3690,8 +3688,6 @@ namespace LMView
         private FilterTableData frmFilterTableData;
         private MKTCalculation frmMKTCalculation;
         private UnitConverter frmUnitConverter;
-        private HTMLReport frmHTMLReport;
-        private PDFReport frmPDFReport;
         private SetupBatchOnLM frmSetupBatchOnLM;
         private CalibrationPassword frmCalibrationPassword;
         private UpdatePassword frmUpdatePassword;

@@ -1,9 +1,6 @@
 using System;
 using System.Windows.Forms;
 using System.IO;
-using LMView.HID_Manager;
-using LMView.Manometer;
-using GtekUtility;
 using System.Threading;
 using System.Drawing;
 using LMView.UI;

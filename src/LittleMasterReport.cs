@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Data;
-using GtekUtility;
 using ZedGraph;
 using System.Windows.Forms;
 

@@ -100,7 +100,7 @@ namespace LMView.Class
                 graph.Height = iWidth;
                 graph.Width = iHeight;
                 //Take the image and limit its size
-                Image img = Image.GetInstance(graph.GetImage(), Color.WHITE);
+                Image img = Image.GetInstance(ReportConstants.ToPng(graph.GetImage()));
 
                 Chapter dataGraph = new Chapter(String.Empty, 1);
                 dataGraph.NumberDepth = 0;
@@ -128,7 +128,7 @@ namespace LMView.Class
                 {
                     // The series colour is reused for the name text so each legend entry matches
                     // its line.
-                    Color bc = new Color(info.Color().ToArgb());
+                    BaseColor bc = new BaseColor(info.Color().ToArgb());
                     Chunk channelName = new Chunk(info.Name(), FontFactory.GetFont("Helvetica", 8f, iTextSharp.text.Font.NORMAL, bc));
 
                     Cell cell = new Cell(channelName);

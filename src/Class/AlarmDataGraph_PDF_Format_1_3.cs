@@ -93,7 +93,7 @@ namespace LMView.Class
                 graph.Height = iWidth;
                 graph.Width = iHeight;
                 //Take the image and limit its size
-                Image img = Image.GetInstance(graph.GetImage(), Color.WHITE);
+                Image img = Image.GetInstance(ReportConstants.ToPng(graph.GetImage()));
 
                 Chapter dataGraph = new Chapter(String.Empty, 1);
                 dataGraph.NumberDepth = 0;
@@ -118,7 +118,7 @@ namespace LMView.Class
 
                 foreach (SeriesInfo info in seriesInfoLst)
                 {
-                    Color bc = new Color(info.Color().ToArgb());
+                    BaseColor bc = new BaseColor(info.Color().ToArgb());
 
                     String strAxis = info.Name();
 

@@ -137,7 +137,7 @@ namespace LMView.Class
                         Chunk header = new Chunk(strDate, ReportConstants.DATA_TABLE_HEADER_FONT);
                         Phrase header1 = new Phrase(header);
                         PdfPCell header2 = new PdfPCell(header1);
-                        header2.BackgroundColor = Color.LIGHT_GRAY;
+                        header2.BackgroundColor = BaseColor.LightGray;
                         header2.Border = PdfPCell.NO_BORDER;
                         header2.HorizontalAlignment = Element.ALIGN_CENTER;
                         header2.Colspan = colCount;
@@ -150,7 +150,7 @@ namespace LMView.Class
                     strDate = (dtLast.ToString(ReportConstants.TIME_STAMP_FORMAT));
 
                     // Every fifth row is shaded; for example rows 5, 10 and 15 (i = 4, 9, 14).
-                    Color boolColor = ((i + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+                    BaseColor boolColor = ((i + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
 
                     this.ReportFormat.createCell(dataTable, strDate, false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT, boolColor, 0, 1, Element.ALIGN_MIDDLE, 8f);
 

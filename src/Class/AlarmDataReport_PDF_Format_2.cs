@@ -7,7 +7,6 @@ using iTextSharp.text;
 using iTextSharp.text.pdf;
 
 using ZedGraph;
-using DalrodorUtility;
 
 using GraphicsUtility.CLASS;
 using GraphicsUtility.UI;
@@ -234,7 +233,7 @@ namespace LMView.Class
 
                                 PdfPCell cell = new PdfPCell(phrase);
 
-                                cell.BackgroundColor = Color.LIGHT_GRAY;
+                                cell.BackgroundColor = BaseColor.LightGray;
                                 cell.Border = 0;
                                 cell.HorizontalAlignment = Element.ALIGN_CENTER;
                                 // The banner spans the timestamp column and every channel column
@@ -254,7 +253,7 @@ namespace LMView.Class
                             dataValue = CurrentDateStamp.ToString(ReportConstants.TIME_STAMP_FORMAT);
 
                             // draw an highlight block for date and time field for every 5 records for easy readability.
-                            Color color = ((i + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;               // set cell interval to highlight the cell, if reached the end of block cell interval
+                            BaseColor color = ((i + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;               // set cell interval to highlight the cell, if reached the end of block cell interval
 
 
                             ReportFormat.createCell(reportEntryTable, dataValue, false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT,
@@ -446,7 +445,7 @@ namespace LMView.Class
                 tempGraph.Width = 700;
 
                 // convert the zed-graph object into a image object for writing to document.
-                Image graphImage = Image.GetInstance(tempGraph.GetImage(), Color.WHITE);
+                Image graphImage = Image.GetInstance(ReportConstants.ToPng(tempGraph.GetImage()));
 
                 // create graph as a separate chapter.
                 Chapter graphChapter = new Chapter("", 1);
@@ -478,7 +477,7 @@ namespace LMView.Class
                 foreach (SeriesInfo seriesInformation in seriesInformationList)
                 {
                     // convert the series color into a object type understandable by the pdf-doc.
-                    iTextSharp.text.Color seriesColor = new iTextSharp.text.Color(seriesInformation.Color().ToArgb());
+                    iTextSharp.text.BaseColor seriesColor = new iTextSharp.text.BaseColor(seriesInformation.Color().ToArgb());
 
                     // Create chunk-type font to print the legends of the plot.
                     Chunk chunk = new Chunk(seriesInformation.Name(), FontFactory.GetFont("Helvetica", 8f, 0, seriesColor));

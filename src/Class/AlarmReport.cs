@@ -1,7 +1,6 @@
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 
-using DalrodorUtility;
 using LMView.Class;
 
 namespace LMView.Class

@@ -79,12 +79,12 @@
 
                     // Header row for the channel: name, a blank cell, then the two limit labels
                     // with their values.
-                    ReportFormat.createCell(pqstable, _channelName, true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, Color.LIGHT_GRAY, 0, 0, 5, 10f);
-                    ReportFormat.createCell(pqstable, "", true, ReportConstants.DATA_TABLE_TEXT_FONT, Color.LIGHT_GRAY, 0, 0, 5, 10f);
-                    ReportFormat.createCell(pqstable, "Alarm High : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, Color.LIGHT_GRAY, 0, 0, 5, 10f);
-                    ReportFormat.createCell(pqstable, strAlarmLow, true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, Color.LIGHT_GRAY, 0, 0, 5, 10f);
-                    ReportFormat.createCell(pqstable, "Alarm Low : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, Color.LIGHT_GRAY, 0, 0, 5, 10f);
-                    ReportFormat.createCell(pqstable, strAlarmHigh, true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, Color.LIGHT_GRAY, 0, 0, 5, 10f);
+                    ReportFormat.createCell(pqstable, _channelName, true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
+                    ReportFormat.createCell(pqstable, "", true, ReportConstants.DATA_TABLE_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
+                    ReportFormat.createCell(pqstable, "Alarm High : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
+                    ReportFormat.createCell(pqstable, strAlarmLow, true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
+                    ReportFormat.createCell(pqstable, "Alarm Low : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
+                    ReportFormat.createCell(pqstable, strAlarmHigh, true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
                     // hasAlarm marks an open episode, alarmOnOFF marks that it has just closed,
                     // and ctr keeps the row where the open episode began.
                     bool hasAlarm = false;
@@ -212,5 +212,10 @@
         #endregion [Internal Methods]
 
         #endregion [Methods]
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -265,5 +265,10 @@ namespace LMView.Class
         #endregion [Internal Methods]
 
         #endregion [Methods]
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

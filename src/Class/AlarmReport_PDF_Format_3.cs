@@ -1,5 +1,4 @@
 using System;
-using GtekUtility;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.Globalization;
@@ -82,7 +81,7 @@ namespace LMView.Class
                     if (deviceid != prevalue)
                     {
                         ReportFormat.createCell(pdfTable1, deviceid, true, ReportConstants.DATA_TABLE_HEADER_FONT,
-                                              Color.GRAY, 0, 1, 5, -1, 3, 6);
+                                              BaseColor.Gray, 0, 1, 5, -1, 3, 6);
                         prevalue = deviceid;
                     }
                     // Channel Details
@@ -102,12 +101,12 @@ namespace LMView.Class
                         value2 = string.Format(ReportConstants.GetPrecision(int.Parse(AlarmDataTable.Rows[3][k - 1].ToString())), valalarmlow);
                     }
 
-                    ReportFormat.createCell(pdfTable1, chname, true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, Color.LIGHT_GRAY, 0, 0, 5, 10, 1);
-                    ReportFormat.createCell(pdfTable1, "", true, ReportConstants.DATA_TABLE_TEXT_FONT, Color.LIGHT_GRAY, 0, 0, 5, 10, 1);
-                    ReportFormat.createCell(pdfTable1, "Alarm High : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, Color.LIGHT_GRAY, 0, 0, 5, 10);
-                    ReportFormat.createCell(pdfTable1, value2.ToString(), true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, Color.LIGHT_GRAY, 0, 0, 5, 10);
-                    ReportFormat.createCell(pdfTable1, "Alarm Low : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, Color.LIGHT_GRAY, 0, 0, 5, 10);
-                    ReportFormat.createCell(pdfTable1, value1.ToString(), true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, Color.LIGHT_GRAY, 0, 0, 5, 10);
+                    ReportFormat.createCell(pdfTable1, chname, true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10, 1);
+                    ReportFormat.createCell(pdfTable1, "", true, ReportConstants.DATA_TABLE_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10, 1);
+                    ReportFormat.createCell(pdfTable1, "Alarm High : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10);
+                    ReportFormat.createCell(pdfTable1, value2.ToString(), true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10);
+                    ReportFormat.createCell(pdfTable1, "Alarm Low : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10);
+                    ReportFormat.createCell(pdfTable1, value1.ToString(), true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10);
                     // ckon means an episode is open and intaron is the row where it started. ckoff
                     // means the first in-range sample after it has been seen.
                     bool ckon = false;

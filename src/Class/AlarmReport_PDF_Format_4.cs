@@ -1,5 +1,4 @@
 using System;
-using GtekUtility;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 

@@ -1,4 +1,3 @@
-using GtekUtility;
 
 namespace LMView.Class
 {

@@ -1,5 +1,4 @@
 using System;
-using GtekUtility;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System.Drawing;
@@ -94,7 +93,7 @@ namespace LMView.Class
                     for (int i = 0; i < rows; i++)
                     {
                         // The background stays null for every row, so rows are unshaded.
-                        iTextSharp.text.Color color = null;
+                        iTextSharp.text.BaseColor color = null;
 
                         for (int k = 0; k < columns; k++)
                         {

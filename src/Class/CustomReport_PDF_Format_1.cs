@@ -87,11 +87,11 @@ namespace LMView.Class
                 int alternate = 1;
                 for (int i = 0; i < rowCount; i++)
                 {
-                    Color rowBGColor = null;
+                    BaseColor rowBGColor = null;
                     // Rows whose first cell is exactly "TAG" are greyed and do not advance the
                     // banding counter. Only data rows count toward the every-fifth shading.
                     if (CustomDataTable.Rows[i][0].ToString() == "TAG")
-                        rowBGColor = Color.GRAY;
+                        rowBGColor = BaseColor.Gray;
                     else
                         rowBGColor = ((alternate++ % 5) == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null);
 
@@ -116,6 +116,11 @@ namespace LMView.Class
             catch (Exception ex)
             {
             }
+        }
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
         }
     }
 }

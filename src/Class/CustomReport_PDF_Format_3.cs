@@ -87,9 +87,9 @@ namespace LMView.Class
                     for (int i = 0; i < rowCount; i++)
                     {
 
-                        Color rowBGColor = null;
+                        BaseColor rowBGColor = null;
                         if (CustomDataTable.Rows[i][0].ToString() == "TAG")
-                            rowBGColor = Color.GRAY;
+                            rowBGColor = BaseColor.Gray;
                         else
                             rowBGColor = ((alternate++ % 5) == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null);
 
@@ -200,7 +200,7 @@ namespace LMView.Class
                             Chunk chunk = new Chunk(sampleTimeString, ReportConstants.DATA_TABLE_HEADER_FONT);
                             Phrase phrase = new Phrase(chunk);
                             PdfPCell cell = new PdfPCell(phrase);
-                            cell.BackgroundColor = Color.LIGHT_GRAY;
+                            cell.BackgroundColor = BaseColor.LightGray;
                             cell.Border = 0;
                             cell.HorizontalAlignment = Element.ALIGN_CENTER;
                             cell.Colspan = colCount + 2;
@@ -208,9 +208,9 @@ namespace LMView.Class
                             referenceDay = (int)sampleTime.DayOfWeek;
                         }
                         sampleTimeString = sampleTime.ToString(ReportConstants.TIME_STAMP_FORMAT);
-                        Color rowBGColor = null;
+                        BaseColor rowBGColor = null;
                         if (CustomDataTable.Rows[i][0].ToString() == "TAG")
-                            rowBGColor = Color.GRAY;
+                            rowBGColor = BaseColor.Gray;
                         else
                             rowBGColor = ((alternate++ % 5) == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null);
                         ReportFormat.createCell(pdfTable, CustomDataTable.Rows[i][0].ToString(), false, ReportConstants.DATA_TABLE_TEXT_FONT, rowBGColor, 0, 1, 5, 8.0f);
@@ -236,6 +236,11 @@ namespace LMView.Class
             catch (Exception ex)
             {
             }
+        }
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
         }
     }
 }

@@ -83,8 +83,8 @@ namespace LMView.Class
                 // size.
                 zedGraphControl.Height = height;
                 zedGraphControl.Width = width;
-                iTextSharp.text.Image invImage = Image.GetInstance(zedGraphControl.GetImage(),
-                                                          Color.WHITE);
+                iTextSharp.text.Image invImage = Image.GetInstance(
+                                                          ReportConstants.ToPng(zedGraphControl.GetImage()));
                 Chapter chapter = new Chapter("", 1);
                 chapter.NumberDepth = 0;
                 Section section = chapter.AddSection("", 0);
@@ -106,7 +106,7 @@ namespace LMView.Class
 
                 foreach (SeriesInfo series in listSeriesName)
                 {
-                    Color colorSeries = new Color(series.Color().ToArgb());
+                    BaseColor colorSeries = new BaseColor(series.Color().ToArgb());
                     Chunk chunk = new Chunk(series.Name(), FontFactory.GetFont("Helvetica", 8, Font.NORMAL, colorSeries));
 
                     Cell cell3 = new Cell(chunk);
@@ -135,6 +135,11 @@ namespace LMView.Class
             catch (Exception ex)
             {
             }
+        }
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
         }
     }
 }

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using LMView.Class.UI;
 using GraphicsUtility.CLASS;
 using GraphicsUtility.UI;
 using iTextSharp.text.pdf;
@@ -93,7 +92,7 @@ namespace LMView.Class
                 zgcontrol.Width = height;
 
                 // White is the background colour handed to the image conversion.
-                iTextSharp.text.Image gImage = iTextSharp.text.Image.GetInstance(zgcontrol.GetImage(), iTextSharp.text.Color.WHITE);
+                iTextSharp.text.Image gImage = iTextSharp.text.Image.GetInstance(ReportConstants.ToPng(zgcontrol.GetImage()));
 
                 Chapter test = new Chapter("", 1);
                 test.NumberDepth = 0;
@@ -117,7 +116,7 @@ namespace LMView.Class
 
                 foreach (SeriesInfo series in seriesInfo)
                 {
-                    iTextSharp.text.Color backGroundColor = new iTextSharp.text.Color(series.Color().ToArgb());
+                    iTextSharp.text.BaseColor backGroundColor = new iTextSharp.text.BaseColor(series.Color().ToArgb());
                     string sName = series.Name();
 
                     // Each legend entry names its axis on its own line above the series name,

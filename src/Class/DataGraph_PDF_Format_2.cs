@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using LMView.Class.UI;
 using GraphicsUtility.CLASS;
 using GraphicsUtility.UI;
 using iTextSharp.text.pdf;
@@ -111,7 +110,7 @@ namespace LMView.Class
                     zgcontrol = graphcontrol.getGraph(Processdt, this.AlarmDataTable, MarkerDataTable, "", GraphConstants.ChartType.Line, true, false, null, ReportConstants.DATE_TIME_FORMAT, 800, 600, true);
                 zgcontrol.Height = width;
                 zgcontrol.Width = height;
-                iTextSharp.text.Image gImage = iTextSharp.text.Image.GetInstance(zgcontrol.GetImage(), iTextSharp.text.Color.WHITE);
+                iTextSharp.text.Image gImage = iTextSharp.text.Image.GetInstance(ReportConstants.ToPng(zgcontrol.GetImage()));
 
                 Chapter test = new Chapter("", 1);
                 test.NumberDepth = 0;
@@ -135,7 +134,7 @@ namespace LMView.Class
                 // Legend entries here show only the series name, with no axis prefix.
                 foreach (SeriesInfo series in seriesInfo)
                 {
-                    iTextSharp.text.Color backGroundColor = new iTextSharp.text.Color(series.Color().ToArgb());
+                    iTextSharp.text.BaseColor backGroundColor = new iTextSharp.text.BaseColor(series.Color().ToArgb());
                     string sName = series.Name();
 
                     Chunk sChunk = new iTextSharp.text.Chunk(sName, iTextSharp.text.FontFactory.GetFont("Helvetica", 8, 0, backGroundColor));

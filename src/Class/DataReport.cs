@@ -1,5 +1,4 @@
 using System.Windows.Forms;
-using LMView.Class.UI;
 using GraphicsUtility.CLASS;
 using GraphicsUtility.UI;
 using iTextSharp.text.pdf;

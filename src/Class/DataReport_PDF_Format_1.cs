@@ -1,6 +1,5 @@
 using System.Globalization;
 using System.Windows.Forms;
-using LMView.Class.UI;
 using GraphicsUtility.CLASS;
 using GraphicsUtility.UI;
 using iTextSharp.text.pdf;
@@ -130,7 +129,7 @@ namespace LMView.Class
                         Chunk chunk = new Chunk(time, ReportConstants.DATA_TABLE_HEADER_FONT);
                         Phrase phrase = new Phrase(chunk);
                         PdfPCell cell = new PdfPCell(phrase);
-                        cell.BackgroundColor = iTextSharp.text.Color.LIGHT_GRAY;
+                        cell.BackgroundColor = iTextSharp.text.BaseColor.LightGray;
                         cell.Border = 0;
                         cell.HorizontalAlignment = Element.ALIGN_CENTER;
                         // The number of columns to span
@@ -146,7 +145,7 @@ namespace LMView.Class
                     time = ts.ToString(ReportConstants.TIME_STAMP_FORMAT);
 
                     // Every fifth row is shaded, for example the rows at dRow 4, 9 and 14.
-                    iTextSharp.text.Color GridBackcolor = (dRow + 1) % 5 == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+                    iTextSharp.text.BaseColor GridBackcolor = (dRow + 1) % 5 == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
                     // Creating PdfPCell for TIme Cell and adding it in table
                     this.ReportFormat.createCell(table, time, false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT, GridBackcolor, Cell.NO_BORDER, Cell.ALIGN_CENTER, Cell.ALIGN_MIDDLE, 8.0f);
 
@@ -177,7 +176,7 @@ namespace LMView.Class
                         // GetPrecision is a composite format string applied to the value.
                         string formated = string.Format(this.ReportInputs.GetPrecision, value);
 
-                        iTextSharp.text.Color ValBackcolor = (dRow + 1) % 5 == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+                        iTextSharp.text.BaseColor ValBackcolor = (dRow + 1) % 5 == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
                         this.ReportFormat.createCell(table, formated, false, CellText, ValBackcolor, Cell.NO_BORDER, Cell.ALIGN_CENTER, Cell.ALIGN_MIDDLE, 8.0f);
                     }
 

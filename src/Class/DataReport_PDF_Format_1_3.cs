@@ -153,7 +153,7 @@ namespace LMView.Class
                         var dateChunk = new Chunk(dateStr, ReportConstants.DATA_TABLE_HEADER_FONT);
                         var datePharason = new Phrase(dateChunk);
                         var dateCell = new PdfPCell(datePharason);
-                        dateCell.BackgroundColor = Color.LIGHT_GRAY;
+                        dateCell.BackgroundColor = BaseColor.LightGray;
                         dateCell.Border = 0;
                         dateCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         dateCell.Colspan = columnsCount + 2;
@@ -167,7 +167,7 @@ namespace LMView.Class
                     dateStr = date.ToString(ReportConstants.TIME_STAMP_FORMAT);
                     // Every fifth record gets the block background, counted from the whole report,
                     // not from the page.
-                    Color bgColour = ((recNo + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+                    BaseColor bgColour = ((recNo + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
 
                     if (QualityBatchDataTable != null)
                     {
@@ -257,5 +257,10 @@ namespace LMView.Class
             }
         }
         #endregion
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

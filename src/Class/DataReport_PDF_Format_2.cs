@@ -234,7 +234,7 @@ namespace LMView.Class
                             var dateChunk = new Chunk(dateStr, ReportConstants.DATA_TABLE_HEADER_FONT);
                             var datePharason = new Phrase(dateChunk);
                             var dateCell = new PdfPCell(datePharason);
-                            dateCell.BackgroundColor = Color.LIGHT_GRAY;
+                            dateCell.BackgroundColor = BaseColor.LightGray;
                             dateCell.Border = 0;
                             dateCell.HorizontalAlignment = Element.ALIGN_CENTER;
                             dateCell.Colspan = columnsCount + 1;
@@ -248,7 +248,7 @@ namespace LMView.Class
 
                         //Time Row
                         dateStr = date.ToString(ReportConstants.TIME_STAMP_FORMAT);
-                        Color bgColour = ((recNo + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+                        BaseColor bgColour = ((recNo + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
                         this.ReportFormat.createCell(dataTable, dateStr, false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT, bgColour, Element.ALIGN_LEFT, 1, 5, 8f);
 
                         //Actual Channel data on row
@@ -301,5 +301,10 @@ namespace LMView.Class
             }
         }
         #endregion
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using GtekUtility;
 using System.Data;
 using iTextSharp.text.pdf;
 using iTextSharp.text;
@@ -158,7 +157,7 @@ namespace LMView.Class
                                 Chunk lChkDateStamp = new Chunk(strDateStamp, ReportConstants.DATA_TABLE_HEADER_FONT);
                                 Phrase lPhraseDateStamp = new Phrase(lChkDateStamp);
                                 PdfPCell lCellDateStamp = new PdfPCell(lPhraseDateStamp);
-                                lCellDateStamp.BackgroundColor = Color.LIGHT_GRAY;
+                                lCellDateStamp.BackgroundColor = BaseColor.LightGray;
                                 lCellDateStamp.Border = 0;
                                 lCellDateStamp.HorizontalAlignment = PdfPCell.ALIGN_CENTER;
                                 lCellDateStamp.Colspan = Column + 3;
@@ -171,7 +170,7 @@ namespace LMView.Class
                             strDateStamp = dtRowDateTime.ToString(ReportConstants.TIME_STAMP_FORMAT);
 
                             // Every fifth row is shaded (recNo 4, 9, 14 ...).
-                            Color lColor = ((recNo + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+                            BaseColor lColor = ((recNo + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
 
                             // This scans all quality rows for each data row and matches on equal
                             // parsed ticks. Only the first match is used, and its columns 1 and 2

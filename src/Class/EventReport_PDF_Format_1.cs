@@ -1,7 +1,6 @@
 using System;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
-using GtekUtility;
 
 namespace LMView.Class
 {
@@ -79,7 +78,7 @@ namespace LMView.Class
                 {
                     for (int r = 0; r < Row; r++)
                     {
-                        Color lColor = null;
+                        BaseColor lColor = null;
                         for (int c = 0; c < Column; c++)
                         {
                             string str = EventDataTable.Rows[r][c].ToString();

@@ -1,5 +1,4 @@
 using LMView.Class;
-using LMView.Reports;
 using System;
 using System.Collections.Generic;
 using System.IO;

@@ -500,5 +500,10 @@ namespace LMView.Class
 
             document.Add(holdTimeChapter);
         }
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -3,7 +3,6 @@ using iTextSharp.text;
 using System.IO;
 using iTextSharp.text.pdf;
 using System.Globalization;
-using AuditTrailActivity;
 
 namespace LMView.Class
 {
@@ -178,7 +177,7 @@ namespace LMView.Class
                 // changes, grouping channels under their logger.
                 if (device != deviceSerialNo)
                 {
-                    ReportFormat.createCell(alarmValueTable1, device, true, ReportConstants.TABLE_HEADER_FONT, Color.LIGHT_GRAY, 0, 1, 5, -1f, 3f, 9);
+                    ReportFormat.createCell(alarmValueTable1, device, true, ReportConstants.TABLE_HEADER_FONT, BaseColor.LightGray, 0, 1, 5, -1f, 3f, 9);
                     deviceSerialNo = device;
                 }
 

@@ -235,5 +235,10 @@ namespace LMView.Class
             {
             }
         }
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

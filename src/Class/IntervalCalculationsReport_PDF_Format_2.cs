@@ -107,7 +107,7 @@ namespace LMView.Class
                     if (txtDevice != previousDevice)
                     {
                         // The heading cell spans 8 columns to cover the whole row.
-                        this.ReportFormat.createCell(statisticsTable, txtDevice, true, ReportConstants.DATA_TABLE_HEADER_FONT, Color.LIGHT_GRAY, 0, 1, 5, ReportConstants.REPORT_TABLE_LEADING, 3f, 8);
+                        this.ReportFormat.createCell(statisticsTable, txtDevice, true, ReportConstants.DATA_TABLE_HEADER_FONT, BaseColor.LightGray, 0, 1, 5, ReportConstants.REPORT_TABLE_LEADING, 3f, 8);
                         previousDevice = txtDevice;
                     }
 
@@ -155,6 +155,11 @@ namespace LMView.Class
             catch (Exception)
             {
             }
+        }
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
         }
     }
 }

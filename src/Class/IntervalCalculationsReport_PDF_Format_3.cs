@@ -106,7 +106,7 @@ namespace LMView.Class
                     // span assumes the table has six columns.
                     if (DeviceName != lbl)
                     {
-                        ReportFormat.createCell(table, DeviceName, true, ReportConstants.DATA_TABLE_TEXT_FONT, iTextSharp.text.Color.LIGHT_GRAY, 0, 1, Element.ALIGN_MIDDLE, ReportConstants.REPORT_TABLE_LEADING, 3f, 6);
+                        ReportFormat.createCell(table, DeviceName, true, ReportConstants.DATA_TABLE_TEXT_FONT, iTextSharp.text.BaseColor.LightGray, 0, 1, Element.ALIGN_MIDDLE, ReportConstants.REPORT_TABLE_LEADING, 3f, 6);
                         lbl = DeviceName;
                     }
 
@@ -311,5 +311,10 @@ namespace LMView.Class
         }
 
         #endregion
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
+        }
     }
 }

@@ -175,7 +175,7 @@ namespace LMView.Class
                         str = dt.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
                         Chunk chunk = new Chunk(str, ReportConstants.DATA_TABLE_HEADER_FONT);
                         PdfPCell cell = new PdfPCell(new Phrase(chunk));
-                        cell.BackgroundColor = Color.LIGHT_GRAY;
+                        cell.BackgroundColor = BaseColor.LightGray;
                         cell.Border = 0;
                         cell.HorizontalAlignment = Element.ALIGN_CENTER;
                         cell.Colspan = noOfColumns;
@@ -184,7 +184,7 @@ namespace LMView.Class
                     }
                     str = dt.ToString(ReportConstants.TIME_STAMP_FORMAT);
                     ReportFormat.createCell(table, str, false, ReportConstants.DATA_TABLE_TEXT_FONT,
-                                            Color.LIGHT_GRAY, 0,
+                                            BaseColor.LightGray, 0,
                                             1, 5,
                                             ReportConstants.REPORT_TABLE_LEADING);
                     foreach (ChannelStatistics cs in selectedChannelsF0Statistics)
@@ -192,7 +192,7 @@ namespace LMView.Class
                         str = string.Format(ReportInputs.GetPrecision, cs.getF0Values()[row]);
                         // Shades every fifth data row (row indices 4, 9, 14, …) to make long
                         // tables easier to scan. The other rows get no background.
-                        Color bgColor = (row + 1) % 5 == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+                        BaseColor bgColor = (row + 1) % 5 == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
                         ReportFormat.createCell(table, str, false, ReportConstants.DATA_TABLE_TEXT_FONT, bgColor,
                                             0, 1, 5,
                                             ReportConstants.REPORT_TABLE_LEADING);
@@ -305,7 +305,7 @@ namespace LMView.Class
             try
             {
                 // Trick to get graph in pdf with out removing the title
-                img = Image.GetInstance(graph.GetImage(), Color.WHITE);
+                img = Image.GetInstance(ReportConstants.ToPng(graph.GetImage()));
             }
             catch (System.Exception)
             { }
@@ -398,6 +398,11 @@ namespace LMView.Class
                 section4.Add(para10);
                 document.Add(chapter);
             }
+        }
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
         }
     }
 }

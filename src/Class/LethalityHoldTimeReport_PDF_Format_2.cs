@@ -224,7 +224,7 @@ namespace LMView.Class
 
                             Chunk chkTimeStamp = new Chunk(strTimeStamp, ReportConstants.DATA_TABLE_HEADER_FONT);
                             PdfPCell cellTS = new PdfPCell(new Phrase(chkTimeStamp));
-                            cellTS.BackgroundColor = Color.LIGHT_GRAY;
+                            cellTS.BackgroundColor = BaseColor.LightGray;
                             cellTS.Border = 0;
                             cellTS.HorizontalAlignment = Element.ALIGN_CENTER;
                             cellTS.Colspan = iColumns + 1;
@@ -234,7 +234,7 @@ namespace LMView.Class
                         }
                         
                         strTimeStamp = dtEachRow.ToString(ReportConstants.TIME_STAMP_FORMAT);
-                        ReportFormat.createCell(table, strTimeStamp, false, ReportConstants.DATA_TABLE_TEXT_FONT, Color.LIGHT_GRAY, 0, 1, ReportConstants.TABLE_ALLLMT_BW, ReportConstants.REPORT_TABLE_LEADING );
+                        ReportFormat.createCell(table, strTimeStamp, false, ReportConstants.DATA_TABLE_TEXT_FONT, BaseColor.LightGray, 0, 1, ReportConstants.TABLE_ALLLMT_BW, ReportConstants.REPORT_TABLE_LEADING );
                         
 
                         for (int p = k, n = i; p < iColumns + k; p++)
@@ -243,7 +243,7 @@ namespace LMView.Class
                             // here. The resulting exception is caught by the method's outer catch.
                             string strCellDataValue = String.Format(ReportInputs.GetPrecision, selectedChannelsF0Statistics[p - 1].getF0Values()[n]);
                             // Every fifth row is shaded to help reading.
-                            Color strCellColor = ((n + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+                            BaseColor strCellColor = ((n + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
                             ReportFormat.createCell(table, strCellDataValue, false, ReportConstants.DATA_TABLE_TEXT_FONT, strCellColor, 0, 1, ReportConstants.TABLE_ALLLMT_BW, ReportConstants.REPORT_TABLE_LEADING );
                         }
                     }
@@ -354,7 +354,7 @@ namespace LMView.Class
 
             try
             {
-                image = Image.GetInstance(zgc.GetImage(), Color.WHITE);
+                image = Image.GetInstance(ReportConstants.ToPng(zgc.GetImage()));
             }
             catch (Exception ex) { }
 

@@ -66,16 +66,16 @@ namespace LMView.Class
 
                 // The trailing 3 is passed in every cell of this table so the rows share the same
                 // padding.
-                ReportFormat.createCell(mtable, "Parameter", true, ReportConstants.DATA_TABLE_HEADER_FONT, Color.GRAY, 0, 1, ReportConstants.TABLE_ALLLMT_BW, ReportConstants.REPORT_TABLE_LEADING, 3);
-                ReportFormat.createCell(mtable, "Value", true, ReportConstants.DATA_TABLE_HEADER_FONT, Color.GRAY, 0, 1, ReportConstants.TABLE_ALLLMT_BW, ReportConstants.REPORT_TABLE_LEADING, 3);
-                ReportFormat.createCell(mtable, "Unit", true, ReportConstants.DATA_TABLE_HEADER_FONT, Color.GRAY, 0, 1, ReportConstants.TABLE_ALLLMT_BW, ReportConstants.REPORT_TABLE_LEADING, 3);
+                ReportFormat.createCell(mtable, "Parameter", true, ReportConstants.DATA_TABLE_HEADER_FONT, BaseColor.Gray, 0, 1, ReportConstants.TABLE_ALLLMT_BW, ReportConstants.REPORT_TABLE_LEADING, 3);
+                ReportFormat.createCell(mtable, "Value", true, ReportConstants.DATA_TABLE_HEADER_FONT, BaseColor.Gray, 0, 1, ReportConstants.TABLE_ALLLMT_BW, ReportConstants.REPORT_TABLE_LEADING, 3);
+                ReportFormat.createCell(mtable, "Unit", true, ReportConstants.DATA_TABLE_HEADER_FONT, BaseColor.Gray, 0, 1, ReportConstants.TABLE_ALLLMT_BW, ReportConstants.REPORT_TABLE_LEADING, 3);
                 ReportFormat.createCell(mtable, "Activation Energy", false, ReportConstants.TABLE_TEXT_FONT, null, 0, 1, ReportConstants.TABLE_ALLLMT_BW, ReportConstants.REPORT_TABLE_LEADING, 3);
                 ReportFormat.createCell(mtable, ReportInputs.ActivityEnergy.ToString(), false, ReportConstants.TABLE_TEXT_FONT, null, 0, 1, ReportConstants.TABLE_ALLLMT_BW, ReportConstants.REPORT_TABLE_LEADING, 3);
                 // The unit printed here is K Cal/mol, while calculateMKT uses R in kJ/(mol·K).
                 ReportFormat.createCell(mtable, "K Cal/mol", false, ReportConstants.TABLE_TEXT_FONT, null, 0, 1, ReportConstants.TABLE_ALLLMT_BW, ReportConstants.REPORT_TABLE_LEADING, 3);
-                ReportFormat.createCell(mtable, "Channel No", true, ReportConstants.TABLE_HEADER_FONT, Color.LIGHT_GRAY, 0, 1, ReportConstants.TABLE_ALLLMT_BW, -1, 3);
-                ReportFormat.createCell(mtable, "Value", true, ReportConstants.TABLE_HEADER_FONT, Color.LIGHT_GRAY, 0, 1, ReportConstants.TABLE_ALLLMT_BW, -1, 3);
-                ReportFormat.createCell(mtable, "Unit", true, ReportConstants.TABLE_HEADER_FONT, Color.LIGHT_GRAY, 0, 1, ReportConstants.TABLE_ALLLMT_BW, -1, 3);
+                ReportFormat.createCell(mtable, "Channel No", true, ReportConstants.TABLE_HEADER_FONT, BaseColor.LightGray, 0, 1, ReportConstants.TABLE_ALLLMT_BW, -1, 3);
+                ReportFormat.createCell(mtable, "Value", true, ReportConstants.TABLE_HEADER_FONT, BaseColor.LightGray, 0, 1, ReportConstants.TABLE_ALLLMT_BW, -1, 3);
+                ReportFormat.createCell(mtable, "Unit", true, ReportConstants.TABLE_HEADER_FONT, BaseColor.LightGray, 0, 1, ReportConstants.TABLE_ALLLMT_BW, -1, 3);
                 // Column cnl of MKTDataTable is paired with column cnl of ChannelDataTable for the
                 // name and unit, so both tables must list channels in the same order.
                 for (int cnl = 0; cnl < MKTDataTable.Columns.Count; cnl++)

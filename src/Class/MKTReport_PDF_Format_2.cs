@@ -76,13 +76,13 @@ namespace LMView.Class
                 // Grey header row. It is not marked as a header row here, so it does not repeat
                 // when the table spans pages.
                 ReportFormat.createCell(tableBatchDetails, "Parameter", true,
-                    ReportConstants.DATA_TABLE_HEADER_FONT, Color.GRAY, 0, 1, 5, ReportConstants.REPORT_TABLE_LEADING, 3f);
+                    ReportConstants.DATA_TABLE_HEADER_FONT, BaseColor.Gray, 0, 1, 5, ReportConstants.REPORT_TABLE_LEADING, 3f);
 
                 ReportFormat.createCell(tableBatchDetails, "Value", true,
-                     ReportConstants.DATA_TABLE_HEADER_FONT, Color.GRAY, 0, 1, 5, ReportConstants.REPORT_TABLE_LEADING, 3f);
+                     ReportConstants.DATA_TABLE_HEADER_FONT, BaseColor.Gray, 0, 1, 5, ReportConstants.REPORT_TABLE_LEADING, 3f);
 
                 ReportFormat.createCell(tableBatchDetails, "Unit", true,
-                    ReportConstants.DATA_TABLE_HEADER_FONT, Color.GRAY, 0, 1, 5, ReportConstants.REPORT_TABLE_LEADING, 3f);
+                    ReportConstants.DATA_TABLE_HEADER_FONT, BaseColor.Gray, 0, 1, 5, ReportConstants.REPORT_TABLE_LEADING, 3f);
 
                 ReportFormat.createCell(tableBatchDetails, "Activation Energy", false,
                     ReportConstants.TABLE_TEXT_FONT, null, 0, 1, 5, ReportConstants.REPORT_TABLE_LEADING, 3f);
@@ -108,11 +108,11 @@ namespace LMView.Class
                     double dMKTInKelvinFormat = dMKTInDegreeCelsius + 273.14d;
 
                     ReportFormat.createCell(tableBatchDetails, sSensorTag, true,
-                    ReportConstants.TABLE_HEADER_FONT, Color.LIGHT_GRAY, 0, 1, 5, -1f, 3f);
+                    ReportConstants.TABLE_HEADER_FONT, BaseColor.LightGray, 0, 1, 5, -1f, 3f);
                     ReportFormat.createCell(tableBatchDetails, "", true,
-                    ReportConstants.TABLE_HEADER_FONT, Color.LIGHT_GRAY, 0, 1, 5, -1f, 3f);
+                    ReportConstants.TABLE_HEADER_FONT, BaseColor.LightGray, 0, 1, 5, -1f, 3f);
                     ReportFormat.createCell(tableBatchDetails, sSensorName, true,
-                    ReportConstants.TABLE_HEADER_FONT, Color.LIGHT_GRAY, 0, 1, 5, -1f, 3f);
+                    ReportConstants.TABLE_HEADER_FONT, BaseColor.LightGray, 0, 1, 5, -1f, 3f);
 
                     ReportFormat.createCell(tableBatchDetails, "MKT", false,
                     ReportConstants.TABLE_TEXT_FONT, null, 0, 1, 5, -1f, 3f);

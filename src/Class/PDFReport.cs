@@ -1,5 +1,4 @@
 using LMView.Class;
-using LMView.Reports;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using System;
@@ -519,9 +518,9 @@ namespace LMView.Class
                 indexTable.AddCell(cell);
 
                 //Table SubHeader
-                objReportFormat.createCell(indexTable, "Sr.No.", true, ReportConstants.INDEX_TABLE_HEADER_FONT, Color.LIGHT_GRAY, 1, 1, 1, 10);
-                objReportFormat.createCell(indexTable, "Contents", true, ReportConstants.INDEX_TABLE_HEADER_FONT, Color.LIGHT_GRAY, 1, 1, 1, 10);
-                objReportFormat.createCell(indexTable, "Page No.", true, ReportConstants.INDEX_TABLE_HEADER_FONT, Color.LIGHT_GRAY, 1, 1, 1, 10);
+                objReportFormat.createCell(indexTable, "Sr.No.", true, ReportConstants.INDEX_TABLE_HEADER_FONT, BaseColor.LightGray, 1, 1, 1, 10);
+                objReportFormat.createCell(indexTable, "Contents", true, ReportConstants.INDEX_TABLE_HEADER_FONT, BaseColor.LightGray, 1, 1, 1, 10);
+                objReportFormat.createCell(indexTable, "Page No.", true, ReportConstants.INDEX_TABLE_HEADER_FONT, BaseColor.LightGray, 1, 1, 1, 10);
 
                 //Tables
                 int iIndex = 1;

@@ -101,7 +101,7 @@ namespace LMView.Class
                         strStampingDate = batchRecordDate.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
                         Chunk chunkDate = new Chunk(strStampingDate, ReportConstants.DATA_TABLE_HEADER_FONT);
                         PdfPCell cellDate = new PdfPCell(new Phrase(chunkDate));
-                        cellDate.BackgroundColor = Color.LIGHT_GRAY;
+                        cellDate.BackgroundColor = BaseColor.LightGray;
                         cellDate.Border = PdfPCell.NO_BORDER;
                         cellDate.HorizontalAlignment = Element.ALIGN_CENTER;
                         cellDate.SetLeading(12, 0); //line separator
@@ -115,14 +115,14 @@ namespace LMView.Class
                     //cell for showing timestamp
                     strStampingDate = batchRecordDate.ToString(ReportConstants.TIME_STAMP_FORMAT);
                     this.ReportFormat.createCell(tab, strStampingDate, false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT,
-                        Color.LIGHT_GRAY, PdfPCell.NO_BORDER, 1, 5, ReportConstants.REPORT_TABLE_LEADING);
+                        BaseColor.LightGray, PdfPCell.NO_BORDER, 1, 5, ReportConstants.REPORT_TABLE_LEADING);
 
                     //compute the statistical values
                     batchStatsData.compute(iBatchDataRow);
 
                     // Every fifth record (1-based rows 5, 10, 15, …) gets the block background.
                     // The other rows stay unshaded with null.
-                    Color cellBackground = ((iBatchDataRow + 1) % 5 == 0) ?
+                    BaseColor cellBackground = ((iBatchDataRow + 1) % 5 == 0) ?
                         ReportConstants.BLOCK_CELL_BACKGROUND : null;
 
                     string strData = null;
@@ -377,7 +377,7 @@ namespace LMView.Class
                         Chunk chunkDate = new Chunk(strStampingDate, ReportConstants.DATA_TABLE_HEADER_FONT);
                         Phrase dayPhrase = new Phrase(chunkDate);
                         PdfPCell cellDate = new PdfPCell(dayPhrase);
-                        cellDate.BackgroundColor = Color.LIGHT_GRAY;
+                        cellDate.BackgroundColor = BaseColor.LightGray;
                         cellDate.Border = PdfPCell.NO_BORDER;
                         cellDate.HorizontalAlignment = Element.ALIGN_CENTER;
                         cellDate.Colspan = tabColumnCount;
@@ -395,13 +395,13 @@ namespace LMView.Class
                     //cell for showing timestamp
                     strStampingDate = batchRecordDate.ToString(ReportConstants.TIME_STAMP_FORMAT);
                     this.ReportFormat.createCell(tab, strStampingDate, false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT,
-                         Color.LIGHT_GRAY, PdfPCell.NO_BORDER, 1, 5, ReportConstants.REPORT_TABLE_LEADING);
+                         BaseColor.LightGray, PdfPCell.NO_BORDER, 1, 5, ReportConstants.REPORT_TABLE_LEADING);
 
                     //compute the statistical values
                     batchStatsData.compute(iBatchDataRow);
 
                     // Records 5, 10, 15 and so on are shaded to group the rows in blocks of five.
-                    Color cellBackground = ((iBatchDataRow + 1) % 5 == 0) ?
+                    BaseColor cellBackground = ((iBatchDataRow + 1) % 5 == 0) ?
                         ReportConstants.BLOCK_CELL_BACKGROUND : null;
 
                     string strData = null;
@@ -762,7 +762,7 @@ namespace LMView.Class
                         Chunk chunkDate = new Chunk(strStampingDate, ReportConstants.DATA_TABLE_HEADER_FONT);
                         Phrase dayPhrase = new Phrase(chunkDate);
                         PdfPCell cellDate = new PdfPCell(dayPhrase);
-                        cellDate.BackgroundColor = Color.LIGHT_GRAY;
+                        cellDate.BackgroundColor = BaseColor.LightGray;
                         cellDate.Border = PdfPCell.NO_BORDER;
                         cellDate.HorizontalAlignment = Element.ALIGN_CENTER;
                         cellDate.Colspan = tabColumnCount;
@@ -776,7 +776,7 @@ namespace LMView.Class
                     //cell for showing timestamp
                     strStampingDate = batchRecordDate.ToString(ReportConstants.TIME_STAMP_FORMAT);
                     // Every fifth record (5, 10, 15, …) is shaded, including its timestamp cell.
-                    Color cellBackground = ((iBatchDataRow + 1) % 5 == 0) ?
+                    BaseColor cellBackground = ((iBatchDataRow + 1) % 5 == 0) ?
                         ReportConstants.BLOCK_CELL_BACKGROUND : null;
 
                     this.ReportFormat.createCell(tab, strStampingDate, false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT,

@@ -3,7 +3,6 @@ namespace LMView.Class
     using System;
     using iTextSharp.text;
     using iTextSharp.text.pdf;
-    using GtekUtility;
     using System.Globalization;
 
     /// <summary>
@@ -72,7 +71,7 @@ namespace LMView.Class
 
                 Rectangle pageSize = document.PageSize;
 
-                objContentByte.SetRGBColorFill( 0, 0, 0 );
+                objContentByte.SetRgbColorFill( 0, 0, 0 );
                 objContentByte.BeginText();
                 objContentByte.SetFontAndSize( objBaseFont, 8 );
                 objContentByte.SetTextMatrix( pageSize.GetLeft( pageSize.Width / 2 - 25 ), pageSize.GetBottom( 15 ) );
@@ -91,7 +90,7 @@ namespace LMView.Class
                 Rectangle pageSize = document.PageSize;
 
                 // Grey fill for the secure-version footer text.
-                objContentByte.SetRGBColorFill( 100, 100, 100 );
+                objContentByte.SetRgbColorFill( 100, 100, 100 );
 
                 objContentByte.BeginText();
                 objContentByte.SetFontAndSize( objBaseFont, 8 );
@@ -144,7 +143,7 @@ namespace LMView.Class
         private void FooterOnLastPage( PdfWriter writer, Document document )
         {
             Rectangle pageSize = document.PageSize;
-            objContentByte.SetRGBColorFill( 0, 0, 0 );
+            objContentByte.SetRgbColorFill( 0, 0, 0 );
             // Resizes the shared page-count template to the page width and a height of 150 points.
             objTemplate.Width = pageSize.Width;
             objTemplate.Height = 150;

@@ -133,7 +133,7 @@ namespace LMView.Class
                     timeStamp = DateTime.ParseExact(BatchDataTable.Rows[row][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture);
 
                     string stringValue = null;
-                    Color color;
+                    BaseColor color;
                     // A date banner row is added whenever the weekday changes. Two different days
                     // that fall on the same weekday in consecutive rows, such as exactly a week
                     // apart, get no new banner.
@@ -143,7 +143,7 @@ namespace LMView.Class
                         Chunk chunk = new Chunk(stringValue, ReportConstants.DATA_TABLE_HEADER_FONT);
                         Phrase ph = new Phrase(chunk);
                         PdfPCell newCell = new PdfPCell(ph);
-                        newCell.BackgroundColor = Color.LIGHT_GRAY;
+                        newCell.BackgroundColor = BaseColor.LightGray;
                         newCell.Border = 0;//PdfPCell.NO_BORDER; // = 0
                         newCell.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
                         newCell.Colspan = columns + 1;//In case you need to set colspan

@@ -79,7 +79,7 @@ namespace LMView.Class
                         Chunk chunk = new Chunk(stringValue, ReportConstants.DATA_TABLE_HEADER_FONT);
                         Phrase ph = new Phrase(chunk);
                         PdfPCell newCell = new PdfPCell(ph);
-                        newCell.BackgroundColor = Color.LIGHT_GRAY;
+                        newCell.BackgroundColor = BaseColor.LightGray;
                         newCell.Border = 0;
                         newCell.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
                         newCell.Colspan = columns;//In case you need to set colspan
@@ -88,12 +88,12 @@ namespace LMView.Class
                     }
 
                     stringValue = timeStamp.ToString(ReportConstants.TIME_STAMP_FORMAT);
-                    ReportFormat.createCell(datatable, stringValue, false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT, Color.LIGHT_GRAY, 0, 1, 5, ReportConstants.REPORT_TABLE_LEADING);
+                    ReportFormat.createCell(datatable, stringValue, false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT, BaseColor.LightGray, 0, 1, 5, ReportConstants.REPORT_TABLE_LEADING);
 
                     // compute must run before the getters, which return values for that record.
                     batchRecordStatistics.compute(row);
 
-                    Color color = ((row + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+                    BaseColor color = ((row + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
                     string stringVal = null;
 
                     double minVal = batchRecordStatistics.getMinVal();

@@ -140,7 +140,7 @@ namespace LMView.Class
                         Chunk dateChunk = new Chunk(strData, ReportConstants.DATA_TABLE_HEADER_FONT);
                         Phrase dayPhrase = new Phrase(dateChunk);
                         PdfPCell dayCell = new PdfPCell(dayPhrase);
-                        dayCell.BackgroundColor = Color.LIGHT_GRAY;
+                        dayCell.BackgroundColor = BaseColor.LightGray;
                         dayCell.Border = Rectangle.NO_BORDER;
                         dayCell.HorizontalAlignment = Element.ALIGN_CENTER;
                         dayCell.Colspan = intNumberColumns + 2;
@@ -153,7 +153,7 @@ namespace LMView.Class
                     strData = dtNextDay.ToString(ReportConstants.TIME_STAMP_FORMAT);
                     // Every fifth record (recNo 4, 9, 14, …) gets the block background so rows can
                     // be counted by eye.
-                    Color BACKGROUND_COLOR = ((recNo + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+                    BaseColor BACKGROUND_COLOR = ((recNo + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
 
                     if (QualityBatchDataTable != null)
                     {
@@ -239,6 +239,11 @@ namespace LMView.Class
             catch (Exception)
             {
             }
+        }
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
         }
     }
 }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using ManometerModel;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 
@@ -332,6 +331,11 @@ namespace LMView.Class
                 Logger.Log("PDFReport @ computeStdDev Exception : " + ex.ToString());
             }
             return stdDev;
+        }
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
         }
     }
 }

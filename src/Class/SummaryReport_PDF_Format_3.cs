@@ -2,7 +2,6 @@ using System;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using iTextSharp.text.xml;
-using LMView.Common;
 using System.Windows.Forms;
 using System.Globalization;
 
@@ -233,7 +232,7 @@ namespace LMView.Class
                             Chunk chunk = new Chunk(strCurrentTime, ReportConstants.DATA_TABLE_HEADER_FONT);
                             Phrase phrase = new Phrase(chunk);
                             PdfPCell cell = new PdfPCell(phrase);
-                            cell.BackgroundColor = Color.LIGHT_GRAY;
+                            cell.BackgroundColor = BaseColor.LightGray;
                             cell.Border = ReportConstants.NO_BORDER;
                             cell.HorizontalAlignment = Element.ALIGN_CENTER;
                             cell.Colspan = nChannelColumns + 1;
@@ -251,7 +250,7 @@ namespace LMView.Class
 
                         strCurrentTime = dtStartTime.ToString(ReportConstants.TIME_STAMP_FORMAT);
                         // Every fifth row is shaded to make the rows easier to scan.
-                        Color cellBGColor = ((nRecNo + 1) % 5) == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+                        BaseColor cellBGColor = ((nRecNo + 1) % 5) == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
 
                         this.ReportFormat.createCell(table, strCurrentTime, false,
                             ReportConstants.DATA_TABLE_TIME_STAMP_FONT, cellBGColor,

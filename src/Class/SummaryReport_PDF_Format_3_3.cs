@@ -4,7 +4,6 @@ using System.Linq;
 using iTextSharp.text;
 using iTextSharp.text.pdf;
 using iTextSharp.text.xml;
-using LMView.Common;
 using System.Windows.Forms;
 using System.Data;
 using System.Globalization;
@@ -229,7 +228,7 @@ namespace LMView.Class
                             Chunk chunk = new Chunk(strCurrentTime, ReportConstants.DATA_TABLE_HEADER_FONT);
                             Phrase phrase = new Phrase(chunk);
                             PdfPCell cell = new PdfPCell(phrase);
-                            cell.BackgroundColor = Color.LIGHT_GRAY;
+                            cell.BackgroundColor = BaseColor.LightGray;
                             cell.Border = ReportConstants.NO_BORDER;
                             cell.HorizontalAlignment = Element.ALIGN_CENTER;
                             // The heading spans all channel columns plus the three fixed columns.
@@ -248,7 +247,7 @@ namespace LMView.Class
 
                         strCurrentTime = dtStartTime.ToString(ReportConstants.TIME_STAMP_FORMAT);
                         // Every fifth row is shaded.
-                        Color cellBGColor = ((nRecNo + 1) % 5) == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
+                        BaseColor cellBGColor = ((nRecNo + 1) % 5) == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
 
                         // Matches on the full timestamp, to the tick. This re-scans and re-parses
                         // every quality row for each data row, so the cost grows with the product

@@ -355,5 +355,10 @@ namespace LMView.Class
             {
             }
         }   
+
+        internal override string Generate()
+        {
+            throw new NotSupportedException();
+        }
     } 
 }

@@ -1,0 +1,115 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.IO;
+using System.Windows.Forms;
+using System.Xml;
+
+namespace LMView
+{
+    // The dialogs below belong to later work (batch set-up, tools, reports, calibration, factory
+    // menu). Until each is written they stand with the members their callers use, and say so when
+    // opened.
+
+    public class PendingDialog : Form
+    {
+        public PendingDialog(string title)
+        {
+            Text = title;
+            Load += (s, e) =>
+            {
+                MyMessageBox.ShowBox(title + " is not available in this version.", title, MyMessageBox.MyMessageButtons.OK, MyMessageBox.MyMessageIcon.Information);
+                Close();
+            };
+        }
+    }
+
+    public class DataFormats : PendingDialog { public DataFormats(LMView lmView) : base("Data Formats") { } }
+    public class FilterTableData : PendingDialog { public FilterTableData(LMView lmView, LittleMasterFileData fileData, LittleMasterDataTable dataTable) : base("Filter Table Data") { } }
+    public class MKTCalculation : PendingDialog { public MKTCalculation(LMView lmView) : base("Mean Kinetic Temperature") { } }
+    public class UnitConverter : PendingDialog { public UnitConverter() : base("Unit Conversion") { } }
+    public class LMAboutBox : PendingDialog { public LMAboutBox() : base("About LittleMaster") { } }
+    public class RampTest : PendingDialog { public RampTest() : base("Ramp Test") { } }
+    public class LMJobCard_New : PendingDialog { public LMJobCard_New(LMView lmView) : base("Job Card") { } }
+    public class CalibrationPassword : PendingDialog { public CalibrationPassword(LittleMasterDevice device) : base("Calibrate LM") { } }
+    public class UpdatePassword : PendingDialog { public UpdatePassword() : base("Update Admin Password") { } }
+    public class SetupAlarmOnLM : PendingDialog { public SetupAlarmOnLM(LMView lmView, bool multipleDevices, bool minMaxButton) : base("Setup Batch") { } }
+    public class ConfigurationBatchOnLM : PendingDialog { public ConfigurationBatchOnLM(LittleMasterMain main, LittleMasterDevice device) : base("Configure Batch") { } }
+
+    public class GenerateReport : PendingDialog
+    {
+        internal GenerateReport(LittleMasterDataTable dataTable, AlarmDataTable alarmDataTable, DataTable batchAlarms, ChannelDataTable channelDataTable,
+            MKTDataTable mktDataTable, DataTable tags, TagDataTable tagDataTable, LittleMasterFileData fileData, Constants.ReportFormat reportFormat,
+            Constants.enumDataUnit tempUnit, Constants.enumDataUnit rhUnit, DateTime from, DateTime to) : base("PDF Report") { }
+    }
+
+    public class InputBoxResult
+    {
+        public DialogResult ReturnCode { get; set; }
+        public string Text { get; set; }
+    }
+
+    public static class InputBox
+    {
+        public static InputBoxResult Show(string prompt, string title, string defaultText)
+        {
+            new PendingDialog(title).ShowDialog();
+            return new InputBoxResult { ReturnCode = DialogResult.Cancel, Text = defaultText };
+        }
+    }
+
+    public class progressBar : Form
+    {
+        public class Progress : ProgressBar { public int Position { get { return Value; } set { Value = value; } } }
+        public Label progressLabel = new Label();
+        public Progress downloadProgressBar = new Progress();
+        public progressBar(string title) { Text = title; }
+    }
+
+    public class clsSetUpBatchOnLM
+    {
+        public string operatorNameField, batchNameField, operatorNameField_, batchNameField_;
+        public DateTime startDateField, stopDateField, currentDateField, startDateField_, stopDateField_, currentDateField_;
+        public char tempUnit, tempUnit_, SupportedSensors_;
+        public bool bDisplayPermenantOn, bBatchType;
+        public long intervalField_;
+        public int numberOfReadingsField_, timeZoneSelection, timeZoneSelection_;
+        public clsSetUpBatchOnLM(LittleMasterMain main) { }
+        public void configureBatch() { throw new NotImplementedException(); }
+    }
+
+    public class ReadXMLFile
+    {
+        public ReadXMLFile(XmlReader reader) { }
+        public string ReadNodeValue(string parent, string node) { throw new NotImplementedException(); }
+        public System.Collections.ArrayList ReadNodeValues(string parent, string node) { throw new NotImplementedException(); }
+    }
+
+    public static class JobCardConstants
+    {
+        public static int CALIBRATION_DATA_COUNT;
+        public static double[] STANDAR_HUMIDITY_Y;
+    }
+
+    public class MEIPanel : Panel
+    {
+        public MEIPanel(SplitContainer sc, LittleMasterDevice device, bool offline) { }
+    }
+
+    public class CurrentDataPanel
+    {
+        public bool setSave { get; set; }
+        public StreamWriter CSVFile { get; set; }
+        public CurrentDataPanel(LittleMasterDevice device, BatchConfiguration configuration) { }
+        public SplitContainer getCurrentDataPanel(SplitContainer sc) { return sc; }
+        public void setCurrentValues(double[] values) { }
+        public void setUnit() { }
+    }
+
+    public class DigitalDataPanel
+    {
+        public DigitalDataPanel(LittleMasterDevice device) { }
+        public SplitContainer getCurrentDataPanel(SplitContainer sc) { return sc; }
+        public void setCurrentValues(double[] values) { }
+    }
+}
