@@ -1,0 +1,87 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+
+namespace LMView.Tests
+{
+    /// <summary>Drives the program's windows as a user would: opens the main window, answers dialogs.</summary>
+    static class Ui
+    {
+        /// <summary>The text of every MyMessageBox that opened while the action ran; each is answered OK.</summary>
+        public static List<string> Boxes(Action action, Action<Form> answer = null)
+        {
+            List<string> texts = new List<string>();
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                {
+                    if (form is MyMessageBox box && box.Modal)
+                    {
+                        texts.Add(box.Message);
+                        box.DialogResult = DialogResult.OK;
+                    }
+                    else if (answer != null && form.Modal)
+                        answer(form);
+                }
+            };
+            timer.Start();
+            try { action(); }
+            finally { timer.Stop(); }
+            return texts;
+        }
+
+        /// <summary>The main window, started as Program.Main starts it, with no logger attached.</summary>
+        public static global::LMView.LMView Start()
+        {
+            global::LMView.LMView view = new global::LMView.LMView();
+            Boxes(() => { view.Show(); Application.DoEvents(); });
+            return view;
+        }
+
+        /// <summary>Opens a batch file as the Open menu does and waits until the grids show it.</summary>
+        public static void Open(global::LMView.LMView view, string path)
+        {
+            object before = Get<object>(view, "dataGrid");
+            view.openDownloadedBatch(path);
+            Pump(() => Get<object>(view, "dataGrid") != before);
+        }
+
+        public static void Pump(Func<bool> done, int seconds = 20)
+        {
+            DateTime end = DateTime.Now.AddSeconds(seconds);
+            while (!done() && DateTime.Now < end)
+            {
+                Application.DoEvents();
+                System.Threading.Thread.Sleep(10);
+            }
+        }
+
+        public static T Get<T>(object target, string field)
+        {
+            return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
+        }
+
+        public static void Call(object target, string method, params object[] args)
+        {
+            target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
+        }
+
+        public static void Click(object toolStripItem)
+        {
+            ((ToolStripItem)toolStripItem).PerformClick();
+        }
+
+        public static IEnumerable<Control> All(Control root)
+        {
+            foreach (Control c in root.Controls)
+            {
+                yield return c;
+                foreach (Control d in All(c))
+                    yield return d;
+            }
+        }
+    }
+}
