@@ -1532,8 +1532,8 @@ namespace LMView
                 {
                     for (int columnList = 1; columnList < littleMasterDataTable.getColmunList().Count; columnList++)
                     {
-                        littleMasterDataTable.Columns[columnIndex++].Caption = (myLMDevice.SerialNumber + "\n" + myLMDevice.BatchConfiguration.getOperatorName() + "\n" + littleMasterDataTable.getColumnName(littleMasterDataTable.getColmunList()[columnList]));
-                        dtTagDataTable.Columns[columnIndex++].Caption = (myLMDevice.SerialNumber + "\n" + myLMDevice.BatchConfiguration.getOperatorName() + "\n" + littleMasterDataTable.getColumnName(littleMasterDataTable.getColmunList()[columnList]));
+                        littleMasterDataTable.Columns[columnIndex].Caption = (myLMDevice.SerialNumber + "\n" + myLMDevice.BatchConfiguration.getOperatorName() + "\n" + littleMasterDataTable.getColumnName(littleMasterDataTable.getColmunList()[columnList]));
+                        dtTagDataTable.Columns[++columnIndex].Caption = (myLMDevice.SerialNumber + "\n" + myLMDevice.BatchConfiguration.getOperatorName() + "\n" + littleMasterDataTable.getColumnName(littleMasterDataTable.getColmunList()[columnList]));
                     }
                     dtMKTDataTable.Columns[columnIndexMKT++].Caption = myLMDevice.SerialNumber + "\n" + myLMDevice.BatchConfiguration.getOperatorName() + "\n" + littleMasterDataTable.getColumnName(TEMPERATURE_DEGC_FIELD);
                 }

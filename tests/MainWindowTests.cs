@@ -5,6 +5,8 @@ using System.Linq;
 using System.Windows.Forms;
 using Xunit;
 
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
 namespace LMView.Tests
 {
     [Collection("UI")]
@@ -13,7 +15,7 @@ namespace LMView.Tests
         [Fact]
         public void StartsOfflineWithDeviceButtonsOffAndOpensTheStartupFile()
         {
-            string path = LmFiles.Write(new LmFiles.Device());
+            string path = LmFiles.Write(new LmFiles.Device { Sensors = 'T', Product = "410040" });
             File.WriteAllText("UniversalFilePathToOpen.txt", path);
             try
             {
@@ -22,7 +24,9 @@ namespace LMView.Tests
                 Assert.True(Constants.OFFLINE);
                 Assert.False(Ui.Get<ToolStripButton>(view, "setupBatchButton").Enabled);
                 Assert.True(Ui.Get<ToolStripButton>(view, "downloadedBatchesButton").Enabled);
-                Assert.Equal(4, Ui.Get<LittleMasterDataTable>(view, "littleMasterDataTable").Rows.Count);
+                DataTable data = Ui.Get<LittleMasterDataTable>(view, "littleMasterDataTable");
+                Assert.Equal(4, data.Rows.Count);
+                Assert.Equal(2, data.Columns.Count); // temperature only
                 view.Close();
             }
             finally { File.Delete("UniversalFilePathToOpen.txt"); }
@@ -60,6 +64,76 @@ namespace LMView.Tests
             Assert.Contains("Can not open selected file. File is Altered.", boxes);
             Assert.Null(Ui.Get<LittleMasterDataTable>(view, "littleMasterDataTable"));
             view.Close();
+        }
+    }
+}
+
+namespace LMView.Tests
+{
+    [Collection("UI")]
+    public class DevicePanelAndUnitTests
+    {
+        private static global::LMView.LMView OpenTwoDevices()
+        {
+            var view = Ui.Start();
+            Ui.Open(view, LmFiles.Write(new LmFiles.Device(), new LmFiles.Device { Serial = "SN000002", Operator = "Second", Temps = new[] { 5.0, 6.0, 7.0, 8.0 } }));
+            return view;
+        }
+
+        private static void ClickNode(DevComponents.AdvTree.Node node)
+        {
+            var box = (CheckBox)typeof(DevComponents.AdvTree.Node).GetProperty("Box", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(node);
+            typeof(Control).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(box, new object[] { EventArgs.Empty });
+        }
+
+        [Fact]
+        public void DevicePanelUntickRenameAndUpdateRebuildTheGrids()
+        {
+            var view = OpenTwoDevices();
+            var panel = Ui.Get<SplitContainer>(view, "splitContainer2").Panel1;
+            var tree = Ui.All(panel).OfType<DevComponents.AdvTree.AdvTree>().Single();
+            Assert.Equal(new[] { "SN000001", "SN000002" }, tree.Nodes.Select(n => n.Text));
+
+            Ui.All(panel).OfType<DevComponents.DotNetBar.Controls.TextBoxX>().Single(t => t.Name == "0" && !t.ReadOnly).Text = "Renamed";
+            DataTable data = Ui.Get<LittleMasterDataTable>(view, "littleMasterDataTable");
+            Assert.Equal("SN000001\nRenamed\nHumidity (%RH)", data.Columns[2].Caption);
+            Assert.StartsWith("SN000002\nSecond", data.Columns[3].Caption);
+
+            ClickNode(tree.Nodes[1]);
+            Ui.All(panel).OfType<DevComponents.DotNetBar.ButtonX>().Single().PerformClick();
+            data = Ui.Get<LittleMasterDataTable>(view, "littleMasterDataTable");
+            Assert.Equal(new[] { "SN000001\nRenamed\nTemperature (C)", "SN000001\nRenamed\nHumidity (%RH)" }, data.Columns.Cast<DataColumn>().Skip(1).Select(c => c.Caption));
+
+            var boxes = Ui.Boxes(() => ClickNode(tree.Nodes[0]));
+            Assert.Contains("At least one device selection required for tabular data.", boxes);
+            Assert.True(tree.Nodes[0].Checked);
+            view.Close();
+        }
+
+        [Fact]
+        public void SelectUnitsRebuildsTheGridsInTheChosenUnits()
+        {
+            var view = Ui.Start();
+            Ui.Open(view, LmFiles.Write(new LmFiles.Device()));
+            Ui.Boxes(() => Ui.Call(view, "selectUnitsToolStripMenuItem_Click", null, EventArgs.Empty), form =>
+            {
+                Ui.All(form).OfType<RadioButton>().Single(r => r.Name == "ckbTempF").Checked = true;
+                Ui.All(form).OfType<RadioButton>().Single(r => r.Name == "chkDewPointC").Checked = true;
+                Ui.All(form).OfType<Button>().Single(b => b.Name == "btnOk").PerformClick();
+            });
+            DataTable data = Ui.Get<LittleMasterDataTable>(view, "littleMasterDataTable");
+            Assert.Equal(new[] { "Date And Time", "SN000001\nTemperature (F)", "SN000001\nDew Point (C)" }, data.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
+            Assert.Equal(69.8, double.Parse((string)data.Rows[1][1]), 1); // 21 C
+            view.Close();
+        }
+
+        [Fact]
+        public void ExitClosesTheProgram()
+        {
+            var view = Ui.Start();
+            Ui.Click(Ui.Get<ToolStripButton>(view, "exitLMButton"));
+            Ui.Pump(() => view.IsDisposed, 5);
+            Assert.True(view.IsDisposed);
         }
     }
 }

@@ -13,17 +13,20 @@ namespace LMView.Tests
         public static List<string> Boxes(Action action, Action<Form> answer = null)
         {
             List<string> texts = new List<string>();
+            HashSet<Form> answered = new HashSet<Form>();
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
                 foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
                 {
-                    if (form is MyMessageBox box && box.Modal)
+                    if (!form.Modal || form.InvokeRequired || !answered.Add(form))
+                        continue;
+                    if (form is MyMessageBox box)
                     {
                         texts.Add(box.Message);
                         box.DialogResult = DialogResult.OK;
                     }
-                    else if (answer != null && form.Modal)
+                    else if (answer != null)
                         answer(form);
                 }
             };
