@@ -24,11 +24,6 @@ namespace LMView
         }
     }
 
-    public class DataFormats : PendingDialog { public DataFormats(LMView lmView) : base("Data Formats") { } }
-    public class FilterTableData : PendingDialog { public FilterTableData(LMView lmView, LittleMasterFileData fileData, LittleMasterDataTable dataTable) : base("Filter Table Data") { } }
-    public class MKTCalculation : PendingDialog { public MKTCalculation(LMView lmView) : base("Mean Kinetic Temperature") { } }
-    public class UnitConverter : PendingDialog { public UnitConverter() : base("Unit Conversion") { } }
-    public class LMAboutBox : PendingDialog { public LMAboutBox() : base("About LittleMaster") { } }
     public class RampTest : PendingDialog { public RampTest() : base("Ramp Test") { } }
     public class LMJobCard_New : PendingDialog { public LMJobCard_New(LMView lmView) : base("Job Card") { } }
     public class CalibrationPassword : PendingDialog { public CalibrationPassword(LittleMasterDevice device) : base("Calibrate LM") { } }
@@ -41,21 +36,6 @@ namespace LMView
         internal GenerateReport(LittleMasterDataTable dataTable, AlarmDataTable alarmDataTable, DataTable batchAlarms, ChannelDataTable channelDataTable,
             MKTDataTable mktDataTable, DataTable tags, TagDataTable tagDataTable, LittleMasterFileData fileData, Constants.ReportFormat reportFormat,
             Constants.enumDataUnit tempUnit, Constants.enumDataUnit rhUnit, DateTime from, DateTime to) : base("PDF Report") { }
-    }
-
-    public class InputBoxResult
-    {
-        public DialogResult ReturnCode { get; set; }
-        public string Text { get; set; }
-    }
-
-    public static class InputBox
-    {
-        public static InputBoxResult Show(string prompt, string title, string defaultText)
-        {
-            new PendingDialog(title).ShowDialog();
-            return new InputBoxResult { ReturnCode = DialogResult.Cancel, Text = defaultText };
-        }
     }
 
     public class progressBar : Form

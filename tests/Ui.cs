@@ -27,7 +27,7 @@ namespace LMView.Tests
                         box.DialogResult = DialogResult.OK;
                     }
                     else if (answer != null)
-                        answer(form);
+                        form.BeginInvoke(answer, form); // outside the tick, so boxes it opens are answered too
                 }
             };
             timer.Start();
