@@ -7,13 +7,11 @@ namespace LMView
     /// </summary>
     public class LMGraph
     {
-        private readonly LittleMasterMain littleMasterMain;
         private readonly LittleMasterDataTable littleMasterDataTable;
         private ZedGraphControl chart;
 
         public LMGraph(LittleMasterMain littleMasterMain, LittleMasterDataTable littleMasterDataTable)
         {
-            this.littleMasterMain = littleMasterMain;
             this.littleMasterDataTable = littleMasterDataTable;
         }
 
