@@ -31,13 +31,6 @@ namespace LMView
     public class SetupAlarmOnLM : PendingDialog { public SetupAlarmOnLM(LMView lmView, bool multipleDevices, bool minMaxButton) : base("Setup Batch") { } }
     public class ConfigurationBatchOnLM : PendingDialog { public ConfigurationBatchOnLM(LittleMasterMain main, LittleMasterDevice device) : base("Configure Batch") { } }
 
-    public class GenerateReport : PendingDialog
-    {
-        internal GenerateReport(LittleMasterDataTable dataTable, AlarmDataTable alarmDataTable, DataTable batchAlarms, ChannelDataTable channelDataTable,
-            MKTDataTable mktDataTable, DataTable tags, TagDataTable tagDataTable, LittleMasterFileData fileData, Constants.ReportFormat reportFormat,
-            Constants.enumDataUnit tempUnit, Constants.enumDataUnit rhUnit, DateTime from, DateTime to) : base("PDF Report") { }
-    }
-
     public class progressBar : Form
     {
         public class Progress : ProgressBar { public int Position { get { return Value; } set { Value = value; } } }

@@ -62,6 +62,13 @@ namespace LMView.Tests
             }
         }
 
+        /// <summary>Answers the file dialog of a Save button with the given path.</summary>
+        public static void SaveAs(Form dialog, string path)
+        {
+            All(dialog).OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
+            All(dialog).OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+        }
+
         public static T Get<T>(object target, string field)
         {
             return (T)target.GetType().GetField(field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);

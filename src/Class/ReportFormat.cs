@@ -54,14 +54,14 @@ namespace LMView.Class
             table.HeaderRows = 1;
         }
 
-        /// <summary>Two header rows, the first grey and the second white.</summary>
+        /// <summary>One header row: the first captions grey, the rest white.</summary>
         public void createTableHeadersWithTwoCOlor(PdfPTable table, string[] first, string[] second)
         {
             foreach (string header in first)
                 createCell(table, header, true, ReportConstants.TABLE_HEADER_FONT, null, Rectangle.BOX, Element.ALIGN_CENTER);
             foreach (string header in second)
                 createCell(table, header, true, ReportConstants.TABLE_HEADER_FONT, BaseColor.White, Rectangle.BOX, Element.ALIGN_CENTER);
-            table.HeaderRows = 2;
+            table.HeaderRows = 1;
         }
     }
 }
