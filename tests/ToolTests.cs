@@ -87,5 +87,84 @@ namespace LMView.Tests
             Assert.NotEqual(before, string.Join(";", Ui.Get<DataTable>(view, "dtMinMaxDataTable").Rows.Cast<DataRow>().Last().ItemArray));
             view.Close();
         }
+    
+        [Fact]
+        public void ExportToCsvWritesTheBatchAlarmsReadingsAndMinMaxRows()
+        {
+            var view = OpenOne();
+            string csv = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            Ui.Boxes(() => Ui.Call(view, "exportMenuItem_Click", null, EventArgs.Empty), form =>
+            {
+                if (form.Text == "Mean Kinetic Temperature Calculation")
+                    Ui.All(form).OfType<Button>().Single(b => b.Text == "OK").PerformClick();
+                else
+                    Ui.SaveAs(form, csv);
+            });
+            string text = System.IO.File.ReadAllText(csv);
+            Assert.Contains("Batch0001", text);
+            Assert.Contains("'01-12-2026 10:01:00,21.00,45.00", text);
+            Assert.Contains("A1,Low,Single,30,0:0", text);
+            Assert.Contains("Average,'--,'21.68,'47.50", text);
+            Assert.Contains("MKT,'--,'21.74", text);
+            view.Close();
+        }
+
+        [Fact]
+        public void EditedReadingsAreSavedToANewFileThatReopens()
+        {
+            var view = OpenOne();
+            string edited = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".lm");
+            object before = Ui.Get<object>(view, "dataGrid");
+            Ui.Boxes(() => Ui.Call(view, "dataGrid_KeyDown", null, new KeyEventArgs(Keys.E | Keys.Alt | Keys.Shift)), form =>
+            {
+                if (form is global::LMView.UI.UpdateLMData)
+                {
+                    var grid = Ui.All(form).OfType<DataGridView>().Single();
+                    grid[grid.Columns["SN000001\nTemperature (C)"].Index, 1].Value = "30.5";
+                    Ui.All(form).OfType<Button>().Single(b => b.Name == "btnSave").PerformClick();
+                }
+                else
+                    Ui.SaveAs(form, edited);
+            });
+            Ui.Pump(() => Ui.Get<object>(view, "dataGrid") != before);
+            Assert.True(new LittleMasterFile(edited, "r").checkMD5());
+            Assert.Equal(30.5, double.Parse((string)Ui.Get<LittleMasterDataTable>(view, "littleMasterDataTable").Rows[1][1]));
+            view.Close();
+        }
+
+        [Fact]
+        public void UnitConverterShowsEveryUnit()
+        {
+            string result = null;
+            var boxes = Ui.Boxes(() => new UnitConverter().ShowDialog(), form =>
+            {
+                Ui.All(form).OfType<TextBox>().Single(t => t.Name == "humidity").Text = "x";
+                Press(form, "convert");
+                Ui.All(form).OfType<TextBox>().Single(t => t.Name == "humidity").Text = "50";
+                Press(form, "convert");
+                result = Ui.All(form).OfType<Label>().Single(l => l.Name == "result").Text;
+                form.Close();
+            });
+            Assert.Contains("Temperature (F) : 77", result);
+            Assert.Contains("Temperature (K) : 298.14", result);
+            Assert.Contains("Dew Point (C) : 14.04", result);
+            Assert.Equal(new[] { "Values must be numeric." }, boxes);
+        }
+
+        [Fact]
+        public void AboutShowsTheVersionAndHelpSaysWhenItsFileIsMissing()
+        {
+            var view = Ui.Start();
+            string about = null;
+            var boxes = Ui.Boxes(() =>
+            {
+                Ui.Call(view, "aboutLittleMasterMenuItem_Click", null, EventArgs.Empty);
+                Ui.Call(view, "lmHelpButton_Click", null, EventArgs.Empty);
+            }, form => { about = Ui.All(form).OfType<Label>().Single(l => l.Name == "about").Text; form.Close(); });
+            Assert.StartsWith("LMView", about);
+            Assert.Contains("Version ", about);
+            Assert.Equal(new[] { "Help file not found." }, boxes);
+            view.Close();
+        }
     }
 }

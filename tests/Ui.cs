@@ -14,6 +14,7 @@ namespace LMView.Tests
         {
             List<string> texts = new List<string>();
             HashSet<Form> answered = new HashSet<Form>();
+            Exception failure = null;
             Timer timer = new Timer { Interval = 50 };
             timer.Tick += (s, e) =>
             {
@@ -27,12 +28,18 @@ namespace LMView.Tests
                         box.DialogResult = DialogResult.OK;
                     }
                     else if (answer != null)
-                        form.BeginInvoke(answer, form); // outside the tick, so boxes it opens are answered too
+                        form.BeginInvoke(new Action(() => // outside the tick, so boxes it opens are answered too
+                        {
+                            try { answer(form); }
+                            catch (Exception error) { failure = failure ?? error; form.Close(); }
+                        }));
                 }
             };
             timer.Start();
             try { action(); }
             finally { timer.Stop(); }
+            if (failure != null)
+                throw new Exception("Answering a dialog failed", failure);
             return texts;
         }
 
