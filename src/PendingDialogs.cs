@@ -63,26 +63,4 @@ namespace LMView
         public static int CALIBRATION_DATA_COUNT;
         public static double[] STANDAR_HUMIDITY_Y;
     }
-
-    public class MEIPanel : Panel
-    {
-        public MEIPanel(SplitContainer sc, LittleMasterDevice device, bool offline) { }
-    }
-
-    public class CurrentDataPanel
-    {
-        public bool setSave { get; set; }
-        public StreamWriter CSVFile { get; set; }
-        public CurrentDataPanel(LittleMasterDevice device, BatchConfiguration configuration) { }
-        public SplitContainer getCurrentDataPanel(SplitContainer sc) { return sc; }
-        public void setCurrentValues(double[] values) { }
-        public void setUnit() { }
-    }
-
-    public class DigitalDataPanel
-    {
-        public DigitalDataPanel(LittleMasterDevice device) { }
-        public SplitContainer getCurrentDataPanel(SplitContainer sc) { return sc; }
-        public void setCurrentValues(double[] values) { }
-    }
 }
