@@ -9,8 +9,11 @@ namespace LMView.Tests
     /// <summary>Drives the program's windows as a user would: opens the main window, answers dialogs.</summary>
     static class Ui
     {
-        /// <summary>The text of every MyMessageBox that opened while the action ran; each is answered OK.</summary>
-        public static List<string> Boxes(Action action, Action<Form> answer = null)
+        /// <summary>
+        /// The text of every MyMessageBox that opened while the action ran; each is answered with what
+        /// reply gives for its text (OK by default). Other dialogs are handed to answer.
+        /// </summary>
+        public static List<string> Boxes(Action action, Action<Form> answer = null, Func<string, DialogResult> reply = null)
         {
             List<string> texts = new List<string>();
             HashSet<Form> answered = new HashSet<Form>();
@@ -25,7 +28,7 @@ namespace LMView.Tests
                     if (form is MyMessageBox box)
                     {
                         texts.Add(box.Message);
-                        box.DialogResult = DialogResult.OK;
+                        box.DialogResult = reply == null ? DialogResult.OK : reply(box.Message);
                     }
                     else if (answer != null)
                         form.BeginInvoke(new Action(() => // outside the tick, so boxes it opens are answered too
@@ -69,11 +72,11 @@ namespace LMView.Tests
             }
         }
 
-        /// <summary>Answers the file dialog of a Save button with the given path.</summary>
+        /// <summary>Answers a Save or Open file dialog with the given path.</summary>
         public static void SaveAs(Form dialog, string path)
         {
             All(dialog).OfType<ComboBox>().Single(c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown).Text = path;
-            All(dialog).OfType<Button>().Single(b => b.Text == "Save").PerformClick();
+            All(dialog).OfType<Button>().Single(b => b.Text == "Save" || b.Text == "Open").PerformClick();
         }
 
         public static T Get<T>(object target, string field)
