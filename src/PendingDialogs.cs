@@ -31,14 +31,6 @@ namespace LMView
     public class SetupAlarmOnLM : PendingDialog { public SetupAlarmOnLM(LMView lmView, bool multipleDevices, bool minMaxButton) : base("Setup Batch") { } }
     public class ConfigurationBatchOnLM : PendingDialog { public ConfigurationBatchOnLM(LittleMasterMain main, LittleMasterDevice device) : base("Configure Batch") { } }
 
-    public class progressBar : Form
-    {
-        public class Progress : ProgressBar { public int Position { get { return Value; } set { Value = value; } } }
-        public Label progressLabel = new Label();
-        public Progress downloadProgressBar = new Progress();
-        public progressBar(string title) { Text = title; }
-    }
-
     public class clsSetUpBatchOnLM
     {
         public string operatorNameField, batchNameField, operatorNameField_, batchNameField_;
