@@ -28,20 +28,7 @@ namespace LMView
     public class LMJobCard_New : PendingDialog { public LMJobCard_New(LMView lmView) : base("Job Card") { } }
     public class CalibrationPassword : PendingDialog { public CalibrationPassword(LittleMasterDevice device) : base("Calibrate LM") { } }
     public class UpdatePassword : PendingDialog { public UpdatePassword() : base("Update Admin Password") { } }
-    public class SetupAlarmOnLM : PendingDialog { public SetupAlarmOnLM(LMView lmView, bool multipleDevices, bool minMaxButton) : base("Setup Batch") { } }
     public class ConfigurationBatchOnLM : PendingDialog { public ConfigurationBatchOnLM(LittleMasterMain main, LittleMasterDevice device) : base("Configure Batch") { } }
-
-    public class clsSetUpBatchOnLM
-    {
-        public string operatorNameField, batchNameField, operatorNameField_, batchNameField_;
-        public DateTime startDateField, stopDateField, currentDateField, startDateField_, stopDateField_, currentDateField_;
-        public char tempUnit, tempUnit_, SupportedSensors_;
-        public bool bDisplayPermenantOn, bBatchType;
-        public long intervalField_;
-        public int numberOfReadingsField_, timeZoneSelection, timeZoneSelection_;
-        public clsSetUpBatchOnLM(LittleMasterMain main) { }
-        public void configureBatch() { throw new NotImplementedException(); }
-    }
 
     public class ReadXMLFile
     {

@@ -76,5 +76,83 @@ namespace LMView.Tests
                 view.Close();
             }
         }
+    
+        /// <summary>The time in the logger's time zone (93, India Standard Time), which the batch dialog works in.</summary>
+        private static DateTime LoggerNow()
+        {
+            return TimeZoneInfo.ConvertTime(DateTime.Now, TimeZoneInfo.FindSystemTimeZoneById("India Standard Time"));
+        }
+
+        private static T Find<T>(Form form, string name) where T : Control
+        {
+            return Ui.All(form).OfType<T>().Single(c => c.Name == name);
+        }
+
+        /// <summary>
+        /// Fills the alarm dialog (alarm 1 at the given set point) and the batch dialog: operator,
+        /// batch name, a 5 s interval, start in 8 seconds, stop an hour later.
+        /// </summary>
+        private static void SetUp(Form form, string setPoint, string batchName)
+        {
+            if (form is SetupAlarmOnLM)
+            {
+                Find<TextBox>(form, "setPoint0").Text = setPoint;
+                Find<Button>(form, "next").PerformClick();
+                if (form.Visible)
+                    form.Close();
+            }
+            else if (form is SetupBatchOnLM)
+            {
+                Find<Button>(form, "cmdEdit").PerformClick();
+                Find<TextBox>(form, "txtBoxID").Text = "Tester";
+                Find<TextBox>(form, "txtBoxBatchName").Text = batchName;
+                Find<NumericUpDown>(form, "secNumUpDown").Value = 5;
+                Find<NumericUpDown>(form, "minNumUpDown").Value = 0;
+                Find<Button>(form, "btnStartDateTime").PerformClick();
+                Find<Button>(form, "btnStopDateTime").PerformClick();
+                Ui.Pump(() => false, 2); // the dialog's clock ticks over to the logger's time zone
+                Find<Button>(form, "cmdConfigureBatch").PerformClick();
+                if (form.Visible)
+                    form.Close();
+            }
+            else if (form.Name == "SelectDateTime")
+            {
+                var picker = Find<DateTimePicker>(form, "dateTimePicker");
+                picker.Value = picker.Value.Year < 2090 && picker.Value > LoggerNow().AddMinutes(30) ? LoggerNow().AddHours(1) : LoggerNow().AddSeconds(8);
+                Find<Button>(form, "btnOK").PerformClick();
+            }
+        }
+
+        [Fact]
+        public void SetupBatchWritesAlarmsAndBatchThatTheLoggerLogsAndStopStopsIt()
+        {
+            using (var logger = new Logger())
+            {
+                var view = Ui.Start();
+                var boxes = Ui.Boxes(() => Ui.Click(Ui.Get<ToolStripButton>(view, "setupBatchButton")), form => SetUp(form, "80", "Batch0002"));
+                Assert.Contains("Alarm 1 Set Point must be between -20 and 50.", boxes);
+
+                Ui.Boxes(() => Ui.Click(Ui.Get<ToolStripButton>(view, "setupBatchButton")), form => SetUp(form, "30", "Batch0002"),
+                    text => text.StartsWith("Please ensure that current batch") ? DialogResult.No : DialogResult.OK);
+                var device = view.littleMasterMain.littleMasterDevice;
+                device.readBatchConfiguration();
+                var config = device.getBatchConfiguration();
+                Assert.Equal("Batch0002 ", config.getBatchName());
+                Assert.Equal("Tester", config.getOperatorName());
+                Assert.Equal(5, config.getInterval());
+                Assert.Equal(30, config.getlstTempAlarmConfig()[0].getSetPoint());
+                Assert.InRange(config.getNumberOfReadings(), 715, 722); // an hour of 5 s readings
+
+                System.Threading.Thread.Sleep(8000);
+                byte[] log = refObject.objModbus.readFileRecord(0, 256, 4);
+                Assert.Equal(0x4E, log[3]); // the first reading, logged from the start time
+
+                Assert.Equal(new[] { "Sure You Want to Stop the batch?" }, Ui.Boxes(() => Ui.Call(view, "stopBatchButton_Click", null, EventArgs.Empty)));
+                Assert.True(new DateTime(config.getStopTime()) <= LoggerNow().AddSeconds(1));
+                System.Threading.Thread.Sleep(1100); // the stop time has whole seconds
+                Assert.Equal(new[] { "Batch Is Not Running" }, Ui.Boxes(() => Ui.Call(view, "stopBatchButton_Click", null, EventArgs.Empty)));
+                view.Close();
+            }
+        }
     }
 }

@@ -100,7 +100,7 @@ namespace LoggerSimulator
                     {
                         byte[] head = Read(stream, 2);
                         byte function = head[1];
-                        byte[] body = Read(stream, BodyLength(stream, function));
+                        byte[] body = ReadBody(stream, function);
                         byte[] crc = Read(stream, 2);
                         byte[] frame = Join(head, body);
                         ushort expected = modbus.Crc16(frame, frame.Length);
@@ -121,30 +121,26 @@ namespace LoggerSimulator
             }
         }
 
-        /// <summary>Request lengths after the function code, as the Modbus functions define them.</summary>
-        private static int BodyLength(NetworkStream stream, byte function)
+        /// <summary>The request after the function code, as long as the Modbus function defines it.</summary>
+        private static byte[] ReadBody(NetworkStream stream, byte function)
         {
             switch (function)
             {
-                case 0x03: case 0x06: return 4;
-                case 0x2B: return 3;
-                case 0x14: return 8;
-                case 0x41: return 0;
+                case 0x03: case 0x06: return Read(stream, 4);
+                case 0x2B: return Read(stream, 3);
+                case 0x14: return Read(stream, 8);
+                case 0x41: return new byte[0];
                 case 0x10:
                     byte[] head = Read(stream, 5);
-                    pending = head;
-                    return head[4];
+                    return Join(head, Read(stream, head[4]));
                 default: throw new IOException("Unknown function " + function);
             }
         }
-
-        [ThreadStatic] private static byte[] pending;
 
         private byte[] Answer(byte function, byte[] body)
         {
             if (function == 0x10)
             {
-                body = Join(pending, body);
                 int start = Word(body, 0), count = Word(body, 2);
                 byte[] data = new byte[count * 2];
                 Array.Copy(body, 5, data, 0, data.Length);
