@@ -28,7 +28,6 @@ namespace LMView
     public class LMJobCard_New : PendingDialog { public LMJobCard_New(LMView lmView) : base("Job Card") { } }
     public class CalibrationPassword : PendingDialog { public CalibrationPassword(LittleMasterDevice device) : base("Calibrate LM") { } }
     public class UpdatePassword : PendingDialog { public UpdatePassword() : base("Update Admin Password") { } }
-    public class ConfigurationBatchOnLM : PendingDialog { public ConfigurationBatchOnLM(LittleMasterMain main, LittleMasterDevice device) : base("Configure Batch") { } }
 
     public class ReadXMLFile
     {

@@ -92,7 +92,7 @@ namespace LMView.Tests
         /// Fills the alarm dialog (alarm 1 at the given set point) and the batch dialog: operator,
         /// batch name, a 5 s interval, start in 8 seconds, stop an hour later.
         /// </summary>
-        private static void SetUp(Form form, string setPoint, string batchName)
+        private static void SetUp(Form form, string setPoint, string batchName, int configureClicks = 1)
         {
             if (form is SetupAlarmOnLM)
             {
@@ -111,7 +111,8 @@ namespace LMView.Tests
                 Find<Button>(form, "btnStartDateTime").PerformClick();
                 Find<Button>(form, "btnStopDateTime").PerformClick();
                 Ui.Pump(() => false, 2); // the dialog's clock ticks over to the logger's time zone
-                Find<Button>(form, "cmdConfigureBatch").PerformClick();
+                for (int click = 0; click < configureClicks; click++)
+                    Find<Button>(form, "cmdConfigureBatch").PerformClick();
                 if (form.Visible)
                     form.Close();
             }
@@ -152,6 +153,49 @@ namespace LMView.Tests
                 System.Threading.Thread.Sleep(1100); // the stop time has whole seconds
                 Assert.Equal(new[] { "Batch Is Not Running" }, Ui.Boxes(() => Ui.Call(view, "stopBatchButton_Click", null, EventArgs.Empty)));
                 view.Close();
+            }
+        }
+    
+        private static string BatchName(com.gtek.modbus.util.modbus link)
+        {
+            return System.Text.Encoding.ASCII.GetString(link.readMultipleRegisters(48, 23), 0, 10);
+        }
+
+        [Fact]
+        public void SetupOnMultipleDevicesWritesTheSameBatchToASecondLogger()
+        {
+            Logger second = null;
+            int prompts = 0;
+            string firstBatch = null;
+            using (var first = new Logger())
+            {
+                var view = Ui.Start();
+                Ui.Boxes(() => Ui.Click(Ui.Get<ToolStripButton>(view, "setupBatchMultipleDeviceButton")), form => SetUp(form, "30", "Batch0003", 2), text =>
+                {
+                    if (text.StartsWith("Please ensure that current batch"))
+                        return DialogResult.No;
+                    if (!text.StartsWith("Do you want setup batch on other device"))
+                        return DialogResult.OK;
+                    if (prompts++ > 0)
+                        return DialogResult.Cancel;
+                    firstBatch = BatchName(refObject.objModbus);
+                    refObject.objModbus.closeCommPort();
+                    first.Dispose();
+                    second = new Logger(serial: "LM000002");
+                    return DialogResult.OK;
+                });
+                Assert.Equal("Batch0003 ", firstBatch);
+                Assert.True(Constants.OFFLINE); // Cancel at the second prompt ends the set-up
+                view.Close();
+            }
+            using (second)
+            {
+                Assert.Equal(2, prompts);
+                var link = new com.gtek.modbus.util.modbus("127.0.0.1", 5020, "60", 2000);
+                link.GetMEIInfo("60");
+                Assert.Equal("LM000002", link.structDeciceId_1.SerialNumber);
+                Assert.Equal("Batch0003 ", BatchName(link));
+                link.closeCommPort();
             }
         }
     }
