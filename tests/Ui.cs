@@ -49,6 +49,9 @@ namespace LMView.Tests
         /// <summary>The main window, started as Program.Main starts it, with no logger attached.</summary>
         public static global::LMView.LMView Start()
         {
+            // The live-data worker is shared by every window; one closed by an earlier test ends
+            // within its 10 s polling sleep.
+            Pump(() => global::LMView.LMView.bw == null || !global::LMView.LMView.bw.IsBusy, 15);
             global::LMView.LMView view = new global::LMView.LMView();
             Boxes(() => { view.Show(); Application.DoEvents(); });
             return view;
