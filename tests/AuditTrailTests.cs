@@ -1,0 +1,91 @@
+using System;
+using System.Data;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using com.dalrodor.databaseutil;
+using Xunit;
+
+namespace LMView.Tests
+{
+    [Collection("UI")]
+    public class AuditTrailTests
+    {
+        private static string UseNewStore()
+        {
+            AppDatabase.FileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            AppDatabase.GetInstance().Load();
+            return AppDatabase.FileName;
+        }
+
+        private static DataTable Shown(Action open)
+        {
+            DataTable shown = null;
+            Ui.Boxes(open, form => { shown = (DataTable)Ui.All(form).OfType<DataGridView>().Single().DataSource; form.Close(); });
+            return shown;
+        }
+
+        [Fact]
+        public void TheViewerListsStoredEntriesAndRestoreBringsABackupBack()
+        {
+            UseNewStore();
+            var view = Ui.Start();
+            AuditTrailADO.getInstance().saveAuditActivity(new DateTime(2026, 12, 1, 10, 0, 0).Ticks, "7", com.dalrodor.audittrail.enumActivity.Logout, "admin logged out.", "", "");
+            DataTable entries = Shown(() => Ui.Call(view, "viewAuditTrailMenuItem_Click", null, EventArgs.Empty));
+            Assert.Equal(new object[] { "2026-12-01 10:00:00", "7", "Logout", "admin logged out.", "", "" }, entries.Rows.Cast<DataRow>().Single().ItemArray);
+
+            string backup = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            Ui.Boxes(() => Ui.Call(view, "databaseBackupMenuItem_Click", null, EventArgs.Empty), dialog => Ui.SaveAs(dialog, backup));
+            UseNewStore();
+            Assert.Empty(Shown(() => Ui.Call(view, "viewAuditTrailMenuItem_Click", null, EventArgs.Empty)).Rows);
+            Ui.Boxes(() => Ui.Call(view, "databaseRestoreMenuItem_Click", null, EventArgs.Empty), dialog => Ui.SaveAs(dialog, backup));
+            Assert.Equal("admin logged out.", Shown(() => Ui.Call(view, "viewAuditTrailMenuItem_Click", null, EventArgs.Empty)).Rows[0]["Text"]);
+            view.Close();
+        }
+
+        [Fact]
+        public void UsersActivityAndConfigurationSaveWhatTheyShow()
+        {
+            string store = UseNewStore();
+            var view = Ui.Start();
+            Ui.Boxes(() => Ui.Call(view, "usersMenuItem_Click", null, EventArgs.Empty), form =>
+            {
+                ((DataTable)Ui.All(form).OfType<DataGridView>().Single().DataSource).Rows.Add("1", "operator", "pw");
+                Ui.All(form).OfType<Button>().Single(b => b.Text == "&Save").PerformClick();
+            });
+            Ui.Boxes(() => Ui.Call(view, "activityMenuItem_Click", null, EventArgs.Empty), form =>
+            {
+                var list = Ui.All(form).OfType<CheckedListBox>().Single();
+                Assert.Equal(Constants.getAuditTrailActivitys().Count, list.Items.Count);
+                list.SetItemChecked(0, true);
+                Ui.All(form).OfType<Button>().Single(b => b.Text == "&Save").PerformClick();
+            });
+            string said = null;
+            Ui.Boxes(() => Ui.Call(view, "changePasswordMenuItem_Click", null, EventArgs.Empty), form => { if (!(form is global::AuditTrail.UpdatePassword)) said = form.Text; form.Close(); });
+            Assert.Equal("Change Password", said); // a message box: nobody is logged in
+            AppDatabase.GetInstance().Load();
+            var data = AppDatabase.GetInstance().Data;
+            Assert.Equal("operator", data.Tables["Users"].Rows[0]["LoginID"]);
+            Assert.Equal(new object[] { Constants.getAuditTrailActivitys()[0].ToString(), "True" }, data.Tables["Authorization"].Rows[0].ItemArray);
+            Assert.True(File.Exists(store));
+            view.Close();
+        }
+
+        [Fact]
+        public void LogoutWithNobodyLoggedInRecordsNothingAndGoesOffline()
+        {
+            UseNewStore();
+            using (new Logger())
+            {
+                var view = Ui.Start();
+                Assert.False(Constants.OFFLINE);
+                Ui.Boxes(() => Ui.Call(view, "logoutMenuItem_Click", null, EventArgs.Empty));
+                Assert.True(Constants.OFFLINE);
+                Assert.Empty(AppDatabase.GetInstance().Data.Tables["Audit"].Rows);
+                Assert.False(Ui.Get<ToolStripButton>(view, "connectToLMButton").Enabled);
+                Assert.False(Ui.Get<ToolStripMenuItem>(view, "fileMenuItem").Visible);
+                view.Close();
+            }
+        }
+    }
+}
