@@ -44,7 +44,7 @@ namespace LMView.Tests
         }
 
         [Fact]
-        public void UsersActivityAndConfigurationSaveWhatTheyShow()
+        public void UsersActivityAndConfigurationSaveWhatTheyShowAndChangePasswordNeedsALogin()
         {
             string store = UseNewStore();
             var view = Ui.Start();
@@ -60,6 +60,11 @@ namespace LMView.Tests
                 list.SetItemChecked(0, true);
                 Ui.All(form).OfType<Button>().Single(b => b.Text == "&Save").PerformClick();
             });
+            Ui.Boxes(() => Ui.Call(view, "configurationMenuItem_Click", null, EventArgs.Empty), form =>
+            {
+                ((DataTable)Ui.All(form).OfType<DataGridView>().Single().DataSource).Rows.Add("Plant", "North");
+                Ui.All(form).OfType<Button>().Single(b => b.Text == "&Save").PerformClick();
+            });
             string said = null;
             Ui.Boxes(() => Ui.Call(view, "changePasswordMenuItem_Click", null, EventArgs.Empty), form => { if (!(form is global::AuditTrail.UpdatePassword)) said = form.Text; form.Close(); });
             Assert.Equal("Change Password", said); // a message box: nobody is logged in
@@ -67,6 +72,7 @@ namespace LMView.Tests
             var data = AppDatabase.GetInstance().Data;
             Assert.Equal("operator", data.Tables["Users"].Rows[0]["LoginID"]);
             Assert.Equal(new object[] { Constants.getAuditTrailActivitys()[0].ToString(), "True" }, data.Tables["Authorization"].Rows[0].ItemArray);
+            Assert.Equal(new object[] { "Plant", "North" }, data.Tables["Settings"].Rows[0].ItemArray);
             Assert.True(File.Exists(store));
             view.Close();
         }

@@ -22,6 +22,7 @@ namespace LMView.Tests
                 var view = Ui.Start();
                 Ui.Pump(() => Ui.Get<object>(view, "dataGrid") != null);
                 Assert.True(Constants.OFFLINE);
+                Assert.Equal(Constants.getViewAuditTrailActivitys(), AuditTrail.Constants.ListOfApplicationEnumActivity);
                 Assert.False(Ui.Get<ToolStripButton>(view, "setupBatchButton").Enabled);
                 Assert.True(Ui.Get<ToolStripButton>(view, "downloadedBatchesButton").Enabled);
                 DataTable data = Ui.Get<LittleMasterDataTable>(view, "littleMasterDataTable");
