@@ -34,7 +34,15 @@ namespace LMView
         private readonly TextBox observation = Field("observation", 96);
         private readonly TextBox conclusion = Field("conclusion", 124);
         private readonly TextBox activationEnergy = Field("activationEnergy", 152);
-        private readonly CheckedListBox sections = new CheckedListBox { Location = new Point(160, 180), Size = new Size(260, 110), Name = "sections", CheckOnClick = true };
+        // Inputs of the F0 and hold-time sections.
+        private readonly TextBox zValue = Field("zValue", 180, "10");
+        private readonly TextBox baseTemperature = Field("baseTemperature", 208, "121.1");
+        private readonly TextBox calculationTemperature = Field("calculationTemperature", 236, "100");
+        private readonly TextBox sterilizationMin = Field("sterilizationMin", 264, "121");
+        private readonly TextBox sterilizationMax = Field("sterilizationMax", 292, "124");
+        private readonly TextBox holdTime = Field("holdTime", 320, "00:15:00");
+        private readonly TextBox f0Min = Field("f0Min", 348, "15");
+        private readonly CheckedListBox sections = new CheckedListBox { Location = new Point(160, 376), Size = new Size(260, 110), Name = "sections", CheckOnClick = true };
 
         internal GenerateReport(LittleMasterDataTable littleMasterDataTable, AlarmDataTable alarmDataTable, DataTable batchAlarmDataTable,
             ChannelDataTable channelDataTable, MKTDataTable mktDataTable, DataTable dataTagDataTable, TagDataTable tagDataTable,
@@ -59,26 +67,28 @@ namespace LMView
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
             MinimizeBox = MaximizeBox = false;
-            ClientSize = new Size(432, 336);
+            ClientSize = new Size(432, 532);
             reportTitle.Text = System.Configuration.ConfigurationManager.AppSettings[Constants.REPORT_TITLE_KEY] ?? "";
             companyName.Text = System.Configuration.ConfigurationManager.AppSettings[Constants.COMPANY_NAME_KEY] ?? "";
             activationEnergy.Text = "83.144";
-            string[] labels = { "Report Title", "Company", "Additional Information", "Observation", "Conclusion", "Activation Energy", "Sections" };
+            string[] labels = { "Report Title", "Company", "Additional Information", "Observation", "Conclusion", "Activation Energy",
+                "Z Value", "Base Temperature", "Calculation Temperature", "Sterilization Temp. Min.", "Sterilization Temp. Max.", "Hold Time (hh:mm:ss)", "F0 Value Min.", "Sections" };
             for (int i = 0; i < labels.Length; i++)
                 Controls.Add(new Label { Text = labels[i], Location = new Point(12, 15 + 28 * i), AutoSize = true });
             foreach (ReportConstants.ReportType type in Constants.GetReportTypesInSequence())
                 sections.Items.Add(type, true);
-            Button generate = new Button { Text = "Generate", Location = new Point(264, 300), Name = "generate" };
-            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(345, 300) };
+            Button generate = new Button { Text = "Generate", Location = new Point(264, 496), Name = "generate" };
+            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(345, 496) };
             generate.Click += (s, e) => Generate();
-            Controls.AddRange(new Control[] { reportTitle, companyName, additionalInformation, observation, conclusion, activationEnergy, sections, generate, cancel });
+            Controls.AddRange(new Control[] { reportTitle, companyName, additionalInformation, observation, conclusion, activationEnergy,
+                zValue, baseTemperature, calculationTemperature, sterilizationMin, sterilizationMax, holdTime, f0Min, sections, generate, cancel });
             AcceptButton = generate;
             CancelButton = cancel;
         }
 
-        private static TextBox Field(string name, int y)
+        private static TextBox Field(string name, int y, string text = "")
         {
-            return new TextBox { Name = name, Location = new Point(160, y), Width = 260 };
+            return new TextBox { Name = name, Location = new Point(160, y), Width = 260, Text = text };
         }
 
         private void Generate()
@@ -88,6 +98,12 @@ namespace LMView
                 MyMessageBox.ShowBox("Activation Energy value must be numeric.", "Error", MyMessageBox.MyMessageButtons.OK, MyMessageBox.MyMessageIcon.Error);
                 return;
             }
+            foreach (TextBox value in new[] { zValue, baseTemperature, calculationTemperature, sterilizationMin, sterilizationMax, f0Min })
+                if (!Constants.IsNumeric(value.Text))
+                {
+                    MyMessageBox.ShowBox("Z value, temperatures and F0 value must be numeric.", "Error", MyMessageBox.MyMessageButtons.OK, MyMessageBox.MyMessageIcon.Error);
+                    return;
+                }
             SaveFileDialog saveFileDialog = new SaveFileDialog { Filter = "PDF files (*.pdf)|*.pdf", RestoreDirectory = true };
             if (saveFileDialog.ShowDialog() != DialogResult.OK || saveFileDialog.FileName == "")
                 return;
@@ -142,6 +158,15 @@ namespace LMView
             inputs.ActivityEnergy = double.Parse(activationEnergy.Text);
             inputs.IsBatchInfoInReport = true;
             inputs.IsDeviceInfoInReport = true;
+            inputs.IsF0FhReport = true;
+            inputs.IsF0Report = true;
+            inputs.ZValue = double.Parse(zValue.Text);
+            inputs.BaseTemperature = double.Parse(baseTemperature.Text);
+            inputs.CalculationTemperature = double.Parse(calculationTemperature.Text);
+            inputs.SterilizationTemperatureMin = double.Parse(sterilizationMin.Text);
+            inputs.SterilizationTemperatureMax = double.Parse(sterilizationMax.Text);
+            inputs.SterilizationHoldTime = holdTime.Text;
+            inputs.F0_FhValueMin = double.Parse(f0Min.Text);
             generator.GetObservationConclustion().Observation = observation.Text;
             generator.GetObservationConclustion().Conclusion = conclusion.Text;
 

@@ -52,13 +52,14 @@ namespace LMView.Tests
         public void AppendsASecondLoggerAndRefusesOneWhoseSettingsDiffer()
         {
             string file = NewLm();
-            using (new Logger(readings: 5))
+            DateTime start = DateTime.Today.AddHours(-1); // the same batch on every logger
+            using (new Logger(readings: 5, start: start))
             {
                 var view = Ui.Start();
                 Download(view, file, false);
                 view.Close();
             }
-            using (new Logger(serial: "LM000002", readings: 5))
+            using (new Logger(serial: "LM000002", readings: 5, start: start))
             {
                 var view = Ui.Start();
                 var boxes = Download(view, file, true);
@@ -68,7 +69,7 @@ namespace LMView.Tests
                 Assert.Equal(5, devices[1].BatchData[0].Length);
                 view.Close();
             }
-            using (new Logger(serial: "LM000003", product: "410040", readings: 5))
+            using (new Logger(serial: "LM000003", product: "410040", readings: 5, start: start))
             {
                 var view = Ui.Start();
                 Assert.Equal(new[] { "Do you want to download data in existing file.", "Can not download in this file. \nBecause device parameters does not match." },

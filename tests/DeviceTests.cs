@@ -10,9 +10,9 @@ namespace LMView.Tests
     {
         public readonly LoggerSimulator.Simulator Simulator;
 
-        public Logger(string product = "411040", string serial = "LM000001", string version = "V2.00", int readings = 10)
+        public Logger(string product = "411040", string serial = "LM000001", string version = "V2.00", int readings = 10, DateTime? start = null)
         {
-            Simulator = new LoggerSimulator.Simulator(readings) { ProductCode = product, SerialNumber = serial, Version = version };
+            Simulator = new LoggerSimulator.Simulator(readings, start) { ProductCode = product, SerialNumber = serial, Version = version };
             Simulator.Start(5020); // LOGGER_PORT of App.config, and the program's default
 
         }

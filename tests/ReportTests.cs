@@ -13,7 +13,7 @@ namespace LMView.Tests
     public class ReportTests
     {
         /// <summary>Runs the PDF Report dialog; a null path answers Cancel in the file dialog.</summary>
-        private static System.Collections.Generic.List<string> Report(global::LMView.LMView view, string pdf, string energy = "83.144")
+        private static System.Collections.Generic.List<string> Report(global::LMView.LMView view, string pdf, string energy = "83.144", params global::LMView.Class.ReportConstants.ReportType[] sections)
         {
             return Ui.Boxes(() => Ui.Call(view, "PDFReportButton_Click", null, EventArgs.Empty), form =>
             {
@@ -21,6 +21,13 @@ namespace LMView.Tests
                 {
                     Ui.All(form).OfType<TextBox>().Single(t => t.Name == "observation").Text = "Observed fine";
                     Ui.All(form).OfType<TextBox>().Single(t => t.Name == "activationEnergy").Text = energy;
+                    if (sections.Length > 0) // as a REPORTS_SEQUENCE naming these sections would list them
+                    {
+                        var list = Ui.All(form).OfType<CheckedListBox>().Single();
+                        list.Items.Clear();
+                        foreach (var section in sections)
+                            list.Items.Add(section, true);
+                    }
                     Ui.All(form).OfType<Button>().Single(b => b.Name == "generate").PerformClick();
                     if (form.Visible)
                         form.Close();
@@ -111,6 +118,29 @@ namespace LMView.Tests
             string text = Text(pdf).Replace("\r", "");
             Assert.Contains("SN000001\n20.50\n", text);
             Assert.DoesNotContain("Humidity", text);
+            view.Close();
+        }
+    
+        [Fact]
+        public void StatisticsF0HoldTimeMktAndAlarmDataSectionsComputeFromTheReadings()
+        {
+            var view = Ui.Start();
+            Ui.Open(view, LmFiles.Write(new LmFiles.Device { Temps = new[] { 90, 105, 121.5, 122, 121.5, 110 }, Hums = new double[] { 45, 45, 45, 45, 45, 45 } }));
+            string pdf = NewPdf();
+            Report(view, pdf, "83.144", global::LMView.Class.ReportConstants.ReportType.AVERAGE_REPORT, global::LMView.Class.ReportConstants.ReportType.AVERAGE_SUMMARY_REPORT,
+                global::LMView.Class.ReportConstants.ReportType.STABILITY_UNIFORMITY_REPORT, global::LMView.Class.ReportConstants.ReportType.F0_FH_REPORT,
+                global::LMView.Class.ReportConstants.ReportType.HOLD_TIME_REPORT, global::LMView.Class.ReportConstants.ReportType.MKT_REPORT, global::LMView.Class.ReportConstants.ReportType.ALARM_DATA_REPORT);
+            string text = Text(pdf).Replace("\r", "");
+            // Per record (10:01, 105 C and 45 %RH): min, max, max-min, average, population std. dev.
+            Assert.Contains("10:01:00\n45.00\nCh 2\n105.00\nCh 1\n60.00\n75.00\n30.00\n", text);
+            // Per channel: average 670 / 6, and the MKT at 83.144 kJ/mol.
+            Assert.Contains("Ch 1\n90.00\n01-12-2026\n10:00:00\n122.00\n01-12-2026\n10:03:00\n111.67\n115.06\n", text);
+            // F0 with z 10 at 121.1 C from the first reading above 100 C: 10^-1.61 + 10^0.04 + 10^0.09 + 10^0.04 + 10^-1.11.
+            Assert.Contains("10:05:00\n3.53\n0.00\n", text);
+            // Hold period at or above 121.1 C: 10:02 to 10:04, F0 10^0.04 + 10^0.09 + 10^0.04; a constant 45 never holds.
+            Assert.Contains("Ch 1\n01-12-2026 10:02:00\n01-12-2026 10:04:00\n00:02:00\n3.42\nCh 2\n01-01-0001 00:00:00\n01-01-0001 00:00:00\n00:00:00\n0.00\n", text);
+            Assert.Contains("MKT\n388.20\nDeg K", text);
+            Assert.Contains("LMView - Alarm Data Report\n", text);
             view.Close();
         }
     }

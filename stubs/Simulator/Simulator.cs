@@ -26,8 +26,11 @@ namespace LoggerSimulator
         private TimeSpan clockOffset;
         private TcpListener listener;
 
-        /// <summary>A logger with a finished batch of the given number of one-minute readings.</summary>
-        public Simulator(int readings)
+        /// <summary>
+        /// A logger with a finished batch of the given number of one-minute readings, started at the
+        /// given minute (by default so that the last reading is a minute ago).
+        /// </summary>
+        public Simulator(int readings, DateTime? batchStart = null)
         {
             short[] defaults = { 0, 1000, 0, 1000 };
             for (int i = 0; i < 4; i++)
@@ -36,7 +39,7 @@ namespace LoggerSimulator
                 Put(FACTORY * 2 + 2 * i, BitConverter.GetBytes(defaults[i]));
             }
             DateTime now = Now();
-            DateTime start = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0).AddMinutes(-readings - 1);
+            DateTime start = batchStart ?? new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0).AddMinutes(-readings - 1);
             byte[] batch = new byte[46];
             Encoding.ASCII.GetBytes("Batch0001 Operator1 ").CopyTo(batch, 0);
             Bcd(start).CopyTo(batch, 20);
