@@ -192,7 +192,7 @@ namespace LMView.Tests
             using (second)
             {
                 Assert.Equal(2, prompts);
-                var link = new com.gtek.modbus.util.modbus("127.0.0.1", 5020, "60", 2000);
+                var link = new com.gtek.modbus.util.modbus(System.Configuration.ConfigurationManager.AppSettings["LOGGER_HOST"], Logger.Port, Constants.MODBUS_DEVICE_ADDRESS, 2000);
                 link.GetMEIInfo("60");
                 Assert.Equal("LM000002", link.structDeciceId_1.SerialNumber);
                 Assert.Equal("Batch0003 ", BatchName(link));

@@ -10,10 +10,13 @@ namespace LMView.Tests
     {
         public readonly LoggerSimulator.Simulator Simulator;
 
+        /// <summary>The logger port of the program's App.config.</summary>
+        public static int Port { get { return int.Parse(System.Configuration.ConfigurationManager.AppSettings["LOGGER_PORT"]); } }
+
         public Logger(string product = "411040", string serial = "LM000001", string version = "V2.00", int readings = 10, DateTime? start = null)
         {
             Simulator = new LoggerSimulator.Simulator(readings, start) { ProductCode = product, SerialNumber = serial, Version = version };
-            Simulator.Start(5020); // LOGGER_PORT of App.config, and the program's default
+            Simulator.Start(Port);
 
         }
 
