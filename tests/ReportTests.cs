@@ -143,5 +143,20 @@ namespace LMView.Tests
             Assert.Contains("LMView - Alarm Data Report\n", text);
             view.Close();
         }
+    
+        [Fact]
+        public void F0AndHoldTimeSectionsAreLeftOutWhenNoReadingReachesTheirTemperatures()
+        {
+            var view = Ui.Start();
+            Ui.Open(view, LmFiles.Write(new LmFiles.Device { Sensors = 'T', Product = "410040" }));
+            string pdf = NewPdf();
+            Report(view, pdf, "83.144", global::LMView.Class.ReportConstants.ReportType.F0_FH_REPORT, global::LMView.Class.ReportConstants.ReportType.HOLD_TIME_REPORT,
+                global::LMView.Class.ReportConstants.ReportType.AVERAGE_SUMMARY_REPORT);
+            string text = Text(pdf).Replace("\r", "");
+            Assert.Contains("Interval Calculations\n", text);
+            Assert.DoesNotContain("Lethality Calculations", text);
+            Assert.DoesNotContain("Hold Time Report", text);
+            view.Close();
+        }
     }
 }
