@@ -13,7 +13,7 @@ namespace LMView.Tests
     {
         private static string UseNewStore()
         {
-            AppDatabase.FileName = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            AppDatabase.FileName = Ui.TempFile(".xml");
             AppDatabase.GetInstance().Load();
             return AppDatabase.FileName;
         }
@@ -34,7 +34,7 @@ namespace LMView.Tests
             DataTable entries = Shown(() => Ui.Call(view, "viewAuditTrailMenuItem_Click", null, EventArgs.Empty));
             Assert.Equal(new object[] { "2026-12-01 10:00:00", "7", "Logout", "admin logged out.", "", "" }, entries.Rows.Cast<DataRow>().Single().ItemArray);
 
-            string backup = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            string backup = Ui.TempFile(".xml");
             Ui.Boxes(() => Ui.Call(view, "databaseBackupMenuItem_Click", null, EventArgs.Empty), dialog => Ui.SaveAs(dialog, backup));
             UseNewStore();
             Assert.Empty(Shown(() => Ui.Call(view, "viewAuditTrailMenuItem_Click", null, EventArgs.Empty)).Rows);

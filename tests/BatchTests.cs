@@ -10,10 +10,6 @@ namespace LMView.Tests
     [Collection("UI")]
     public class BatchTests
     {
-        private static string NewLm()
-        {
-            return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".lm");
-        }
 
         /// <summary>Download Batch from LM; a null file answers No (new file), otherwise Yes (append).</summary>
         private static System.Collections.Generic.List<string> Download(global::LMView.LMView view, string file, bool append)
@@ -32,7 +28,7 @@ namespace LMView.Tests
             using (new Logger(readings: 5))
             {
                 var view = Ui.Start();
-                string file = NewLm();
+                string file = Ui.TempFile(".lm");
                 var boxes = Download(view, file, false);
                 Assert.Contains("Download Successful.", boxes);
                 Assert.True(new LittleMasterFile(file, "r").checkMD5());
@@ -51,7 +47,7 @@ namespace LMView.Tests
         [Fact]
         public void AppendsASecondLoggerAndRefusesOneWhoseSettingsDiffer()
         {
-            string file = NewLm();
+            string file = Ui.TempFile(".lm");
             DateTime start = DateTime.Today.AddHours(-1); // the same batch on every logger
             using (new Logger(readings: 5, start: start))
             {
@@ -84,10 +80,6 @@ namespace LMView.Tests
             return TimeZoneInfo.ConvertTime(DateTime.Now, TimeZoneInfo.FindSystemTimeZoneById("India Standard Time"));
         }
 
-        private static T Find<T>(Form form, string name) where T : Control
-        {
-            return Ui.All(form).OfType<T>().Single(c => c.Name == name);
-        }
 
         /// <summary>
         /// Fills the alarm dialog (alarm 1 at the given set point) and the batch dialog: operator,
@@ -97,31 +89,31 @@ namespace LMView.Tests
         {
             if (form is SetupAlarmOnLM)
             {
-                Find<TextBox>(form, "setPoint0").Text = setPoint;
-                Find<Button>(form, "next").PerformClick();
+                Ui.Find<TextBox>(form, "setPoint0").Text = setPoint;
+                Ui.Find<Button>(form, "next").PerformClick();
                 if (form.Visible)
                     form.Close();
             }
             else if (form is SetupBatchOnLM)
             {
-                Find<Button>(form, "cmdEdit").PerformClick();
-                Find<TextBox>(form, "txtBoxID").Text = "Tester";
-                Find<TextBox>(form, "txtBoxBatchName").Text = batchName;
-                Find<NumericUpDown>(form, "secNumUpDown").Value = 5;
-                Find<NumericUpDown>(form, "minNumUpDown").Value = 0;
-                Find<Button>(form, "btnStartDateTime").PerformClick();
-                Find<Button>(form, "btnStopDateTime").PerformClick();
+                Ui.Find<Button>(form, "cmdEdit").PerformClick();
+                Ui.Find<TextBox>(form, "txtBoxID").Text = "Tester";
+                Ui.Find<TextBox>(form, "txtBoxBatchName").Text = batchName;
+                Ui.Find<NumericUpDown>(form, "secNumUpDown").Value = 5;
+                Ui.Find<NumericUpDown>(form, "minNumUpDown").Value = 0;
+                Ui.Find<Button>(form, "btnStartDateTime").PerformClick();
+                Ui.Find<Button>(form, "btnStopDateTime").PerformClick();
                 Ui.Pump(() => false, 2); // the dialog's clock ticks over to the logger's time zone
                 for (int click = 0; click < configureClicks; click++)
-                    Find<Button>(form, "cmdConfigureBatch").PerformClick();
+                    Ui.Find<Button>(form, "cmdConfigureBatch").PerformClick();
                 if (form.Visible)
                     form.Close();
             }
             else if (form.Name == "SelectDateTime")
             {
-                var picker = Find<DateTimePicker>(form, "dateTimePicker");
+                var picker = Ui.Find<DateTimePicker>(form, "dateTimePicker");
                 picker.Value = picker.Value.Year < 2090 && picker.Value > LoggerNow().AddMinutes(30) ? LoggerNow().AddHours(1) : LoggerNow().AddSeconds(8);
-                Find<Button>(form, "btnOK").PerformClick();
+                Ui.Find<Button>(form, "btnOK").PerformClick();
             }
         }
 

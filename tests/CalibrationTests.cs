@@ -11,19 +11,15 @@ namespace LMView.Tests
     {
         private static readonly string PasswordFile = Path.Combine(Application.StartupPath, Constants.PASSWORD_FILE);
 
-        private static T Find<T>(Form form, string name) where T : Control
-        {
-            return Ui.All(form).OfType<T>().Single(c => c.Name == name);
-        }
 
         private static System.Collections.Generic.List<string> UpdatePassword(global::LMView.LMView view, string current, string password)
         {
             return Ui.Boxes(() => Ui.Call(view, "updateAdminPassButton_Click", null, EventArgs.Empty), form =>
             {
-                Find<TextBox>(form, "current").Text = current;
-                Find<TextBox>(form, "password").Text = password;
-                Find<TextBox>(form, "confirm").Text = password;
-                Find<Button>(form, "ok").PerformClick();
+                Ui.Find<TextBox>(form, "current").Text = current;
+                Ui.Find<TextBox>(form, "password").Text = password;
+                Ui.Find<TextBox>(form, "confirm").Text = password;
+                Ui.Find<Button>(form, "ok").PerformClick();
                 if (form.Visible)
                     form.Close();
             });
@@ -40,8 +36,8 @@ namespace LMView.Tests
                     var view = Ui.Start();
                     Action<string, Action<Form>> calibrate = (password, then) => Ui.Boxes(() => Ui.Call(view, "calibrateLMButton_Click", null, EventArgs.Empty), form =>
                     {
-                        Find<TextBox>(form, "password").Text = password;
-                        Find<Button>(form, "ok").PerformClick();
+                        Ui.Find<TextBox>(form, "password").Text = password;
+                        Ui.Find<Button>(form, "ok").PerformClick();
                         then(form);
                         form.Close();
                     });
@@ -54,15 +50,15 @@ namespace LMView.Tests
 
                     calibrate("secret", form =>
                     {
-                        Find<TextBox>(form, "offset").Text = "2";
-                        Find<Button>(form, "write").PerformClick();
-                        Assert.StartsWith("Temperature : scale 1, offset 2", Find<Label>(form, "current").Text);
+                        Ui.Find<TextBox>(form, "offset").Text = "2";
+                        Ui.Find<Button>(form, "write").PerformClick();
+                        Assert.StartsWith("Temperature : scale 1, offset 2", Ui.Find<Label>(form, "current").Text);
                     });
                     Func<string> shown = () => Ui.All(Ui.Get<SplitContainer>(view, "splitContainer2")).OfType<Label>().Single(l => l.Name == "temperature").Text;
                     Ui.Pump(() => shown() == "Temperature : 25.50 °C", 15);
                     Assert.Equal("Temperature : 25.50 °C", shown());
 
-                    calibrate("secret", form => Find<Button>(form, "restore").PerformClick());
+                    calibrate("secret", form => Ui.Find<Button>(form, "restore").PerformClick());
                     Assert.Equal(23.5, view.littleMasterMain.littleMasterDevice.getCurrentData()[0]);
                     view.Close();
                 }
@@ -73,7 +69,7 @@ namespace LMView.Tests
         [Fact]
         public void RampTestAndJobCardRunTheirChecksOnTheLogger()
         {
-            string limits = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".xml");
+            string limits = Ui.TempFile(".xml");
             File.WriteAllText(limits, @"<LIMITS>
   <BATTERY_VOLTAGE_BEFORE_SWITCH_PRESSED><MINIMUM>3.0</MINIMUM><MAXIMUM>3.7</MAXIMUM></BATTERY_VOLTAGE_BEFORE_SWITCH_PRESSED>
   <BATTERY_VOLTAGE_AFTER_SWITCH_PRESSED><MINIMUM>2.9</MINIMUM><MAXIMUM>3.7</MAXIMUM><DIFERENCE>0.2</DIFERENCE></BATTERY_VOLTAGE_AFTER_SWITCH_PRESSED>
@@ -85,7 +81,7 @@ namespace LMView.Tests
             {
                 var view = Ui.Start();
                 string ramp = null;
-                Ui.Boxes(() => new RampTest().ShowDialog(), form => { Find<Button>(form, "run").PerformClick(); ramp = Find<Label>(form, "result").Text; form.Close(); });
+                Ui.Boxes(() => new RampTest().ShowDialog(), form => { Ui.Find<Button>(form, "run").PerformClick(); ramp = Ui.Find<Label>(form, "result").Text; form.Close(); });
                 Assert.Equal("Ramp test passed: 23.50 C, 45.00 %RH, 3.55 V", ramp);
 
                 string[] results = null;
@@ -96,18 +92,18 @@ namespace LMView.Tests
                         Ui.SaveAs(form, limits);
                         return;
                     }
-                    Find<Button>(form, "limits").PerformClick();
+                    Ui.Find<Button>(form, "limits").PerformClick();
                     string[] values = { "3.6", "3.3", "3.5", "6" };
                     for (int i = 0; i < 4; i++)
-                        Find<TextBox>(form, "value" + i).Text = values[i];
+                        Ui.Find<TextBox>(form, "value" + i).Text = values[i];
                     int[] counts = { 1000, 2000, 4000 };
                     for (int i = 0; i < 3; i++)
                     {
-                        Find<TextBox>(form, "temperature" + i).Text = "25";
-                        Find<TextBox>(form, "rhCount" + i).Text = counts[i].ToString();
+                        Ui.Find<TextBox>(form, "temperature" + i).Text = "25";
+                        Ui.Find<TextBox>(form, "rhCount" + i).Text = counts[i].ToString();
                     }
-                    Find<Button>(form, "run").PerformClick();
-                    results = Find<ListBox>(form, "results").Items.Cast<string>().ToArray();
+                    Ui.Find<Button>(form, "run").PerformClick();
+                    results = Ui.Find<ListBox>(form, "results").Items.Cast<string>().ToArray();
                     form.Close();
                 });
                 Assert.Equal(new[] { "Not valid battery voltage. Replace the battery.", "Device current is too high." }, boxes);

@@ -23,7 +23,7 @@ namespace LMView.Tests
 
         public static string Write(params Device[] devices)
         {
-            string path = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".lm");
+            string path = Ui.TempFile(".lm");
             LittleMasterFile file = new LittleMasterFile(path, "rw");
             file.seek(16);
             file.writeShort(devices.Length);

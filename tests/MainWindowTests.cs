@@ -118,9 +118,9 @@ namespace LMView.Tests
             Ui.Open(view, LmFiles.Write(new LmFiles.Device()));
             Ui.Boxes(() => Ui.Call(view, "selectUnitsToolStripMenuItem_Click", null, EventArgs.Empty), form =>
             {
-                Ui.All(form).OfType<RadioButton>().Single(r => r.Name == "ckbTempF").Checked = true;
-                Ui.All(form).OfType<RadioButton>().Single(r => r.Name == "chkDewPointC").Checked = true;
-                Ui.All(form).OfType<Button>().Single(b => b.Name == "btnOk").PerformClick();
+                Ui.Find<RadioButton>(form, "ckbTempF").Checked = true;
+                Ui.Find<RadioButton>(form, "chkDewPointC").Checked = true;
+                Ui.Find<Button>(form, "btnOk").PerformClick();
             });
             DataTable data = Ui.Get<LittleMasterDataTable>(view, "littleMasterDataTable");
             Assert.Equal(new[] { "Date And Time", "SN000001\nTemperature (F)", "SN000001\nDew Point (C)" }, data.Columns.Cast<DataColumn>().Select(c => c.ColumnName));

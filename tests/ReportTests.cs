@@ -19,8 +19,8 @@ namespace LMView.Tests
             {
                 if (form is global::LMView.GenerateReport)
                 {
-                    Ui.All(form).OfType<TextBox>().Single(t => t.Name == "observation").Text = "Observed fine";
-                    Ui.All(form).OfType<TextBox>().Single(t => t.Name == "activationEnergy").Text = energy;
+                    Ui.Find<TextBox>(form, "observation").Text = "Observed fine";
+                    Ui.Find<TextBox>(form, "activationEnergy").Text = energy;
                     if (sections.Length > 0) // as a REPORTS_SEQUENCE naming these sections would list them
                     {
                         var list = Ui.All(form).OfType<CheckedListBox>().Single();
@@ -28,7 +28,7 @@ namespace LMView.Tests
                         foreach (var section in sections)
                             list.Items.Add(section, true);
                     }
-                    Ui.All(form).OfType<Button>().Single(b => b.Name == "generate").PerformClick();
+                    Ui.Find<Button>(form, "generate").PerformClick();
                     if (form.Visible)
                         form.Close();
                 }
@@ -39,10 +39,6 @@ namespace LMView.Tests
             });
         }
 
-        private static string NewPdf()
-        {
-            return Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".pdf");
-        }
 
         /// <summary>The text the report's pages show, a line for each text operator.</summary>
         private static string Text(string pdf)
@@ -67,7 +63,7 @@ namespace LMView.Tests
         {
             var view = Ui.Start();
             Ui.Open(view, LmFiles.Write(new LmFiles.Device()));
-            string pdf = NewPdf();
+            string pdf = Ui.TempFile(".pdf");
             Report(view, pdf);
             string text = Text(pdf);
 
@@ -91,7 +87,7 @@ namespace LMView.Tests
             data.filterMaxDateTime = new DateTime(2026, 12, 1, 10, 2, 0);
             view.loadDataTables();
             view.showBatchData(true);
-            string pdf = NewPdf();
+            string pdf = Ui.TempFile(".pdf");
             Report(view, pdf);
             string text = Text(pdf).Replace("\r", "");
 
@@ -108,7 +104,7 @@ namespace LMView.Tests
         {
             var view = Ui.Start();
             Ui.Open(view, LmFiles.Write(new LmFiles.Device { Sensors = 'T', Product = "410040" }));
-            string pdf = NewPdf();
+            string pdf = Ui.TempFile(".pdf");
             Assert.Equal(new[] { "Activation Energy value must be numeric." }, Report(view, pdf, "abc"));
             Assert.False(File.Exists(pdf));
             Report(view, null);
@@ -126,7 +122,7 @@ namespace LMView.Tests
         {
             var view = Ui.Start();
             Ui.Open(view, LmFiles.Write(new LmFiles.Device { Temps = new[] { 90, 105, 121.5, 122, 121.5, 110 }, Hums = new double[] { 45, 45, 45, 45, 45, 45 } }));
-            string pdf = NewPdf();
+            string pdf = Ui.TempFile(".pdf");
             Report(view, pdf, "83.144", global::LMView.Class.ReportConstants.ReportType.AVERAGE_REPORT, global::LMView.Class.ReportConstants.ReportType.AVERAGE_SUMMARY_REPORT,
                 global::LMView.Class.ReportConstants.ReportType.STABILITY_UNIFORMITY_REPORT, global::LMView.Class.ReportConstants.ReportType.F0_FH_REPORT,
                 global::LMView.Class.ReportConstants.ReportType.HOLD_TIME_REPORT, global::LMView.Class.ReportConstants.ReportType.MKT_REPORT, global::LMView.Class.ReportConstants.ReportType.ALARM_DATA_REPORT);
@@ -149,7 +145,7 @@ namespace LMView.Tests
         {
             var view = Ui.Start();
             Ui.Open(view, LmFiles.Write(new LmFiles.Device { Sensors = 'T', Product = "410040" }));
-            string pdf = NewPdf();
+            string pdf = Ui.TempFile(".pdf");
             Report(view, pdf, "83.144", global::LMView.Class.ReportConstants.ReportType.F0_FH_REPORT, global::LMView.Class.ReportConstants.ReportType.HOLD_TIME_REPORT,
                 global::LMView.Class.ReportConstants.ReportType.AVERAGE_SUMMARY_REPORT);
             string text = Text(pdf).Replace("\r", "");

@@ -30,8 +30,8 @@ namespace LMView.Tests
             {
                 Ui.Boxes(() => Ui.Call(view, "dateFormatsMenuItem_Click", null, EventArgs.Empty), form =>
                 {
-                    Ui.All(form).OfType<ComboBox>().Single(c => c.Name == "dateFormat").SelectedIndex = 2;
-                    Ui.All(form).OfType<ComboBox>().Single(c => c.Name == "decimalFormat").SelectedIndex = 1;
+                    Ui.Find<ComboBox>(form, "dateFormat").SelectedIndex = 2;
+                    Ui.Find<ComboBox>(form, "decimalFormat").SelectedIndex = 1;
                     Press(form, "ok");
                 });
                 Assert.Equal("MM-dd-yy HH:mm:ss", Constants.DATE_AND_TIME_FORMAT);
@@ -56,8 +56,8 @@ namespace LMView.Tests
             var view = OpenOne();
             var boxes = Ui.Boxes(() => Ui.Call(view, "filterTabularDataButton_Click", null, EventArgs.Empty), form =>
             {
-                var from = Ui.All(form).OfType<DateTimePicker>().Single(p => p.Name == "from");
-                var to = Ui.All(form).OfType<DateTimePicker>().Single(p => p.Name == "to");
+                var from = Ui.Find<DateTimePicker>(form, "from");
+                var to = Ui.Find<DateTimePicker>(form, "to");
                 from.Value = to.Value.AddMinutes(1);
                 Press(form, "ok");
                 from.Value = new DateTime(2026, 12, 1, 10, 1, 0);
@@ -77,7 +77,7 @@ namespace LMView.Tests
             string before = string.Join(";", minMax.Rows.Cast<DataRow>().Last().ItemArray);
             var boxes = Ui.Boxes(() => Ui.Call(view, "calculateMKTButton_Click", null, EventArgs.Empty), form =>
             {
-                var energy = Ui.All(form).OfType<TextBox>().Single(t => t.Name == "activationEnergy");
+                var energy = Ui.Find<TextBox>(form, "activationEnergy");
                 energy.Text = "abc";
                 Press(form, "ok");
                 energy.Text = "300";
@@ -92,7 +92,7 @@ namespace LMView.Tests
         public void ExportToCsvWritesTheBatchAlarmsReadingsAndMinMaxRows()
         {
             var view = OpenOne();
-            string csv = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".csv");
+            string csv = Ui.TempFile(".csv");
             Ui.Boxes(() => Ui.Call(view, "exportMenuItem_Click", null, EventArgs.Empty), form =>
             {
                 if (form.Text == "Mean Kinetic Temperature Calculation")
@@ -113,7 +113,7 @@ namespace LMView.Tests
         public void EditedReadingsAreSavedToANewFileThatReopens()
         {
             var view = OpenOne();
-            string edited = System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".lm");
+            string edited = Ui.TempFile(".lm");
             object before = Ui.Get<object>(view, "dataGrid");
             Ui.Boxes(() => Ui.Call(view, "dataGrid_KeyDown", null, new KeyEventArgs(Keys.E | Keys.Alt | Keys.Shift)), form =>
             {
@@ -121,7 +121,7 @@ namespace LMView.Tests
                 {
                     var grid = Ui.All(form).OfType<DataGridView>().Single();
                     grid[grid.Columns["SN000001\nTemperature (C)"].Index, 1].Value = "30.5";
-                    Ui.All(form).OfType<Button>().Single(b => b.Name == "btnSave").PerformClick();
+                    Ui.Find<Button>(form, "btnSave").PerformClick();
                 }
                 else
                     Ui.SaveAs(form, edited);
@@ -138,11 +138,11 @@ namespace LMView.Tests
             string result = null;
             var boxes = Ui.Boxes(() => new UnitConverter().ShowDialog(), form =>
             {
-                Ui.All(form).OfType<TextBox>().Single(t => t.Name == "humidity").Text = "x";
+                Ui.Find<TextBox>(form, "humidity").Text = "x";
                 Press(form, "convert");
-                Ui.All(form).OfType<TextBox>().Single(t => t.Name == "humidity").Text = "50";
+                Ui.Find<TextBox>(form, "humidity").Text = "50";
                 Press(form, "convert");
-                result = Ui.All(form).OfType<Label>().Single(l => l.Name == "result").Text;
+                result = Ui.Find<Label>(form, "result").Text;
                 form.Close();
             });
             Assert.Contains("Temperature (F) : 77", result);
@@ -160,7 +160,7 @@ namespace LMView.Tests
             {
                 Ui.Call(view, "aboutLittleMasterMenuItem_Click", null, EventArgs.Empty);
                 Ui.Call(view, "lmHelpButton_Click", null, EventArgs.Empty);
-            }, form => { about = Ui.All(form).OfType<Label>().Single(l => l.Name == "about").Text; form.Close(); });
+            }, form => { about = Ui.Find<Label>(form, "about").Text; form.Close(); });
             Assert.StartsWith("LMView", about);
             Assert.Contains("Version ", about);
             Assert.Equal(new[] { "Help file not found." }, boxes);

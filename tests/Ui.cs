@@ -97,6 +97,18 @@ namespace LMView.Tests
             ((ToolStripItem)toolStripItem).PerformClick();
         }
 
+        /// <summary>The control of that name under the root.</summary>
+        public static T Find<T>(Control root, string name) where T : Control
+        {
+            return All(root).OfType<T>().Single(c => c.Name == name);
+        }
+
+        /// <summary>A new file name in the temporary folder.</summary>
+        public static string TempFile(string extension)
+        {
+            return System.IO.Path.Combine(System.IO.Path.GetTempPath(), Guid.NewGuid().ToString("N") + extension);
+        }
+
         public static IEnumerable<Control> All(Control root)
         {
             foreach (Control c in root.Controls)
