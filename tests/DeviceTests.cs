@@ -83,5 +83,19 @@ namespace LMView.Tests
             Assert.Equal(new[] { "Error : C0009\nError Communicating With Device....\nSwitching To Offline Mode" }, missing);
             view.Close();
         }
+    
+        [Fact]
+        public void ConnectingToALoggerWithARunningBatchSaysSo()
+        {
+            DateTime now = DateTime.Now, start = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0).AddMinutes(-5);
+            var view = Ui.Start();
+            using (new Logger(readings: 60, start: start))
+            {
+                var boxes = Ui.Boxes(() => Ui.Click(Ui.Get<ToolStripButton>(view, "connectToLMButton")));
+                Assert.Equal(new[] { "Batch Batch0001  is Running\nStop time of the batch is " + start.AddMinutes(59).ToString("dd-MMM-yyyy HH:mm:ss") }, boxes);
+                Assert.Contains("State : Running", Shown(view, "info"));
+                view.Close();
+            }
+        }
     }
 }
