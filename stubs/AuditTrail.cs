@@ -5,6 +5,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 namespace com.gtek.audittrail
@@ -147,7 +148,17 @@ namespace AuditTrail
             Controls.Add(grid);
             if (editable)
             {
-                saveButton.Click += (s, e) => { AppDatabase.GetInstance().Save(); Close(); };
+                saveButton.Click += (s, e) =>
+                {
+                    // A row typed into the grid's new row is committed to the table before the store is
+                    // written; an empty row that Mono's grid adds when its new row is clicked is dropped.
+                    grid.EndEdit();
+                    BindingContext[grid.DataSource].EndCurrentEdit();
+                    foreach (DataRow row in ((DataTable)grid.DataSource).Select().Where(r => r.ItemArray.All(v => v is DBNull)))
+                        row.Delete();
+                    AppDatabase.GetInstance().Save();
+                    Close();
+                };
                 Controls.Add(saveButton);
             }
         }

@@ -25,6 +25,19 @@ namespace LMView.Tests
             return shown;
         }
 
+        /// <summary>Types the values into the grid's new row, cell by cell, as a user would.</summary>
+        private static void Type(DataGridView grid, params string[] values)
+        {
+            grid.Focus();
+            grid.CurrentCell = grid[0, grid.NewRowIndex];
+            for (int i = 0; i < values.Length; i++)
+            {
+                grid.CurrentCell = grid[i, grid.CurrentCell.RowIndex];
+                grid.BeginEdit(true);
+                grid.EditingControl.Text = values[i];
+            }
+        }
+
         [Fact]
         public void TheViewerListsStoredEntriesAndRestoreBringsABackupBack()
         {
@@ -50,7 +63,7 @@ namespace LMView.Tests
             var view = Ui.Start();
             Ui.Boxes(() => Ui.Call(view, "usersMenuItem_Click", null, EventArgs.Empty), form =>
             {
-                ((DataTable)Ui.All(form).OfType<DataGridView>().Single().DataSource).Rows.Add("1", "operator", "pw");
+                Type(Ui.All(form).OfType<DataGridView>().Single(), "1", "operator", "pw");
                 Ui.All(form).OfType<Button>().Single(b => b.Text == "&Save").PerformClick();
             });
             Ui.Boxes(() => Ui.Call(view, "activityMenuItem_Click", null, EventArgs.Empty), form =>
@@ -62,7 +75,7 @@ namespace LMView.Tests
             });
             Ui.Boxes(() => Ui.Call(view, "configurationMenuItem_Click", null, EventArgs.Empty), form =>
             {
-                ((DataTable)Ui.All(form).OfType<DataGridView>().Single().DataSource).Rows.Add("Plant", "North");
+                Type(Ui.All(form).OfType<DataGridView>().Single(), "Plant", "North");
                 Ui.All(form).OfType<Button>().Single(b => b.Text == "&Save").PerformClick();
             });
             string said = null;
