@@ -23,17 +23,27 @@ namespace LMView
             MinimizeBox = false;
             MaximizeBox = false;
             ShowInTaskbar = false;
-            AutoSize = true;
-            AutoSizeMode = AutoSizeMode.GrowAndShrink;
             messageLabel.Text = text;
-            messageLabel.AutoSize = true;
-            messageLabel.MaximumSize = new Size(420, 0);
             messageLabel.Location = new Point(60, 20);
+            messageLabel.Size = TextRenderer.MeasureText(text, Font, new Size(420, 0), TextFormatFlags.WordBreak);
             buttonPanel.FlowDirection = FlowDirection.RightToLeft;
-            buttonPanel.AutoSize = true;
-            buttonPanel.Dock = DockStyle.Bottom;
+            buttonPanel.Location = new Point(0, System.Math.Max(messageLabel.Bottom, 47) + 15);
             Controls.Add(messageLabel);
             Controls.Add(buttonPanel);
+            LayOut();
+        }
+
+        /// <summary>Sizes the box from its text and buttons; the buttons sit in a row below the text.</summary>
+        private void LayOut()
+        {
+            int width = 0, height = 0;
+            foreach (Control button in buttonPanel.Controls)
+            {
+                width += button.Width + button.Margin.Horizontal;
+                height = System.Math.Max(height, button.Height + button.Margin.Vertical);
+            }
+            buttonPanel.Size = new Size(System.Math.Max(messageLabel.Right + 20, width + 20), height);
+            ClientSize = new Size(buttonPanel.Width, buttonPanel.Bottom + (height > 0 ? 10 : 0));
         }
 
         /// <summary>The text shown in the box.</summary>
@@ -83,8 +93,10 @@ namespace LMView
 
         private void AddButton(string text, DialogResult result)
         {
-            Button button = new Button { Text = text, DialogResult = result, AutoSize = true };
+            Button button = new Button { Text = text, DialogResult = result };
+            button.Width = System.Math.Max(75, TextRenderer.MeasureText(text.Replace("&&", "&"), button.Font).Width + 20);
             buttonPanel.Controls.Add(button);
+            LayOut();
             if (result == DialogResult.Cancel)
                 CancelButton = button;
             AcceptButton = button;

@@ -129,6 +129,35 @@ namespace LMView.Tests
         }
 
         [Fact]
+        public void MessageBoxShowsItsButtonsInsideTheBoxBelowTheWholeText()
+        {
+            System.Drawing.Rectangle client = System.Drawing.Rectangle.Empty, text = System.Drawing.Rectangle.Empty;
+            System.Drawing.Size textSize = System.Drawing.Size.Empty;
+            var buttons = new System.Collections.Generic.List<System.Drawing.Rectangle>();
+            Timer timer = new Timer { Interval = 50 };
+            timer.Tick += (s, e) =>
+            {
+                MyMessageBox box = Application.OpenForms.OfType<MyMessageBox>().FirstOrDefault(f => f.Visible);
+                if (box == null)
+                    return;
+                timer.Stop();
+                Label label = Ui.All(box).OfType<Label>().Single();
+                client = box.ClientRectangle;
+                text = box.RectangleToClient(label.RectangleToScreen(label.ClientRectangle));
+                textSize = TextRenderer.MeasureText(label.Text, label.Font);
+                foreach (Button button in Ui.All(box).OfType<Button>().Where(b => b.Visible))
+                    buttons.Add(box.RectangleToClient(button.RectangleToScreen(button.ClientRectangle)));
+                Ui.All(box).OfType<Button>().Single(b => b.Text == "Stop && Download").PerformClick();
+            };
+            timer.Start();
+            Assert.Equal(DialogResult.Retry, MyMessageBox.ShowBox("Batch is Running\nWill You Like To...", "Batch", MyMessageBox.MyMessageButtons.StopBatch, MyMessageBox.MyMessageIcon.Question));
+            Assert.True(text.Width >= textSize.Width && text.Height >= textSize.Height && client.Contains(text));
+            Assert.Equal(3, buttons.Count);
+            foreach (var button in buttons)
+                Assert.True(client.Contains(button) && button.Top >= text.Bottom, button + " in " + client + " below " + text);
+        }
+
+        [Fact]
         public void ExitClosesTheProgram()
         {
             var view = Ui.Start();
