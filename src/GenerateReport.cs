@@ -42,7 +42,9 @@ namespace LMView
         private readonly TextBox sterilizationMax = Field("sterilizationMax", 292, "124");
         private readonly TextBox holdTime = Field("holdTime", 320, "00:15:00");
         private readonly TextBox f0Min = Field("f0Min", 348, "15");
-        private readonly CheckedListBox sections = new CheckedListBox { Location = new Point(160, 376), Size = new Size(260, 110), Name = "sections", CheckOnClick = true };
+        private readonly CheckedListBox sections = new CheckedListBox { Location = new Point(160, 376), Size = new Size(127, 110), Name = "sections", CheckOnClick = true };
+        // The channels the sections cover: the shown columns after the time.
+        private readonly CheckedListBox channels = new CheckedListBox { Location = new Point(293, 376), Size = new Size(127, 110), Name = "channels", CheckOnClick = true };
 
         internal GenerateReport(LittleMasterDataTable littleMasterDataTable, AlarmDataTable alarmDataTable, DataTable batchAlarmDataTable,
             ChannelDataTable channelDataTable, MKTDataTable mktDataTable, DataTable dataTagDataTable, TagDataTable tagDataTable,
@@ -72,16 +74,18 @@ namespace LMView
             companyName.Text = System.Configuration.ConfigurationManager.AppSettings[Constants.COMPANY_NAME_KEY] ?? "";
             activationEnergy.Text = "83.144";
             string[] labels = { "Report Title", "Company", "Additional Information", "Observation", "Conclusion", "Activation Energy",
-                "Z Value", "Base Temperature", "Calculation Temperature", "Sterilization Temp. Min.", "Sterilization Temp. Max.", "Hold Time (hh:mm:ss)", "F0 Value Min.", "Sections" };
+                "Z Value", "Base Temperature", "Calculation Temperature", "Sterilization Temp. Min.", "Sterilization Temp. Max.", "Hold Time (hh:mm:ss)", "F0 Value Min.", "Sections, Channels" };
             for (int i = 0; i < labels.Length; i++)
                 Controls.Add(new Label { Text = labels[i], Location = new Point(12, 15 + 28 * i), AutoSize = true });
             foreach (ReportConstants.ReportType type in Constants.GetReportTypesInSequence())
                 sections.Items.Add(type, true);
+            for (int i = 1; i < littleMasterDataTable.Columns.Count; i++)
+                channels.Items.Add(littleMasterDataTable.Columns[i].Caption, true);
             Button generate = new Button { Text = "Generate", Location = new Point(264, 496), Name = "generate" };
             Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(345, 496) };
             generate.Click += (s, e) => Generate();
             Controls.AddRange(new Control[] { reportTitle, companyName, additionalInformation, observation, conclusion, activationEnergy,
-                zValue, baseTemperature, calculationTemperature, sterilizationMin, sterilizationMax, holdTime, f0Min, sections, generate, cancel });
+                zValue, baseTemperature, calculationTemperature, sterilizationMin, sterilizationMax, holdTime, f0Min, sections, channels, generate, cancel });
             AcceptButton = generate;
             CancelButton = cancel;
         }
@@ -104,6 +108,16 @@ namespace LMView
                     MyMessageBox.ShowBox("Z value, temperatures and F0 value must be numeric.", "Error", MyMessageBox.MyMessageButtons.OK, MyMessageBox.MyMessageIcon.Error);
                     return;
                 }
+            if (!TimeSpan.TryParseExact(holdTime.Text, @"hh\:mm\:ss", null, out _))
+            {
+                MyMessageBox.ShowBox("Hold Time must be given as hh:mm:ss.", "Error", MyMessageBox.MyMessageButtons.OK, MyMessageBox.MyMessageIcon.Error);
+                return;
+            }
+            if (channels.CheckedItems.Count == 0)
+            {
+                MyMessageBox.ShowBox("Select at least one channel.", "Error", MyMessageBox.MyMessageButtons.OK, MyMessageBox.MyMessageIcon.Error);
+                return;
+            }
             SaveFileDialog saveFileDialog = new SaveFileDialog { Filter = "PDF files (*.pdf)|*.pdf", RestoreDirectory = true };
             if (saveFileDialog.ShowDialog() != DialogResult.OK || saveFileDialog.FileName == "")
                 return;
@@ -120,7 +134,12 @@ namespace LMView
             BatchConfiguration batch = devices[0].BatchConfiguration;
 
             generator.BatchDataTable = littleMasterDataTable;
-            generator.AlarmDataTable = alarmDataTable;
+            // The engine reads rows 0 and 1 as each channel's limits, and further rows as a channel's
+            // kind and decimals: it gets alarm 1 and alarm 2 only.
+            DataTable limits = new DataView(alarmDataTable).ToTable();
+            while (limits.Rows.Count > 2)
+                limits.Rows.RemoveAt(2);
+            generator.AlarmDataTable = limits;
             generator.BatchAlarmDataTable = batchAlarmDataTable;
             generator.ChannelDataTable = channelDataTable;
             generator.MKTDataTable = mktDataTable;
@@ -165,7 +184,7 @@ namespace LMView
             inputs.CalculationTemperature = double.Parse(calculationTemperature.Text);
             inputs.SterilizationTemperatureMin = double.Parse(sterilizationMin.Text);
             inputs.SterilizationTemperatureMax = double.Parse(sterilizationMax.Text);
-            inputs.SterilizationHoldTime = holdTime.Text;
+            inputs.SterilizationHoldTime = ((long)TimeSpan.ParseExact(holdTime.Text, @"hh\:mm\:ss", null).TotalMinutes).ToString(); // in minutes
             inputs.F0_FhValueMin = double.Parse(f0Min.Text);
             generator.GetObservationConclustion().Observation = observation.Text;
             generator.GetObservationConclustion().Conclusion = conclusion.Text;
@@ -182,7 +201,7 @@ namespace LMView
                 int count = reportTypes.Count(r => r.ReportName == section.ReportName);
                 if (count > 0)
                     section.ReportName += " (" + (count + 1) + ")";
-                section.SelectedChannels = new BitArray(littleMasterDataTable.Columns.Count - 1, true);
+                section.SelectedChannels = new BitArray(channels.Items.Cast<object>().Select((c, i) => channels.GetItemChecked(i)).ToArray());
                 reportTypes.Add(section);
             }
             generator.GetStageInfo().Add(new StageInfo { StartTime = from, EndTime = to, Interval = 1, Note = "Default", ReportTypes = reportTypes });

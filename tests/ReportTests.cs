@@ -13,7 +13,7 @@ namespace LMView.Tests
     public class ReportTests
     {
         /// <summary>Runs the PDF Report dialog; a null path answers Cancel in the file dialog.</summary>
-        private static System.Collections.Generic.List<string> Report(global::LMView.LMView view, string pdf, string energy = "83.144", params global::LMView.Class.ReportConstants.ReportType[] sections)
+        private static System.Collections.Generic.List<string> Report(global::LMView.LMView view, string pdf, string energy = "83.144", bool humidity = true, params global::LMView.Class.ReportConstants.ReportType[] sections)
         {
             return Ui.Boxes(() => Ui.Call(view, "PDFReportButton_Click", null, EventArgs.Empty), form =>
             {
@@ -23,11 +23,14 @@ namespace LMView.Tests
                     Ui.Find<TextBox>(form, "activationEnergy").Text = energy;
                     if (sections.Length > 0) // as a REPORTS_SEQUENCE naming these sections would list them
                     {
-                        var list = Ui.All(form).OfType<CheckedListBox>().Single();
+                        var list = Ui.Find<CheckedListBox>(form, "sections");
                         list.Items.Clear();
                         foreach (var section in sections)
                             list.Items.Add(section, true);
                     }
+                    var channels = Ui.Find<CheckedListBox>(form, "channels");
+                    for (int i = 0; i < channels.Items.Count; i++)
+                        channels.SetItemChecked(i, humidity || !channels.Items[i].ToString().Contains("Humidity"));
                     Ui.Find<Button>(form, "generate").PerformClick();
                     if (form.Visible)
                         form.Close();
@@ -88,11 +91,13 @@ namespace LMView.Tests
             view.loadDataTables();
             view.showBatchData(true);
             string pdf = Ui.TempFile(".pdf");
-            Report(view, pdf);
+            Report(view, pdf, "83.144", false);
             string text = Text(pdf).Replace("\r", "");
 
-            Assert.Contains("10:01:00\n21.00\n45.00\n6.00\n45.00", text);
-            Assert.Contains("10:02:00\n22.25\n50.00\n7.00\n50.00", text);
+            Assert.Contains("10:01:00\n21.00\n6.00\n", text); // the humidity channels unticked
+            Assert.Contains("10:02:00\n22.25\n7.00\n", text);
+            string dataAndGraphs = text.Substring(text.IndexOf("LMView - Data Report\n"));
+            Assert.DoesNotContain("Humidity", dataAndGraphs.Substring(0, dataAndGraphs.IndexOf("LMView - Tags\n")));
             Assert.DoesNotContain("10:03:00\n23.00", text);
             Assert.DoesNotContain("10:00:00\n20.50", text);
             Assert.Contains("SN000002\n6.00\n", text);
@@ -123,7 +128,7 @@ namespace LMView.Tests
             var view = Ui.Start();
             Ui.Open(view, LmFiles.Write(new LmFiles.Device { Temps = new[] { 90, 105, 121.5, 122, 121.5, 110 }, Hums = new double[] { 45, 45, 45, 45, 45, 45 } }));
             string pdf = Ui.TempFile(".pdf");
-            Report(view, pdf, "83.144", global::LMView.Class.ReportConstants.ReportType.AVERAGE_REPORT, global::LMView.Class.ReportConstants.ReportType.AVERAGE_SUMMARY_REPORT,
+            Report(view, pdf, "83.144", true, global::LMView.Class.ReportConstants.ReportType.AVERAGE_REPORT, global::LMView.Class.ReportConstants.ReportType.AVERAGE_SUMMARY_REPORT,
                 global::LMView.Class.ReportConstants.ReportType.STABILITY_UNIFORMITY_REPORT, global::LMView.Class.ReportConstants.ReportType.F0_FH_REPORT,
                 global::LMView.Class.ReportConstants.ReportType.HOLD_TIME_REPORT, global::LMView.Class.ReportConstants.ReportType.MKT_REPORT, global::LMView.Class.ReportConstants.ReportType.ALARM_DATA_REPORT);
             string text = Text(pdf).Replace("\r", "");
@@ -136,7 +141,10 @@ namespace LMView.Tests
             // Hold period at or above 121.1 C: 10:02 to 10:04, F0 10^0.04 + 10^0.09 + 10^0.04; a constant 45 never holds.
             Assert.Contains("Ch 1\n01-12-2026 10:02:00\n01-12-2026 10:04:00\n00:02:00\n3.42\nCh 2\n01-01-0001 00:00:00\n01-01-0001 00:00:00\n00:00:00\n0.00\n", text);
             Assert.Contains("MKT\n388.20\nDeg K", text);
-            Assert.Contains("LMView - Alarm Data Report\n", text);
+            // Hold-time acceptance with the dialog's default 00:15:00; stability over the channel averages.
+            Assert.Contains("Sterilization Total Time\nMin.\n00:15:00\n00:00:00\n", text);
+            Assert.Contains("Average\n111.67\n45.00\n---\nAverage Max\nAverage Min\nStability\nAverage Max\nAverage Min\nUniformity\n111.67\n45.00\n66.67\n83.50\n67.50\n16.00\n", text);
+            Assert.Contains("10:02:00\n121.50\n45.00\n", text.Substring(text.IndexOf("LMView - Alarm Data Report\n")));
             view.Close();
         }
     
@@ -146,7 +154,7 @@ namespace LMView.Tests
             var view = Ui.Start();
             Ui.Open(view, LmFiles.Write(new LmFiles.Device { Sensors = 'T', Product = "410040" }));
             string pdf = Ui.TempFile(".pdf");
-            Report(view, pdf, "83.144", global::LMView.Class.ReportConstants.ReportType.F0_FH_REPORT, global::LMView.Class.ReportConstants.ReportType.HOLD_TIME_REPORT,
+            Report(view, pdf, "83.144", true, global::LMView.Class.ReportConstants.ReportType.F0_FH_REPORT, global::LMView.Class.ReportConstants.ReportType.HOLD_TIME_REPORT,
                 global::LMView.Class.ReportConstants.ReportType.AVERAGE_SUMMARY_REPORT);
             string text = Text(pdf).Replace("\r", "");
             Assert.Contains("Interval Calculations\n", text);

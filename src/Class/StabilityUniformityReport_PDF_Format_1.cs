@@ -203,29 +203,27 @@ namespace LMView.Class
                     ReportFormat.createCell(datatable, averageStringVal, false, ReportConstants.DATA_TABLE_TEXT_FONT, color, 0, 1, 5, ReportConstants.REPORT_TABLE_LEADING);
 
                     
+                    // Only the last record adds the per-channel average row, in every mode.
+                    if (BatchDataTable.Rows.Count == row + 1)
+                    {
+                        ReportFormat.createCell(datatable, "Average", false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT, ReportConstants.BLOCK_CELL_BACKGROUND, 0, 1, 5);
+                        for (int i = 0; i < cs.Length; i++)
+                        {
+                            minVals.Add(Convert.ToDouble(cs[i].getParameterValue(ReportConstants.ChannelStatisticsParameter.AVERAGE)));
+                            string stringValue1 = string.Format(ReportInputs.GetPrecision, cs[i].getParameterValue(ReportConstants.ChannelStatisticsParameter.AVERAGE));
+                            ReportFormat.createCell(datatable, stringValue1, false, ReportConstants.DATA_TABLE_TEXT_FONT, ReportConstants.BLOCK_CELL_BACKGROUND, 0, 1, 5);
+                        }
+
+                        ReportFormat.createCell(datatable, "---", false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT, ReportConstants.BLOCK_CELL_BACKGROUND, 0, 1, 5);
+                    }
+
                     // Fixed-header mode writes the table in page-sized chunks, so each page
                     // repeats the header row.
                     if (!ReportInputs.IsCombineReport && ReportInputs.IsFixedHeader)
                     {
-                        // The chunk is flushed when the page is full or at the last record. Only
-                        // the last record adds the per-channel average row.
+                        // The chunk is flushed when the page is full or at the last record.
                         if (numberofrowsperpage >= breakPageRowCount || BatchDataTable.Rows.Count == row + 1)
                         {
-                            if (BatchDataTable.Rows.Count == row + 1)
-                            {
-                                ReportFormat.createCell(datatable, "Average", false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT, ReportConstants.BLOCK_CELL_BACKGROUND, 0, 1, 5);
-                                for (int i = 0; i < cs.Length; i++)
-                                {
-                                    // minVals is filled only here, so outside standalone
-                                    // fixed-header mode it stays empty and Stability becomes 0.
-                                    minVals.Add(Convert.ToDouble(cs[i].getParameterValue(ReportConstants.ChannelStatisticsParameter.AVERAGE)));
-                                    string stringValue1 = string.Format(ReportInputs.GetPrecision, cs[i].getParameterValue(ReportConstants.ChannelStatisticsParameter.AVERAGE));
-                                    ReportFormat.createCell(datatable, stringValue1, false, ReportConstants.DATA_TABLE_TEXT_FONT, ReportConstants.BLOCK_CELL_BACKGROUND, 0, 1, 5);
-                                }
-
-                                ReportFormat.createCell(datatable, "---", false, ReportConstants.DATA_TABLE_TIME_STAMP_FONT, ReportConstants.BLOCK_CELL_BACKGROUND, 0, 1, 5);
-                            }
-
                             document.Add(datatable);
                             // Clearing the body rows keeps the header row for the next chunk.
                             datatable.DeleteBodyRows();
