@@ -137,7 +137,7 @@ namespace LMView
             if (DECIMAL_FORMAT == "1")
             {
                 // Math.Truncate cuts toward zero, so -2.79 becomes -2 here and not -3.
-                value = Math.Truncate(value * 1) / 1;
+                value = Math.Truncate(Math.Round(value * 1, 9)) / 1;
 
                 // The value is formatted and then parsed again with the current culture. This
                 // relies on the culture using the same decimal separator for both calls.
@@ -145,14 +145,14 @@ namespace LMView
             }
             else if(DECIMAL_FORMAT == "0.1")
             {
-                // The scaling is done in binary floating point, so a value such as 0.29 * 10 can
-                // land just under 2.9 and truncate to 0.2 and not 0.3.
-                value = Math.Truncate(value * 10) / 10;
+                // The scaled value is rounded to 9 places first, so a value on a step (2.9, scaled
+                // to 28.999...) keeps it.
+                value = Math.Truncate(Math.Round(value * 10, 9)) / 10;
 
                 return  Double.Parse(string.Format("{0:0.0}", value));
             }else
             {
-                value = Math.Truncate(value * 100) / 100;
+                value = Math.Truncate(Math.Round(value * 100, 9)) / 100;
 
                 return Double.Parse(string.Format("{0:0.00}", value));
             
@@ -166,7 +166,7 @@ namespace LMView
                 Double value = Convert.ToDouble(str);
                 if (DECIMAL_FORMAT == "1")
                 {
-                    value = Math.Truncate(value * 1) / 1;
+                    value = Math.Truncate(Math.Round(value * 1, 9)) / 1;
 
                     // With "{0:0.#}" an integer value shows no decimals, for example 23 becomes
                     // "23".
@@ -174,14 +174,14 @@ namespace LMView
                 }
                 else if (DECIMAL_FORMAT == "0.1")
                 {
-                    value = Math.Truncate(value * 10) / 10;
+                    value = Math.Truncate(Math.Round(value * 10, 9)) / 10;
 
                     return string.Format("{0:0.0}", value);
                 
                 }
                 else
                 {
-                    value = Math.Truncate(value * 100) / 100;
+                    value = Math.Truncate(Math.Round(value * 100, 9)) / 100;
 
                     return string.Format("{0:0.00}", value);
                 }

@@ -42,9 +42,9 @@ namespace LMView
         private readonly TextBox sterilizationMax = Field("sterilizationMax", 292, "124");
         private readonly TextBox holdTime = Field("holdTime", 320, "00:15:00");
         private readonly TextBox f0Min = Field("f0Min", 348, "15");
-        private readonly CheckedListBox sections = new CheckedListBox { Location = new Point(160, 376), Size = new Size(127, 110), Name = "sections", CheckOnClick = true };
+        private readonly CheckedListBox sections = new CheckedListBox { Location = new Point(160, 376), Size = new Size(260, 110), Name = "sections", CheckOnClick = true };
         // The channels the sections cover: the shown columns after the time.
-        private readonly CheckedListBox channels = new CheckedListBox { Location = new Point(293, 376), Size = new Size(127, 110), Name = "channels", CheckOnClick = true };
+        private readonly CheckedListBox channels = new CheckedListBox { Location = new Point(432, 376), Size = new Size(260, 110), Name = "channels", CheckOnClick = true };
 
         internal GenerateReport(LittleMasterDataTable littleMasterDataTable, AlarmDataTable alarmDataTable, DataTable batchAlarmDataTable,
             ChannelDataTable channelDataTable, MKTDataTable mktDataTable, DataTable dataTagDataTable, TagDataTable tagDataTable,
@@ -69,20 +69,21 @@ namespace LMView
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterScreen;
             MinimizeBox = MaximizeBox = false;
-            ClientSize = new Size(432, 532);
+            ClientSize = new Size(704, 532);
             reportTitle.Text = System.Configuration.ConfigurationManager.AppSettings[Constants.REPORT_TITLE_KEY] ?? "";
             companyName.Text = System.Configuration.ConfigurationManager.AppSettings[Constants.COMPANY_NAME_KEY] ?? "";
             activationEnergy.Text = "83.144";
             string[] labels = { "Report Title", "Company", "Additional Information", "Observation", "Conclusion", "Activation Energy",
-                "Z Value", "Base Temperature", "Calculation Temperature", "Sterilization Temp. Min.", "Sterilization Temp. Max.", "Hold Time (hh:mm:ss)", "F0 Value Min.", "Sections, Channels" };
+                "Z Value", "Base Temperature", "Calculation Temperature", "Sterilization Temp. Min.", "Sterilization Temp. Max.", "Hold Time (hh:mm:ss)", "F0 Value Min.", "Sections" };
             for (int i = 0; i < labels.Length; i++)
                 Controls.Add(new Label { Text = labels[i], Location = new Point(12, 15 + 28 * i), AutoSize = true });
             foreach (ReportConstants.ReportType type in Constants.GetReportTypesInSequence())
                 sections.Items.Add(type, true);
             for (int i = 1; i < littleMasterDataTable.Columns.Count; i++)
-                channels.Items.Add(littleMasterDataTable.Columns[i].Caption, true);
-            Button generate = new Button { Text = "Generate", Location = new Point(264, 496), Name = "generate" };
-            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(345, 496) };
+                channels.Items.Add(littleMasterDataTable.Columns[i].Caption.Replace("\0", "").Replace("\n", " "), true);
+            Controls.Add(new Label { Text = "Channels", Location = new Point(432, 355), AutoSize = true });
+            Button generate = new Button { Text = "Generate", Location = new Point(536, 496), Name = "generate" };
+            Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(617, 496) };
             generate.Click += (s, e) => Generate();
             Controls.AddRange(new Control[] { reportTitle, companyName, additionalInformation, observation, conclusion, activationEnergy,
                 zValue, baseTemperature, calculationTemperature, sterilizationMin, sterilizationMax, holdTime, f0Min, sections, channels, generate, cancel });

@@ -2307,8 +2307,8 @@ namespace LMView
             // 
             // SelectUnit
             // 
-            this.AutoScaleDimensions = new SizeF(6F, 13F);
-            this.AutoScaleMode = AutoScaleMode.Font;
+            selectUnit.AutoScaleDimensions = new SizeF(6F, 13F);
+            selectUnit.AutoScaleMode = AutoScaleMode.Font;
             selectUnit.Size = new Size(246, 388);
             selectUnit.MinimizeBox = false;
             selectUnit.MaximizeBox = false;

@@ -274,7 +274,7 @@ namespace LMView
                     versionNumber = readString(6);
                     lmDevice.VersionNumber = versionNumber;
                     fs.Seek(460 + initialOffset, SeekOrigin.Begin);
-                    timezoneInfo = readString(100);
+                    timezoneInfo = readString(100).TrimEnd('\0');
                     // Stored in the shared Constants, so each later device overwrites the previous
                     // value.
                     Constants.offlineTimezoneID = timezoneInfo;

@@ -912,8 +912,8 @@ namespace LMView
                 txtBoxID.Text = objSetUpBatchOnLM.operatorNameField_;
                 txtBoxBatchName.Text = objSetUpBatchOnLM.batchNameField_;
 
-                DateTime now = littleMasterDevice.getDeviceRTC();
-                txtBoxCurrentTime.Text = now.ToString("dd-MMM-yyyy HH:mm:ss");
+                DateTime now = objSetUpBatchOnLM.currentDateField_;
+                txtBoxCurrentTime.Text = TimeZoneInfo.ConvertTime(now, timeZone).ToString("dd-MMM-yyyy HH:mm:ss");
                 txtBoxCurrentUTCTime.Text = now.ToUniversalTime().ToString("dd-MMM-yyyy HH:mm:ss");
                 txtBoxStartTime.Text = objSetUpBatchOnLM.startDateField_.ToString("dd-MMM-yyyy HH:mm:ss");
                 txtBoxStopTime.Text = objSetUpBatchOnLM.stopDateField_.ToString("dd-MMM-yyyy HH:mm:ss");

@@ -33,12 +33,14 @@ namespace LMView
             batchNameField_ = config.getBatchName();
             startDateField_ = new DateTime(config.getStartTime());
             stopDateField_ = new DateTime(config.getStopTime());
-            currentDateField_ = device.getDeviceRTC();
             tempUnit_ = config.getUnit();
             SupportedSensors_ = device.getSupportedSensors();
             intervalField_ = config.getInterval() * Constants.LONG_1000;
             numberOfReadingsField_ = config.getNumberOfReadings();
             timeZoneSelection_ = config.getTimeZoneSelection();
+            // The logger's clock runs in its batch's zone; the form reads this as the machine's time.
+            currentDateField_ = TimeZoneInfo.ConvertTime(device.getDeviceRTC(), TimeZoneInfo.FindSystemTimeZoneById(
+                Constants.GetEnumDescription((Constants.enumTimeZone)timeZoneSelection_)), TimeZoneInfo.Local);
             bDisplayPermenantOn = config.getDisplayPermenantOn();
             bBatchType = config.getBatchType();
         }

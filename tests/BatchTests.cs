@@ -74,12 +74,6 @@ namespace LMView.Tests
             }
         }
     
-        /// <summary>The time in the logger's time zone (93, India Standard Time), which the batch dialog works in.</summary>
-        private static DateTime LoggerNow()
-        {
-            return TimeZoneInfo.ConvertTime(DateTime.Now, TimeZoneInfo.FindSystemTimeZoneById("India Standard Time"));
-        }
-
 
         /// <summary>
         /// Fills the alarm dialog (alarm 1 at the given set point) and the batch dialog: operator,
@@ -96,6 +90,9 @@ namespace LMView.Tests
             }
             else if (form is SetupBatchOnLM)
             {
+                // The logger's clock, in its zone, shown as the time there and in UTC.
+                Assert.InRange(DateTime.Parse(Ui.Find<TextBox>(form, "txtBoxCurrentTime").Text), Logger.Now.AddSeconds(-3), Logger.Now.AddSeconds(3));
+                Assert.InRange(DateTime.Parse(Ui.Find<TextBox>(form, "txtBoxCurrentUTCTime").Text), DateTime.UtcNow.AddSeconds(-3), DateTime.UtcNow.AddSeconds(3));
                 Ui.Find<Button>(form, "cmdEdit").PerformClick();
                 Ui.Find<TextBox>(form, "txtBoxID").Text = "Tester";
                 Ui.Find<TextBox>(form, "txtBoxBatchName").Text = batchName;
@@ -103,7 +100,6 @@ namespace LMView.Tests
                 Ui.Find<NumericUpDown>(form, "minNumUpDown").Value = 0;
                 Ui.Find<Button>(form, "btnStartDateTime").PerformClick();
                 Ui.Find<Button>(form, "btnStopDateTime").PerformClick();
-                Ui.Pump(() => false, 2); // the dialog's clock ticks over to the logger's time zone
                 for (int click = 0; click < configureClicks; click++)
                     Ui.Find<Button>(form, "cmdConfigureBatch").PerformClick();
                 if (form.Visible)
@@ -112,7 +108,7 @@ namespace LMView.Tests
             else if (form.Name == "SelectDateTime")
             {
                 var picker = Ui.Find<DateTimePicker>(form, "dateTimePicker");
-                picker.Value = picker.Value.Year < 2090 && picker.Value > LoggerNow().AddMinutes(30) ? LoggerNow().AddHours(1) : LoggerNow().AddSeconds(8);
+                picker.Value = picker.Value.Year < 2090 && picker.Value > Logger.Now.AddMinutes(30) ? Logger.Now.AddHours(1) : Logger.Now.AddSeconds(8);
                 Ui.Find<Button>(form, "btnOK").PerformClick();
             }
         }
@@ -136,13 +132,14 @@ namespace LMView.Tests
                 Assert.Equal(5, config.getInterval());
                 Assert.Equal(30, config.getlstTempAlarmConfig()[0].getSetPoint());
                 Assert.InRange(config.getNumberOfReadings(), 715, 722); // an hour of 5 s readings
+                Assert.InRange(device.getDeviceRTC(), Logger.Now.AddSeconds(-3), Logger.Now.AddSeconds(3));
 
-                System.Threading.Thread.Sleep(8000);
+                System.Threading.Thread.Sleep(10000); // past the start, picked 8 s ahead
                 byte[] log = refObject.objModbus.readFileRecord(0, 256, 4);
                 Assert.Equal(0x4E, log[3]); // the first reading, logged from the start time
 
                 Assert.Equal(new[] { "Sure You Want to Stop the batch?" }, Ui.Boxes(() => Ui.Call(view, "stopBatchButton_Click", null, EventArgs.Empty)));
-                Assert.True(new DateTime(config.getStopTime()) <= LoggerNow().AddSeconds(1));
+                Assert.True(new DateTime(config.getStopTime()) <= Logger.Now.AddSeconds(1));
                 System.Threading.Thread.Sleep(1100); // the stop time has whole seconds
                 Assert.Equal(new[] { "Batch Is Not Running" }, Ui.Boxes(() => Ui.Call(view, "stopBatchButton_Click", null, EventArgs.Empty)));
                 view.Close();

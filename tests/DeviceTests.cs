@@ -20,6 +20,12 @@ namespace LMView.Tests
 
         }
 
+        /// <summary>The time on the simulator's clock: its batch's time zone (93, India Standard Time).</summary>
+        public static DateTime Now
+        {
+            get { return TimeZoneInfo.ConvertTime(DateTime.Now, TimeZoneInfo.FindSystemTimeZoneById("India Standard Time")); }
+        }
+
         public void Dispose()
         {
             Simulator.Stop();
@@ -87,7 +93,7 @@ namespace LMView.Tests
         [Fact]
         public void ConnectingToALoggerWithARunningBatchSaysSo()
         {
-            DateTime now = DateTime.Now, start = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0).AddMinutes(-5);
+            DateTime now = Logger.Now, start = new DateTime(now.Year, now.Month, now.Day, now.Hour, now.Minute, 0).AddMinutes(-5);
             var view = Ui.Start();
             using (new Logger(readings: 60, start: start))
             {

@@ -36,7 +36,7 @@ namespace LMView.Tests
         [Fact]
         public void OpensABatchFileIntoTheGridsAndEnablesTheDataButtons()
         {
-            var device = new LmFiles.Device();
+            var device = new LmFiles.Device { Temps = new[] { 20.5, 20.4, 22.25, 23.0 } };
             device.Tags.Add(new System.Collections.Generic.KeyValuePair<DateTime, double>(device.Start.AddSeconds(90), 25.5));
             var view = Ui.Start();
             Ui.Open(view, LmFiles.Write(device));
@@ -44,7 +44,7 @@ namespace LMView.Tests
             DataTable data = Ui.Get<LittleMasterDataTable>(view, "littleMasterDataTable");
             Assert.Equal(new[] { "Date And Time", "SN000001\nTemperature (C)", "SN000001\nHumidity (%RH)" }, data.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal("01-12-2026 10:01:00", data.Rows[1][0]);
-            Assert.Equal(21.0, double.Parse((string)data.Rows[1][1]));
+            Assert.Equal(20.4, double.Parse((string)data.Rows[1][1])); // stored as 2040, kept on its decimal step
             Assert.Equal(45.0, double.Parse((string)data.Rows[1][2]));
             var grid = Ui.Get<DevComponents.DotNetBar.Controls.DataGridViewX>(view, "dataGrid");
             Assert.Equal(5, ((DataTable)grid.DataSource).Rows.Count); // four readings and the tag row
@@ -115,7 +115,8 @@ namespace LMView.Tests
         public void SelectUnitsRebuildsTheGridsInTheChosenUnits()
         {
             var view = Ui.Start();
-            Ui.Open(view, LmFiles.Write(new LmFiles.Device()));
+            Ui.Open(view, LmFiles.Write(new LmFiles.Device { Temps = new[] { 20.5, 20.3, 22.25, 23.0 } }));
+            var size = view.Size;
             Ui.Boxes(() => Ui.Call(view, "selectUnitsToolStripMenuItem_Click", null, EventArgs.Empty), form =>
             {
                 Ui.Find<RadioButton>(form, "ckbTempF").Checked = true;
@@ -124,7 +125,8 @@ namespace LMView.Tests
             });
             DataTable data = Ui.Get<LittleMasterDataTable>(view, "littleMasterDataTable");
             Assert.Equal(new[] { "Date And Time", "SN000001\nTemperature (F)", "SN000001\nDew Point (C)" }, data.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
-            Assert.Equal(69.8, double.Parse((string)data.Rows[1][1]), 1); // 21 C
+            Assert.Equal("68.54", data.Rows[1][1]); // 20.3 C
+            Assert.Equal(size, view.Size);
             view.Close();
         }
 

@@ -23,7 +23,9 @@ namespace LoggerSimulator
 
         private readonly byte[] registers = new byte[600 * 2];
         private readonly object locker = new object();
-        private TimeSpan clockOffset;
+        // The clock keeps the time of its batch's zone (93, India Standard Time, UTC+05:30), as a
+        // logger set up there does.
+        private TimeSpan clockOffset = TimeSpan.FromMinutes(330) - TimeZoneInfo.Local.GetUtcOffset(DateTime.Now);
         private TcpListener listener;
 
         /// <summary>
