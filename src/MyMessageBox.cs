@@ -30,7 +30,6 @@ namespace LMView
             buttonPanel.Location = new Point(0, System.Math.Max(messageLabel.Bottom, 47) + 15);
             Controls.Add(messageLabel);
             Controls.Add(buttonPanel);
-            LayOut();
         }
 
         /// <summary>Sizes the box from its text and buttons; the buttons sit in a row below the text.</summary>
@@ -78,6 +77,7 @@ namespace LMView
                         box.AddButton("Stop", DialogResult.Abort);
                         break;
                 }
+                box.LayOut();
                 return box.ShowDialog();
             }
         }
@@ -86,6 +86,7 @@ namespace LMView
         public static MyMessageBox ShowMessage(string text, string caption)
         {
             MyMessageBox box = new MyMessageBox(text, caption);
+            box.LayOut();
             box.Show();
             box.Refresh();
             return box;
@@ -96,7 +97,6 @@ namespace LMView
             Button button = new Button { Text = text, DialogResult = result };
             button.Width = System.Math.Max(75, TextRenderer.MeasureText(text.Replace("&&", "&"), button.Font).Width + 20);
             buttonPanel.Controls.Add(button);
-            LayOut();
             if (result == DialogResult.Cancel)
                 CancelButton = button;
             AcceptButton = button;
