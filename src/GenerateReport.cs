@@ -80,7 +80,7 @@ namespace LMView
             foreach (ReportConstants.ReportType type in Constants.GetReportTypesInSequence())
                 sections.Items.Add(type, true);
             for (int i = 1; i < littleMasterDataTable.Columns.Count; i++)
-                channels.Items.Add(littleMasterDataTable.Columns[i].Caption.Replace("\0", "").Replace("\n", " "), true);
+                channels.Items.Add(littleMasterDataTable.Columns[i].Caption.Replace("\n", " "), true);
             Controls.Add(new Label { Text = "Channels", Location = new Point(432, 355), AutoSize = true });
             Button generate = new Button { Text = "Generate", Location = new Point(536, 496), Name = "generate" };
             Button cancel = new Button { Text = "Cancel", DialogResult = DialogResult.Cancel, Location = new Point(617, 496) };

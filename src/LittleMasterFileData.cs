@@ -111,10 +111,10 @@ namespace LMView
                     supportedSensors = readChar();
                     lmDevice.SupportedSensors = supportedSensors;
                     fs.Seek(34 + initialOffset, SeekOrigin.Begin);
-                    operatorName = readString(10);
+                    operatorName = readString(10).TrimEnd('\0');
                     batchConfig.setOperatorName(operatorName.TrimEnd(new char[] { ' ' }));
                     fs.Seek(44 + initialOffset, SeekOrigin.Begin);
-                    batchName = readString(10);
+                    batchName = readString(10).TrimEnd('\0');
                     batchConfig.setBatchName(batchName);
                     fs.Seek(78 + initialOffset, SeekOrigin.Begin);
                     interval = readShort();
