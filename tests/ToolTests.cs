@@ -106,7 +106,7 @@ namespace LMView.Tests
             Assert.Contains("A1,Low,Single,30,0:0", text);
             Assert.Contains("Average,'--,'21.68,'47.50", text);
             Assert.Contains("MKT,'--,'21.74", text);
-            Assert.DoesNotContain("\0", text); // the zone and operator names without their padding
+            Assert.DoesNotContain("\0", text); // the zone, operator and batch names without their padding
             view.Close();
         }
 
