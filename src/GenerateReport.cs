@@ -157,13 +157,13 @@ namespace LMView
             generator.dtFilterMaxDateTime = to;
             generator.BatchInfo = new BatchInfo
             {
-                BatchName = fileData.getBatchName().TrimEnd('\0', ' '),
-                OperatorName = fileData.getOperatorName().TrimEnd('\0', ' '),
+                BatchName = fileData.getBatchName().TrimEnd(' '),
+                OperatorName = fileData.getOperatorName().TrimEnd(' '),
                 BatchStartTime = from.Ticks,
                 BatchStopTime = to.Ticks,
                 StoreInterval = fileData.getInterval(),
-                Field1 = new KeyValuePair<string, string>("Batch Name", fileData.getBatchName().TrimEnd('\0', ' ')),
-                Field2 = new KeyValuePair<string, string>("Operator Name", fileData.getOperatorName().TrimEnd('\0', ' ')),
+                Field1 = new KeyValuePair<string, string>("Batch Name", fileData.getBatchName().TrimEnd(' ')),
+                Field2 = new KeyValuePair<string, string>("Operator Name", fileData.getOperatorName().TrimEnd(' ')),
                 Field3 = new KeyValuePair<string, string>("Interval (s)", fileData.getInterval().ToString()),
                 Field4 = new KeyValuePair<string, string>("", ""),
                 Field5 = new KeyValuePair<string, string>("", ""),
