@@ -27,10 +27,10 @@ namespace LMView
         }
         public Boolean isValid_BVBeforeSwitchPressed(double batteryWalt)
         {
-            // double.Parse uses the current culture, so a limit such as "3.6" depends on the
-            // machine's decimal separator, and a missing node value makes this throw.
-            double minVolt = double.Parse(readXmlFile.ReadNodeValue("BATTERY_VOLTAGE_BEFORE_SWITCH_PRESSED", "MINIMUM"));
-            double maxVolt = double.Parse(readXmlFile.ReadNodeValue("BATTERY_VOLTAGE_BEFORE_SWITCH_PRESSED", "MAXIMUM"));
+            // The limits are parsed with the invariant culture, so a limit such as "3.6" reads the
+            // same on every machine, and a missing node value makes this throw.
+            double minVolt = double.Parse(readXmlFile.ReadNodeValue("BATTERY_VOLTAGE_BEFORE_SWITCH_PRESSED", "MINIMUM"), System.Globalization.CultureInfo.InvariantCulture);
+            double maxVolt = double.Parse(readXmlFile.ReadNodeValue("BATTERY_VOLTAGE_BEFORE_SWITCH_PRESSED", "MAXIMUM"), System.Globalization.CultureInfo.InvariantCulture);
             // The minimum and maximum are both inclusive: a reading equal to either limit passes.
             if (batteryWalt < minVolt)
             {
