@@ -231,6 +231,14 @@ namespace LMView
                         b_Flag = false;
                     }
 
+                    // From the second period on, the open period is closed here, before any new one
+                    // opens at the same timestamp.
+                    if ((srNo > 1) && (status != "In"))
+                    {
+                        arrAnalysis_Data[j].endTime = tempDateTime;
+                        arrAnalysis_Data[j].Intervel = new System.DateTime((tempDateTime.Ticks - arrAnalysis_Data[j].startTime.Ticks)).ToString(Constants.INTERVAL_FORMAT);
+                    }
+
                     // A direct Min to Max change closes the current period and opens a new one at
                     // the same timestamp.
                     if (((tempstatus == "Min") 
@@ -272,13 +280,6 @@ namespace LMView
                                     continue;
                             }
                         }
-                    }
-                    // From the second period on, this also runs for the element just opened, so
-                    // its end equals its start until a later change overwrites it.
-                    if ((srNo != 1))
-                    {
-                        arrAnalysis_Data[j].endTime = tempDateTime;
-                        arrAnalysis_Data[j].Intervel = new System.DateTime((tempDateTime.Ticks - arrAnalysis_Data[j].startTime.Ticks)).ToString(Constants.INTERVAL_FORMAT);
                     }
                 }
              status = tempstatus;
