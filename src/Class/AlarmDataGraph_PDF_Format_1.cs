@@ -155,6 +155,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
