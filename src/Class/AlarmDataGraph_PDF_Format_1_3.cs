@@ -162,10 +162,10 @@ namespace LMView.Class
 
                 for (int i = 0; i < AnnotationDataTable.Rows.Count; i++)
                 {
-                    char[] charSeparator = new char[] { '\r', '\n' };
+                    String[] lineSeparators = new String[] { "\r\n", "\r", "\n" };
 
                     // Column 2 holds the annotation text; each line fills one column in order.
-                    String[] separatedAnnotations = AnnotationDataTable.Rows[i][2].ToString().Split(charSeparator);
+                    String[] separatedAnnotations = AnnotationDataTable.Rows[i][2].ToString().Split(lineSeparators, StringSplitOptions.None);
 
                     for (int j = 0; j < colCount; j++)
                     {
