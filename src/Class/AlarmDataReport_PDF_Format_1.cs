@@ -208,6 +208,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
