@@ -135,9 +135,9 @@ namespace LMView.Class
                     // Called before each channel page, so each block of channels starts on a fresh
                     // page or, in a combined report, under a repeated title.
                     SetMargins(document);
-                    // A failure on one channel page is swallowed and the loop moves to the next
-                    // page. iChannelIndex is then not advanced, so the next page repeats the same
-                    // channels.
+                    // A failure on one channel page is traced and the loop moves to the next
+                    // page. iChannelIndex is then advanced in the catch, so the next page shows the
+                    // following channels.
                     try
                     {
                         // create a separate chapter for each page.
@@ -224,7 +224,7 @@ namespace LMView.Class
                             CurrentDateStamp = DateTime.ParseExact(BatchAlarmDataTable.Rows[i][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture);
 
                             // check month and year name, insert day of the week display.
-                            if ((int)CurrentDateStamp.DayOfWeek != day)
+                            if ((int)(CurrentDateStamp.Ticks / TimeSpan.TicksPerDay) != day)
                             {
                                 dataValue = CurrentDateStamp.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
 
@@ -242,7 +242,7 @@ namespace LMView.Class
 
                                 reportEntryTable.AddCell(cell);
 
-                                day = (int)CurrentDateStamp.DayOfWeek;
+                                day = (int)(CurrentDateStamp.Ticks / TimeSpan.TicksPerDay);
 
                                 // A banner is counted as two records against the page budget,
                                 // leaving fewer data rows on pages that have date changes.
@@ -331,13 +331,14 @@ namespace LMView.Class
                             document.Add(reportEntryTable);
 
 
-                        // Moves to the first channel of the next page. It is not advanced if this
-                        // page threw an exception.
+                        // Moves to the first channel of the next page. If this page threw an
+                        // exception, the catch below advances it instead.
                         iChannelIndex = iChannelIndex + ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE;
                     }
                     catch (Exception ex)
                     {
-
+                        System.Diagnostics.Trace.WriteLine(ex.ToString());
+                        iChannelIndex = iChannelIndex + ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE;
                     }
                 }
             }
