@@ -129,8 +129,8 @@ namespace LMView.Class
                 {
                     // Starts each channel page on a fresh page or under a repeated title.
                     SetMargins(document);
-                    // A failure on one channel page is swallowed and iChannelIndex is not
-                    // advanced, so the next page repeats the same channels.
+                    // A failure on one channel page is swallowed and iChannelIndex is still
+                    // advanced, so the next page moves on to the following channels.
                     try
                     {
                         // create a separate chapter for each page.
@@ -212,7 +212,7 @@ namespace LMView.Class
                             CurrentDateStamp = DateTime.ParseExact(BatchAlarmDataTable.Rows[i][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture);
 
                             // check month and year name, insert day of the week display.
-                            if ((int)CurrentDateStamp.DayOfWeek != day)
+                            if ((int)(CurrentDateStamp.Ticks / TimeSpan.TicksPerDay) != day)
                             {
                                 dataValue = CurrentDateStamp.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
 
@@ -230,7 +230,7 @@ namespace LMView.Class
 
                                 reportEntryTable.AddCell(cell);
 
-                                day = (int)CurrentDateStamp.DayOfWeek;
+                                day = (int)(CurrentDateStamp.Ticks / TimeSpan.TicksPerDay);
 
                                 // A banner uses two records of the page budget.
                                 currentPageRecordCount -= 2;
@@ -330,7 +330,7 @@ namespace LMView.Class
                     }
                     catch (Exception ex)
                     {
-
+                        iChannelIndex = iChannelIndex + ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE;
                     }
                 }
             }
