@@ -210,8 +210,12 @@ namespace LMView.Class
                 {
                     BatchData AlarmSet = lstAlarmSet[j];
                     BatchData AlarmReset = null;
-                    // Each set consumes the earliest remaining reset, in order, whether or not
-                    // that reset comes after the set.
+                    // Each set consumes the earliest remaining reset that comes after the set;
+                    // resets at or before the set are discarded.
+                    while (lstAlarmReset.Count > 0 && lstAlarmReset[0].DataTime <= AlarmSet.DataTime)
+                    {
+                        lstAlarmReset.RemoveAt(0);
+                    }
                     if (lstAlarmReset.Count > 0)
                     {
                         AlarmReset = new BatchData();
@@ -219,8 +223,8 @@ namespace LMView.Class
                         lstAlarmReset.Remove(AlarmReset);
                     }
 
-                    // A reset at or before its set does not close it, and that set is counted
-                    // instead up to the last batch sample in the filter window. Example: set
+                    // A set with no later reset is counted instead up to the last batch sample
+                    // in the filter window. Example: set
                     // 08:00, no reset, last sample 12:30 adds 4 hr 30 mn.
                     if (AlarmReset != null && AlarmReset.DataTime > AlarmSet.DataTime)
                     {
