@@ -64,7 +64,7 @@ namespace LMView.Class
             // A null table returns before SetMargins, so neither a page-size change nor a
             // combined-report title is added.
             if (AudittrailDataTable == null) return;
-            // Any exception is swallowed. Because the table is added last, a failure leaves out
+            // Any exception is passed on to the caller. Because the table is added last, a failure leaves out
             // the whole table but keeps any title already written.
             try
             {
@@ -128,7 +128,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
 
