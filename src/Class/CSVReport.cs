@@ -182,12 +182,12 @@ namespace LMView.Class
                 }
                 else
                 {
-                    csvWriter.Write(BatchInfo.Field1.Key.ToUpper() + " :  , " + BatchInfo.Field1.Value); csvWriter.Write(csvWriter.NewLine);
-                    csvWriter.Write(BatchInfo.Field2.Key.ToUpper() + " :  , " + BatchInfo.Field2.Value); csvWriter.Write(csvWriter.NewLine);
-                    csvWriter.Write(BatchInfo.Field3.Key.ToUpper() + " :  , " + BatchInfo.Field3.Value); csvWriter.Write(csvWriter.NewLine);
-                    csvWriter.Write(BatchInfo.Field4.Key.ToUpper() + " :  , " + BatchInfo.Field4.Value); csvWriter.Write(csvWriter.NewLine);
-                    csvWriter.Write(BatchInfo.Field5.Key.ToUpper() + " :  , " + BatchInfo.Field5.Value); csvWriter.Write(csvWriter.NewLine);
-                    csvWriter.Write(BatchInfo.Field6.Key.ToUpper() + " :  , " + BatchInfo.Field6.Value); csvWriter.Write(csvWriter.NewLine);
+                    if (BatchInfo.Field1.Key != null) { csvWriter.Write(BatchInfo.Field1.Key.ToUpper() + " :  , " + BatchInfo.Field1.Value); csvWriter.Write(csvWriter.NewLine); }
+                    if (BatchInfo.Field2.Key != null) { csvWriter.Write(BatchInfo.Field2.Key.ToUpper() + " :  , " + BatchInfo.Field2.Value); csvWriter.Write(csvWriter.NewLine); }
+                    if (BatchInfo.Field3.Key != null) { csvWriter.Write(BatchInfo.Field3.Key.ToUpper() + " :  , " + BatchInfo.Field3.Value); csvWriter.Write(csvWriter.NewLine); }
+                    if (BatchInfo.Field4.Key != null) { csvWriter.Write(BatchInfo.Field4.Key.ToUpper() + " :  , " + BatchInfo.Field4.Value); csvWriter.Write(csvWriter.NewLine); }
+                    if (BatchInfo.Field5.Key != null) { csvWriter.Write(BatchInfo.Field5.Key.ToUpper() + " :  , " + BatchInfo.Field5.Value); csvWriter.Write(csvWriter.NewLine); }
+                    if (BatchInfo.Field6.Key != null) { csvWriter.Write(BatchInfo.Field6.Key.ToUpper() + " :  , " + BatchInfo.Field6.Value); csvWriter.Write(csvWriter.NewLine); }
                 }
 
                 // Ticks are converted to text with the invariant culture, so dates read the same
@@ -250,10 +250,10 @@ namespace LMView.Class
                                 // The cell text must parse as a double in the current culture, or
                                 // the exception ends the export.
                                 double dTemp = double.Parse(dt[i].ToString());
-                                string sTemp = string.Format(sPrecision, dTemp);
+                                string sTemp = string.Format(CultureInfo.InvariantCulture, sPrecision, dTemp);
 
                                 if (AlarmDataTable.Rows.Count > 3)
-                                    sTemp = string.Format(ReportConstants.GetPrecision(int.Parse
+                                    sTemp = string.Format(CultureInfo.InvariantCulture, ReportConstants.GetPrecision(int.Parse
                                                     (AlarmDataTable.Rows[3][i - 1].ToString())), dTemp);
 
                                 // Row 2 of AlarmDataTable holds the channel type. Contact and TTL
@@ -297,6 +297,7 @@ namespace LMView.Class
             catch (Exception e)
             {
                 ReportLogger.Write("CSVReport @ GenerateReport() Exception : " + e.ToString());
+                return null;
             }
             finally
             {
