@@ -130,7 +130,7 @@ namespace LMView.Class
                 // The number of page blocks is a ceiling division over the channel columns,
                 // excluding the first two (alarm number and time). For example, 45 columns gives
                 // 43 channels, which with a limit of 20 is 3 blocks (20, 20, 3). If the limit were
-                // still unset, the division would throw and the empty catch would swallow it.
+                // still unset, the division would throw and the error would be rethrown.
                 int loop = Math.DivRem(CustomDataTable.Columns.Count - 2, ReportConstants.MAXIMUM_CHANNELS_FOR_PAGE, out remainder);
                 if (remainder > 0)
                     loop++;
@@ -210,8 +210,8 @@ namespace LMView.Class
                     for (int i = 0; i < rowCount; i++)
                     {
                         // Column 1 must hold a timestamp in DATE_TIME_FORMAT exactly. Any row that
-                        // fails to parse ends the whole report, because the empty catch swallows
-                        // the error.
+                        // fails to parse ends the whole report, and the error is rethrown to the
+                        // caller.
                         sampleTime = DateTime.ParseExact(CustomDataTable.Rows[i][1].ToString(), ReportConstants.DATE_TIME_FORMAT, System.Globalization.CultureInfo.InvariantCulture);
                         string format = ReportConstants.DATE_TIME_FORMAT;
                         // The date part is taken as the text before the first space of the
@@ -265,6 +265,7 @@ namespace LMView.Class
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
