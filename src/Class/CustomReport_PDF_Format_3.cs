@@ -68,9 +68,9 @@ namespace LMView.Class
                 pdfTable.HorizontalAlignment = Element.ALIGN_CENTER;
                 pdfTable.SpacingBefore = 3;
                 pdfTable.HeaderRows = 1;
-                // Fixed 15/85 widths assume a two-column table. SetWidths fails for any other
-                // column count, and the empty catch then drops the table.
-                pdfTable.SetWidths(new int[] { 15, 85 });
+                // Fixed 15/85 widths assume a two-column table, so they apply only to two columns.
+                if (colCount == 2)
+                    pdfTable.SetWidths(new int[] { 15, 85 });
 
                 string[] headerText = new string[colCount];
                 for (int i = 0; i < colCount; i++)
@@ -119,6 +119,7 @@ namespace LMView.Class
             }
             catch (Exception ex)
             {
+                throw;
             }
             }
         }
@@ -186,7 +187,7 @@ namespace LMView.Class
                     for (int i = 0; i < rowCount; i++)
                     {
                         // Column 1 must parse with DATE_TIME_FORMAT in the invariant culture. A
-                        // failure aborts the rest of the report silently.
+                        // failure aborts the report with an exception.
                         sampleTime = DateTime.ParseExact(CustomDataTable.Rows[i][1].ToString(), ReportConstants.DATE_TIME_FORMAT, System.Globalization.CultureInfo.InvariantCulture);
 
                         string sampleTimeString = null;
@@ -235,6 +236,7 @@ namespace LMView.Class
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
