@@ -134,6 +134,7 @@ namespace LMView.Class
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
