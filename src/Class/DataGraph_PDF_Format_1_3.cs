@@ -160,10 +160,9 @@ namespace LMView.Class
                 // Creating Rows. String are splitted based on newline character
                 for (int dRow = 0; dRow < AnnotationDataTable.Rows.Count; dRow++)
                 {
-                    char[] separator = "\r\n".ToCharArray();
-                    // Splitting on both CR and LF leaves an empty entry between them, so text with
-                    // CRLF line breaks fills every other cell with a blank.
-                    var values = AnnotationDataTable.Rows[dRow][2].ToString().Split(separator);
+                    string[] separator = { "\r\n", "\r", "\n" };
+                    // A CRLF pair counts as one line break, as does a lone CR or LF.
+                    var values = AnnotationDataTable.Rows[dRow][2].ToString().Split(separator, StringSplitOptions.None);
 
                     for (int col = 0; col < collen; col++)
                     {
@@ -206,7 +205,7 @@ namespace LMView.Class
             }
             catch (Exception ex)
             {
-
+                throw;
             }
         }
 
