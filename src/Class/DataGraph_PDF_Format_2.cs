@@ -165,6 +165,7 @@ namespace LMView.Class
             }
             catch (Exception ex)
             {
+                throw;
 
             }
         }
