@@ -206,7 +206,7 @@ namespace LMView.Class
             }
             catch (Exception ex)
             {
-
+                throw;
             }
 
 
