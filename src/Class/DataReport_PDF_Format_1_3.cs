@@ -84,8 +84,8 @@ namespace LMView.Class
         #region Protected Method
 
         /// <summary>
-        /// Any exception while building the table is swallowed, so a bad row ends the report
-        /// silently with whatever was already added.
+        /// Any exception while building the table is passed on to the caller, so a bad row ends
+        /// the report with whatever was already added and the caller learns of it.
         /// </summary>
         internal override void Generate(Document document)
         {
@@ -254,6 +254,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
+                throw;
             }
         }
         #endregion
