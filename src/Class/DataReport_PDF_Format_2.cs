@@ -298,6 +298,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
+                throw;
             }
         }
         #endregion
