@@ -134,7 +134,6 @@ namespace LMView.Class
                     ReportFormat.createTableHeaders(dataTable, headers);
 
                     DateTime prevDateTime = DateTime.MinValue;
-                    int prevDayOfWeek = -1;
                     int recordsLeftForPage = maxRecordPerPage;
                     int recordsOnPage = 0;
 
@@ -149,7 +148,7 @@ namespace LMView.Class
 
                         //Date Change report add date stamp row
 
-                        if ((int)date.DayOfWeek != prevDayOfWeek)
+                        if (date.Date != prevDateTime)
                         {
                             dateStr = date.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
 
@@ -162,7 +161,7 @@ namespace LMView.Class
                             dateCell.Colspan = columnsCount + 1;
                             dataTable.AddCell(dateCell);
 
-                            prevDayOfWeek = (int)date.DayOfWeek;
+                            prevDateTime = date.Date;
 
                             recordsLeftForPage -= 2;//date stamp contribute two rows
                         }
@@ -275,6 +274,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
+                throw;
             }
         }
         #endregion
