@@ -148,10 +148,10 @@ namespace LMView.Class
                             dtRowDateTime = DateTime.ParseExact(BatchDataTable.Rows[recNo][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture);
                             string strDateStamp = null;
 
-                            // A separator is added whenever the day of week differs from the
+                            // A separator is added whenever the calendar day differs from the
                             // previous row. The first row always gets one because iDayOFrow starts
                             // at -1.
-                            if ((int)dtRowDateTime.DayOfWeek != iDayOFrow)
+                            if ((int)(dtRowDateTime.Ticks / TimeSpan.TicksPerDay) != iDayOFrow)
                             {
                                 strDateStamp = dtRowDateTime.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
                                 Chunk lChkDateStamp = new Chunk(strDateStamp, ReportConstants.DATA_TABLE_HEADER_FONT);
@@ -163,7 +163,7 @@ namespace LMView.Class
                                 lCellDateStamp.Colspan = Column + 3;
                                 lTable.AddCell(lCellDateStamp);
 
-                                iDayOFrow = (int)(dtRowDateTime.DayOfWeek);
+                                iDayOFrow = (int)(dtRowDateTime.Ticks / TimeSpan.TicksPerDay);
                                 cRow -= 2;
                             }
 
