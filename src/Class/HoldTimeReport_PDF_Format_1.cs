@@ -60,7 +60,7 @@ namespace LMView.Class
         /// </summary>
         internal override void Generate(Document document)
         {
-            // Any exception during generation is swallowed, so a failure leaves the document with
+            // Any exception during generation is passed on to the caller, and the document keeps
             // whatever was added before it.
             try
             {
@@ -93,7 +93,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
-
+                throw;
             }
         }
 
@@ -192,8 +192,8 @@ namespace LMView.Class
             section.Add(table);
 
             // Minimum and maximum are seeded from the first channel. Strict < and > keep the
-            // earliest channel when values tie. An empty array throws here, and the catch in
-            // Generate stops the report silently.
+            // earliest channel when values tie. An empty array throws here, and the exception is
+            // passed on by the catch in Generate.
             double holdTimeMin = holdTimeStatistics[0].getMinVal();
             double holdTimeMax = holdTimeStatistics[0].getMaxVal();
             int minHoldTimeChannelIndex=0;
