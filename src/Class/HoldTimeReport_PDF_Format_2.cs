@@ -90,6 +90,7 @@ namespace LMView.Class
             }
             catch (Exception ex)
             {
+                throw;
             }
         }
 
