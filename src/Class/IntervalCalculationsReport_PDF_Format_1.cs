@@ -40,8 +40,8 @@ namespace LMView.Class
         }
 
         /// <summary>
-        /// Every failure is caught and discarded, so if anything throws, the section is left out of
-        /// the document with no message.
+        /// Every failure is passed on to the caller, so if anything throws, the section is left out
+        /// of the document.
         /// </summary>
         internal override void Generate(Document document)
         {
@@ -218,11 +218,12 @@ namespace LMView.Class
                 System.Console.Out.WriteLine(avgMaxChVal);
                 System.Console.Out.WriteLine(cs.Length);
 
-                // In a combined report the summary goes straight into the document. Otherwise it
+                // In a combined report both tables go straight into the document. Otherwise the summary
                 // joins the chapter, and the chapter is added only here, after both tables are
                 // built.
                 if (ReportInputs.IsCombineReport)
                 {
+                    document.Add(statisticsTable);
                     document.Add(batchAnalysisTable);
                 }
                 else
@@ -233,6 +234,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
