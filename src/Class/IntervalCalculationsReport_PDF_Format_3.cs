@@ -288,13 +288,14 @@ namespace LMView.Class
                    Console.Out.WriteLine(chnStatisticRecords.Length);
 
 
-                   // A combined report adds the first table directly to the document, and neither
-                   // the chapter nor the summary table is added. A standalone report adds the
+                   // A combined report adds both tables directly to the document, and the chapter
+                   // is not added. A standalone report adds the
                    // chapter, with both tables, instead.
                    if (ReportInputs.IsCombineReport)
                    {
 
                        document.Add(table);
+                       document.Add(table2);
                    }
                    else
                    {
