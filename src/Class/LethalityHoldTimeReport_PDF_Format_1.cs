@@ -189,7 +189,7 @@ namespace LMView.Class
                                             ReportConstants.REPORT_TABLE_LEADING);
                     foreach (ChannelStatistics cs in selectedChannelsF0Statistics)
                     {
-                        str = string.Format(ReportInputs.GetPrecision, cs.getF0Values()[row]);
+                        str = row < cs.getF0Values().Length ? string.Format(ReportInputs.GetPrecision, cs.getF0Values()[row]) : "";
                         // Shades every fifth data row (row indices 4, 9, 14, …) to make long
                         // tables easier to scan. The other rows get no background.
                         BaseColor bgColor = (row + 1) % 5 == 0 ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
