@@ -239,9 +239,10 @@ namespace LMView.Class
 
                         for (int p = k, n = i; p < iColumns + k; p++)
                         {
-                            // In individual mode a shorter channel can run past its own array
-                            // here. The resulting exception is caught by the method's outer catch.
-                            string strCellDataValue = String.Format(ReportInputs.GetPrecision, selectedChannelsF0Statistics[p - 1].getF0Values()[n]);
+                            // In individual mode a shorter channel has no value past the end of
+                            // its own array, and its cell is left blank.
+                            string strCellDataValue = n < selectedChannelsF0Statistics[p - 1].getF0Values().Length
+                                ? String.Format(ReportInputs.GetPrecision, selectedChannelsF0Statistics[p - 1].getF0Values()[n]) : "";
                             // Every fifth row is shaded to help reading.
                             BaseColor strCellColor = ((n + 1) % 5 == 0) ? ReportConstants.BLOCK_CELL_BACKGROUND : null;
                             ReportFormat.createCell(table, strCellDataValue, false, ReportConstants.DATA_TABLE_TEXT_FONT, strCellColor, 0, 1, ReportConstants.TABLE_ALLLMT_BW, ReportConstants.REPORT_TABLE_LEADING );
