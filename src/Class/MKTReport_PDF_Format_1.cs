@@ -100,7 +100,9 @@ namespace LMView.Class
                 }
             }
             catch (Exception ex)
-            { }
+            {
+                throw;
+            }
         }
 
         /// <summary>
