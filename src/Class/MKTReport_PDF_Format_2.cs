@@ -105,7 +105,7 @@ namespace LMView.Class
                     double dMKTInDegreeCelsiusFormat = dMKTInDegreeCelsius;
                     // For example, an MKT of 25 °C gives 25 * 1.8 + 32 = 77.00 °F.
                     double dMKTInDegreeFahrenheitFormat = (dMKTInDegreeCelsius * 1.8) + 32d;
-                    double dMKTInKelvinFormat = dMKTInDegreeCelsius + 273.14d;
+                    double dMKTInKelvinFormat = dMKTInDegreeCelsius + 273.15d;
 
                     ReportFormat.createCell(tableBatchDetails, sSensorTag, true,
                     ReportConstants.TABLE_HEADER_FONT, BaseColor.LightGray, 0, 1, 5, -1f, 3f);
