@@ -109,7 +109,7 @@ namespace LMView.Class
                     double dMKTInDegreeCelsiusFormat = dMKTInDegreeCelsius;
                     // For example, 25 °C gives 77.00 °F.
                     double dMKTInDegreeFahrenheitFormat = (dMKTInDegreeCelsius * 1.8) + 32d;
-                    double dMKTInKelvinFormat = dMKTInDegreeCelsius + 273.14d;
+                    double dMKTInKelvinFormat = dMKTInDegreeCelsius + 273.15d;
 
                     // Two-decimal defaults, used when AlarmDataTable has no precision row.
                     sMKTInDegreeCelsiusFormat = string.Format("{0:F}", dMKTInDegreeCelsiusFormat);
