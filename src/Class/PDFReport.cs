@@ -321,7 +321,7 @@ namespace LMView.Class
 
             if (objReportInputs.IsCombineReport || objReportInputs.IsIndexSkip)
             {
-                bytes = msReport.GetBuffer();
+                bytes = msReport.ToArray();
             }
             else
             {
@@ -329,7 +329,7 @@ namespace LMView.Class
                 // pages in the combined output.
                 MemoryStream msIndex = generateIndexPage(dicIndexList);
                 MemoryStream msCombine = combinePdfFiles(msIndex, msReport);
-                bytes = msCombine.GetBuffer();
+                bytes = msCombine != null ? msCombine.ToArray() : null;
             }
 
             if (bytes == null)
@@ -388,7 +388,8 @@ namespace LMView.Class
                         objHeaderFooter.SetHeader(document);
 
                         //Adding Sub-Indexing Values here
-                        dicIndexList.Add(objReportType.ReportName, writer.PageNumber + 1);
+                        string strIndexKey = objStage.Note == "Default" ? objReportType.ReportName : objReportType.ReportName + " - " + objStage.Note;
+                        dicIndexList.Add(strIndexKey, writer.PageNumber + 1);
                         int iPerviousPageNumber = writer.PageNumber;
 
                         objReportType.AudittrailDataTable = this.AudittrailDataTable;
@@ -400,7 +401,7 @@ namespace LMView.Class
                         int iCurrentPageNumber = writer.PageNumber;
 
                         if (iPerviousPageNumber == iCurrentPageNumber)
-                            dicIndexList.Remove(objReportType.ReportName);
+                            dicIndexList.Remove(strIndexKey);
                     }
                 }
             }
@@ -420,9 +421,9 @@ namespace LMView.Class
             byte[] bytes = null;
 
             if (objReportInputs.IsCombineReport || objReportInputs.IsIndexSkip)
-                bytes = msReport.GetBuffer();
+                bytes = msReport.ToArray();
             else
-                bytes = msCombine.GetBuffer();
+                bytes = msCombine.ToArray();
             return bytes;
         }
 
