@@ -203,12 +203,13 @@ namespace LMView.Class
 
                     //Cycle Time
                     batchRecordDate = new DateTime(iBatchDataRow * 
-                        (DateTime.ParseExact((BatchDataTable.Rows[1][0]).ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture).Ticks
+                        (batchTableCount < 2 ? 0 : DateTime.ParseExact((BatchDataTable.Rows[1][0]).ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture).Ticks
                         - DateTime.ParseExact((BatchDataTable.Rows[0][0]).ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture).Ticks));
                     // Cycle Time is the row index times the gap between the timestamps of rows 0
                     // and 1, stored as DateTime ticks so it prints with the time stamp format. For
                     // example, a 30 s gap on row 4 gives 120 s, which prints as 2 minutes. This
-                    // reads rows 0 and 1 for every row, so the table needs at least two records.
+                    // reads rows 0 and 1 for every row when there are at least two records; a
+                    // single record gets a cycle time of zero.
                     string reportingInterval = batchRecordDate.ToString(ReportConstants.TIME_STAMP_FORMAT);
 
                     this.ReportFormat.createCell(tab, reportingInterval, false, ReportConstants.DATA_TABLE_TEXT_FONT,
@@ -230,6 +231,7 @@ namespace LMView.Class
             }
             catch (Exception e)
             {
+                throw;
             }
             finally
             {
@@ -479,11 +481,12 @@ namespace LMView.Class
                        cellBackground, PdfPCell.NO_BORDER, 1, 5, ReportConstants.REPORT_TABLE_LEADING);
 
                     //Cycle Time
-                    batchRecordDate = new DateTime(iBatchDataRow * (DateTime.ParseExact((BatchDataTable.Rows[1][0]).ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture).Ticks
+                    batchRecordDate = new DateTime(iBatchDataRow * (batchTableCount < 2 ? 0 : DateTime.ParseExact((BatchDataTable.Rows[1][0]).ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture).Ticks
                         - DateTime.ParseExact((BatchDataTable.Rows[0][0]).ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture).Ticks));
                     // Cycle Time is the row index times the gap between the timestamps of rows 0
                     // and 1, held as ticks so it formats like a time. For example, a 10 s gap on
-                    // row 6 gives 60 s. Rows 0 and 1 are read on every pass.
+                    // row 6 gives 60 s. Rows 0 and 1 are read on every pass when at least two
+                    // records exist; a single record gets zero.
                     string reportingInterval = batchRecordDate.ToString(ReportConstants.TIME_STAMP_FORMAT);
 
                     this.ReportFormat.createCell(tab, reportingInterval, false, ReportConstants.DATA_TABLE_TEXT_FONT,
@@ -529,6 +532,7 @@ namespace LMView.Class
             }
             catch (Exception e)
             {
+                throw;
             }
             finally
             {
