@@ -158,8 +158,8 @@ namespace LMView.Class
 
                     // The cycle time is row times the gap between the first two rows, not the
                     // actual elapsed time. For example, 10-second samples give 00:00:30 at row 3.
-                    // This needs at least two rows, and a negative gap throws.
-                    timeStamp = new DateTime((DateTime.ParseExact(BatchDataTable.Rows[1][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture).Ticks - DateTime.ParseExact(BatchDataTable.Rows[0][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture).Ticks) * row);
+                    // A single row gives 00:00:00, and a negative gap throws.
+                    timeStamp = new DateTime(rows > 1 ? (DateTime.ParseExact(BatchDataTable.Rows[1][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture).Ticks - DateTime.ParseExact(BatchDataTable.Rows[0][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture).Ticks) * row : 0);
                     string timeString = timeStamp.ToString(ReportConstants.TIME_STAMP_FORMAT);
                     ReportFormat.createCell(datatable, timeString, false, ReportConstants.DATA_TABLE_TEXT_FONT, color, 0, 1, 5, ReportConstants.REPORT_TABLE_LEADING);
                 }
