@@ -116,7 +116,7 @@ namespace LMView.Class
                 this.ReportFormat.createTableHeaders(table, headerDescription);
 
                 DateTime dtNextDay = new DateTime();
-                int prevDay = -1;
+                DateTime? prevDay = null;
 
                 int DataPerPage = maxRecordPerPage;
                 int dataRowCount = 0;
@@ -131,9 +131,9 @@ namespace LMView.Class
 
                     string strData = null;
 
-                    // A grey date row is inserted whenever the weekday differs from the previous
+                    // A grey date row is inserted whenever the date differs from the previous
                     // row. Each one costs two rows of the page budget.
-                    if ((int)dtNextDay.DayOfWeek != prevDay)
+                    if (dtNextDay.Date != prevDay)
                     {
                         strData = dtNextDay.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
 
@@ -146,7 +146,7 @@ namespace LMView.Class
                         dayCell.Colspan = intNumberColumns + 2;
                         table.AddCell(dayCell);
 
-                        prevDay = (int)dtNextDay.DayOfWeek;
+                        prevDay = dtNextDay.Date;
                         DataPerPage = DataPerPage - 2;
                     }
 
