@@ -75,6 +75,14 @@ namespace LMView.Tests
             Assert.Contains("SN000001\n20.50\n01-12-2026\n10:00:00\n23.00\n01-12-2026\n10:03:00\n21.68\n21.68 ± 0.99 \n21.74\n40.00", text.Replace("\r", ""));
             Assert.Contains("10:01:00\n21.00\n45.00", text.Replace("\r", ""));
             Assert.Contains("Observed fine", text);
+            Ui.Boxes(() => Ui.Call(view, "selectUnitsToolStripMenuItem_Click", null, EventArgs.Empty), form =>
+            {
+                Ui.Find<RadioButton>(form, "ckbTempF").Checked = true;
+                Ui.Find<Button>(form, "btnOk").PerformClick();
+            });
+            string fahrenheit = Ui.TempFile(".pdf");
+            Report(view, fahrenheit, "83.144", true, global::LMView.Class.ReportConstants.ReportType.SUMMARY_REPORT);
+            Assert.Contains("71.03 ± 1.78 \n71.13\n", Text(fahrenheit).Replace("\r", "")); // the MKT, 21.74 C, in F
             Assert.Equal(4, Regex.Matches( // two graph images, each with its alpha mask
                 Encoding.GetEncoding("ISO-8859-1").GetString(File.ReadAllBytes(pdf)), @"/Subtype\s*/Image").Count);
             view.Close();

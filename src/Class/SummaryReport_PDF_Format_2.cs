@@ -114,8 +114,8 @@ namespace LMView.Class
 
 
                     // The cells added per device must equal numHeaderColumns. That is 1 serial + 7
-                    // temperature cells, plus 6 humidity cells when the device is not
-                    // temperature-only.
+                    // temperature cells, plus 6 humidity cells when the table has humidity
+                    // columns.
                     PdfPTable sumTable = new PdfPTable(numHeaderColumns);
                     sumTable.WidthPercentage = 100;
                     sumTable.HorizontalAlignment = Element.ALIGN_CENTER;
@@ -175,16 +175,16 @@ namespace LMView.Class
                             // cells then show the DataTime of an empty BatchData.
                             if (lstBatchDataWithAlarm.Any())
                             {
-                                double minTempValue = lstBatchDataWithAlarm.Min(y => y.TempValue);
-                                bTempMin = lstBatchDataWithAlarm.FirstOrDefault(x => x.TempValue == minTempValue);
+                                double minTempValue = lstBatchDataWithAlarm.Select(y => y.TempValue).Where(v => !Double.IsNaN(v)).DefaultIfEmpty(Double.NaN).Min();
+                                bTempMin = lstBatchDataWithAlarm.FirstOrDefault(x => x.TempValue.Equals(minTempValue));
                                 double maxTempValue = lstBatchDataWithAlarm.Max(y => y.TempValue);
-                                bTempMax = lstBatchDataWithAlarm.FirstOrDefault(x => x.TempValue == maxTempValue);
+                                bTempMax = lstBatchDataWithAlarm.FirstOrDefault(x => x.TempValue.Equals(maxTempValue));
 
                                 sminTempVal = Constants.GetFormatedValue(Convert.ToString(bTempMin.TempValue));
                                 smaxTempVal = Constants.GetFormatedValue(Convert.ToString(bTempMax.TempValue));
                                 saggTempVal = Constants.GetFormatedValue(Convert.ToString(lstBatchDataWithAlarm.Average(x => x.TempValue)));
                                 saggTempStdDevVal = saggTempVal + " ± " + Constants.GetFormatedValue(Convert.ToString(computeStdDev(lstBatchDataWithAlarm, lstBatchDataWithAlarm.Average(x => x.TempValue)))) + " Σ";
-                                sMKT = Constants.GetFormatedValue(Convert.ToString(calculateMKT(lstBatchDataWithAlarm, ReportInputs.ActivityEnergy)));
+                                sMKT = Constants.GetFormatedValue(Convert.ToString(Constants.ConvertToUnit(calculateMKT(lstBatchDataForComputation, ReportInputs.ActivityEnergy), 0, strTempUnitType)));
                             }
                             this.ReportFormat.createCell(sumTable, sminTempVal, false, ReportConstants.DATA_TABLE_TEXT_FONT, null, 1, 1, 5, 10, 3f);
                             this.ReportFormat.createCell(sumTable, bTempMin == null ? null : bTempMin.DataTime.ToString(ReportConstants.DATE_TIME_FORMAT), false, ReportConstants.DATA_TABLE_TEXT_FONT, null, 1, 1, 5, 10, 3f);
@@ -196,9 +196,11 @@ namespace LMView.Class
 
                             if (lmDevice.ProductCode == Constants.PQS_TEMP_PRODUCT_CODE || lmDevice.ProductCode == Constants.NONPQS_TEMP_PRODUCT_CODE)
                             {
-
+                                // Humidity columns of the table stay blank for a temperature-only device.
+                                for (int padIndex = 8; padIndex < numHeaderColumns; padIndex++)
+                                    this.ReportFormat.createCell(sumTable, "-", false, ReportConstants.DATA_TABLE_TEXT_FONT, null, 1, 1, 5, 10, 3f);
                             }
-                            else
+                            else if (numHeaderColumns > 8)
                             {
                                 //Humidity
                                 string sminHumVal = "-";
@@ -209,10 +211,10 @@ namespace LMView.Class
                                 BatchData bHumMax = new BatchData();
                                 if (lstBatchDataWithAlarm.Any())
                                 {
-                                    double minHumValue = lstBatchDataWithAlarm.Min(y => y.HumValue);
-                                    bHumMin = lstBatchDataWithAlarm.FirstOrDefault(x => x.HumValue == minHumValue);
+                                    double minHumValue = lstBatchDataWithAlarm.Select(y => y.HumValue).Where(v => !Double.IsNaN(v)).DefaultIfEmpty(Double.NaN).Min();
+                                    bHumMin = lstBatchDataWithAlarm.FirstOrDefault(x => x.HumValue.Equals(minHumValue));
                                     double maxHumValue = lstBatchDataWithAlarm.Max(y => y.HumValue);
-                                    bHumMax = lstBatchDataWithAlarm.FirstOrDefault(x => x.HumValue == maxHumValue);
+                                    bHumMax = lstBatchDataWithAlarm.FirstOrDefault(x => x.HumValue.Equals(maxHumValue));
 
                                     sminHumVal = Constants.GetFormatedValue(Convert.ToString(bHumMin.HumValue));
                                     smaxHumVal = Constants.GetFormatedValue(Convert.ToString(bHumMax.HumValue));
