@@ -117,8 +117,7 @@ namespace LMView.Class
         /// <summary>
         /// Splits the channel columns into groups and writes one table per group. Each table
         /// repeats every data row with its time and a date heading whenever the day changes. Any
-        /// exception is swallowed, so a bad value silently ends the output at whatever was already
-        /// added.
+        /// exception ends the output at whatever was already added and is passed on to the caller.
         /// </summary>
         internal override void Generate(Document document)
         {
@@ -409,6 +408,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
+                throw;
             }
 
         }
