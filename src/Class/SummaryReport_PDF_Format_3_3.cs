@@ -115,7 +115,7 @@ namespace LMView.Class
 
         /// <summary>
         /// Writes one table per channel group with Quality, Batch No, Time, then the channel
-        /// values. Any exception is swallowed, so a failure ends the output silently.
+        /// values. Any exception is passed on to the caller, so a failure ends the output there.
         /// </summary>
         internal override void Generate(Document document)
         {
@@ -439,6 +439,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
+                throw;
             }
 
         }
