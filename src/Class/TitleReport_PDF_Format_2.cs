@@ -351,8 +351,9 @@ namespace LMView.Class
                 // method leaves the title page out of the document.
                 document.Add(chapterReportTitle);
             }
-            catch (Exception)
+            catch (Exception exception)
             {
+                Logger.Log("PDFReport @ SetTittle Exception : " + exception.ToString());
             }
         }   
 
