@@ -360,7 +360,7 @@ namespace LMView
 
             // getDataLength is evaluated again on every pass. Dates come from device 0, so all
             // devices are assumed to share the same timestamps for each row index.
-            for (int row = 0; row < getDataLength(); row++)
+            for (int row = 0; lstLMDevice.Count > 0 && row < getDataLength(); row++)
             {
                 DateTime dt = ((DateTime)getValueAt(0, row, DATE_AND_TIME_FIELD));
                 // The filter bounds are inclusive, and both must be set before loading. Left at
