@@ -83,6 +83,7 @@ namespace LMView
 			{
                 // The stream is held in a static field, so every instance shares the most recently
                 // opened file.
+                fs = null;
                 fs = File.OpenRead(fileName);
 				br = new BinaryReader(fs);
 				// The device count sits at byte 16. The per-device headers start at 18 plus the
@@ -1051,6 +1052,7 @@ namespace LMView
                     // NaN values tell getTempData to fill in the device defaults.
                     tagData.TagTempValue = double.NaN;
                     tagData.TagHumValue = double.NaN;
+                    tagData.DeviceNumber = lstLMDevice.Count;
                     return tagData;
                 }
 
