@@ -264,7 +264,7 @@ namespace LMView
                     lock (_locker)
                     {
                         Logger.Log("-------> Current Battery Voltage = " + littleMasterDevice.getCurrentBatteryVoltage().ToString() + " 80% is " + Constants.EIGHTY_PERCENT_BATTERY_LEVEL.ToString());
-                        if (littleMasterDevice.batteryLow())
+                        if (littleMasterDevice.batteryLow() && (lowBatteryLabelFlasher == null || !lowBatteryLabelFlasher.IsAlive))
                         { 
                             startFlasher(true); 
                         }                            
@@ -301,6 +301,11 @@ namespace LMView
             }
             catch (Exception ex)
             {
+                if (!(ex is ThreadAbortException))
+                {
+                    Constants.OFFLINE = true;
+                    MyMessageBox.ShowBox("Error Communicating With Device....\nSwitching To Offline Mode", "LittleMaster", MyMessageBox.MyMessageButtons.OK, MyMessageBox.MyMessageIcon.Warning);
+                }
             }
         }
 
