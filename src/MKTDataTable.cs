@@ -142,6 +142,8 @@ namespace LMView
         public void loadDataTable()
         {            
             Clear();
+            if (this.lstLMDevice.Count == 0)
+                return;
             DataRow dr;
             int col = this.getColumnCount();
             for (int i = 0; i < this.getDataLength(); i++)
