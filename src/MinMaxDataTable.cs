@@ -173,9 +173,9 @@ namespace LMView
                 {
                     // MKT only makes sense for temperature columns, so humidity and dew point show
                     // "-".
-                    if (getColumnName(columnList[iCol]) == "Humidity (%RH)" ||
-                         getColumnName(columnList[iCol]) == "Dew Point (C)" ||
-                         getColumnName(columnList[iCol]) == "Dew Point (F)")
+                    if (getColumnName(iCol) == "Humidity (%RH)" ||
+                         getColumnName(iCol) == "Dew Point (C)" ||
+                         getColumnName(iCol) == "Dew Point (F)")
                         return "-";
                     return Constants.GetFormatedValue(Convert.ToString(getCalculatetedMKT(iDeviceNo, iCol)));
                 }
@@ -322,8 +322,8 @@ namespace LMView
         }
 
         /// <summary>
-        /// MKT = -(E/R) / ln(mean of exp(-E/(R*T))) in kelvin, converted back to Celsius and kept
-        /// to two decimals. R is in kJ/(mol*K), so E is in kJ/mol.
+        /// MKT = -(E/R) / ln(mean of exp(-E/(R*T))) in kelvin, converted back to the column's
+        /// unit and kept to two decimals. R is in kJ/(mol*K), so E is in kJ/mol.
         /// </summary>
         public double getCalculatetedMKT(int iDeviceNo, int column)
         {
@@ -342,7 +342,8 @@ namespace LMView
                 // here.
                 if (dateTime.Ticks >= littleMasterDataTable.filterMinDateTime.Ticks && dateTime.Ticks <= littleMasterDataTable.filterMaxDateTime.Ticks)
                 {
-                    double dValue = (double)littleMasterDataTable.getValueAt(iDeviceNo, row, column) + 273.15;
+                    double dReading = (double)littleMasterDataTable.getValueAt(iDeviceNo, row, column);
+                    double dValue = column == TEMPERATURE_DEGF_FIELD ? (dReading - 32) / 1.8 + 273.15 : column == TEMPERATURE_DEGK_FIELD ? dReading : dReading + 273.15;
                     double dValue1 = dValue * dUniversalGasConstant;
                     double dValue2 = -dActivationEnergy;
                     double dValue3 = dValue2 / dValue1;
@@ -355,6 +356,8 @@ namespace LMView
             double dValue6 = Math.Log(dValue5);
             double dValue7 = dExponent / dValue6;
             dValue7 -= 273.15;
+            if (column == TEMPERATURE_DEGF_FIELD) dValue7 = dValue7 * 1.8 + 32;
+            else if (column == TEMPERATURE_DEGK_FIELD) dValue7 += 273.15;
             // Rounds by formatting and parsing, which depends on the current culture's decimal
             // separator.
             dValue7 = double.Parse(String.Format("{0:0.00}", dValue7));

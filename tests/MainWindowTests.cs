@@ -126,6 +126,12 @@ namespace LMView.Tests
             DataTable data = Ui.Get<LittleMasterDataTable>(view, "littleMasterDataTable");
             Assert.Equal(new[] { "Date And Time", "SN000001\nTemperature (F)", "SN000001\nDew Point (C)" }, data.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
             Assert.Equal("68.54", data.Rows[1][1]); // 20.3 C
+            Ui.Boxes(() => Ui.Call(view, "calculateMKTButton_Click", null, EventArgs.Empty), form =>
+            {
+                Ui.Find<TextBox>(form, "activationEnergy").Text = "83.144";
+                Ui.Find<Button>(form, "ok").PerformClick();
+            });
+            Assert.Equal(new object[] { "--", "70.85", "-" }, Ui.Get<DataTable>(view, "dtMinMaxDataTable").Rows[5].ItemArray); // MKT 21.58 C in F
             Assert.Equal(size, view.Size);
             view.Close();
         }
