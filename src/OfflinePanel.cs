@@ -229,7 +229,7 @@ namespace LMView
             int deviceID = int.Parse(nd.Name);
             bool check = nd.Checked;
 
-            if (objLittleMasterFileData.getEnableLMDevices().Count == 1 && (!check))
+            if (objLittleMasterFileData.getEnableLMDevices().Count == 1 && (!check) && objLittleMasterFileData.getLMDevices()[deviceID].Enable)
             {
                 MyMessageBox.ShowBox("At least one device selection required for tabular data.", "Device Select",
                                MyMessageBox.MyMessageButtons.OK, MyMessageBox.MyMessageIcon.Information);
