@@ -33,6 +33,7 @@ namespace LMView
         private DateTime currentDateTime;
         private bool bIsMultipleDeviceSetup;
         private bool bIsValidationRequired;
+        private bool bIsBatchConfigAborted;
         private bool isPageload = false;
         private Button btnClockDateTime;
         private Button btnCurrentDateTime;
@@ -1041,22 +1042,33 @@ namespace LMView
                     if (validateInputData())
                     { 
                         singleDeviceBatchConfig();
-                        multipleDeviceBatchConfig();
-                        bIsValidationRequired = false;
-                        makeEnableForMultiDevice();
+                        if (!bIsBatchConfigAborted)
+                        {
+                            multipleDeviceBatchConfig();
+                            bIsValidationRequired = false;
+                            makeEnableForMultiDevice();
+                        }
                     }
+                }
+                else if (txtBoxID.Text.TrimEnd().Length > 10 || txtBoxBatchName.Text.TrimEnd().Length > 10)
+                {
+                    MyMessageBox.ShowBox("ID Number and Batch Name must be less then or equal to 10 \ncharacters", "Information", MyMessageBox.MyMessageButtons.OK, MyMessageBox.MyMessageIcon.Information);
                 }
                 else
                 {
                     singleDeviceBatchConfig();
-                    multipleDeviceBatchConfig();
-                    makeEnableForMultiDevice();
+                    if (!bIsBatchConfigAborted)
+                    {
+                        multipleDeviceBatchConfig();
+                        makeEnableForMultiDevice();
+                    }
                 }
             }
         }
 
         private void singleDeviceBatchConfig()
         {
+            bIsBatchConfigAborted = false;
             if (rbPermenantOn.Checked)
             {
                 // Permanent display needs explicit confirmation. Answering No re-enables editing
@@ -1070,6 +1082,7 @@ namespace LMView
                         break;
                     case DialogResult.No:
                         makeEnabled(true);
+                        bIsBatchConfigAborted = true;
                         return;
                 }
             }
@@ -1139,9 +1152,10 @@ namespace LMView
                             MyMessageBox.ShowBox("Batch Setup not possible. \nConnected device has communication problem."
                             , "Multiple Batch Setup", MyMessageBox.MyMessageButtons.OK, MyMessageBox.MyMessageIcon.Information);
                             // This retries by recursion while the user keeps choosing OK. When the
-                            // recursive call returns, execution falls through to
-                            // validateDeviceForMultipleBatch with the current littleMasterDevice.
+                            // recursive call returns, this call ends, since the retry has already
+                            // handled the device.
                             multipleDeviceBatchConfig();
+                            return;
                         }
 
                         // A second device is accepted only if its sensor type and its maximum
@@ -1155,6 +1169,7 @@ namespace LMView
                         }
 
                         config = littleMasterDevice.getBatchConfiguration();
+                        objSetUpBatchOnLM = new clsSetUpBatchOnLM(littleMasterMain);
 
                         DateTime dt = littleMasterDevice.getDeviceRTC();
                         // A batch counts as running only strictly between start and stop. A device
