@@ -24,6 +24,7 @@ namespace LMView
         private int iPrevDeviceMaxNoOfReadings;
         private bool bIsMultipleDeviceSetup;
         private bool bIsValidationRequired;
+        private bool bBatchConfigured;
 
         public SetupBatchOnLMExternal(LMView lmdisp, bool bMultipleSetup)
         {
@@ -146,6 +147,8 @@ namespace LMView
                     if (validateInputData())
                     {
                         singleDeviceBatchConfig();
+                        if (!bBatchConfigured)
+                            return;
                         multipleDeviceBatchConfig();
                         bIsValidationRequired = false;
                         makeEnableForMultiDevice();
@@ -153,7 +156,16 @@ namespace LMView
                 }
                 else
                 {
+                    if (txtBoxID.Text.TrimEnd().Length > 10 || txtBoxBatchName.Text.TrimEnd().Length > 10)
+                    {
+                        MyMessageBox.ShowBox("ID Number and Batch Name must be less then or equal to 10 \ncharacters", "Information",
+                                              MyMessageBox.MyMessageButtons.OK,
+                                              MyMessageBox.MyMessageIcon.Information);
+                        return;
+                    }
                     singleDeviceBatchConfig();
+                    if (!bBatchConfigured)
+                        return;
                     multipleDeviceBatchConfig();
                     makeEnableForMultiDevice();
                 }
@@ -161,6 +173,7 @@ namespace LMView
         }
         private void singleDeviceBatchConfig()
         {
+            bBatchConfigured = false;
             if (rbPermenantOn.Checked == true)
             {
                 DialogResult dr = MyMessageBox.ShowBox("Battery life will be significantly reduce. " +
@@ -192,12 +205,20 @@ namespace LMView
 
             //Batch Prameters
             batchConfig.setTypeOfSensor((enumSensorType)cmbSensorType.SelectedIndex);
-            // double.Parse throws on empty or non-numeric text. These calibration fields are not
+            // double.TryParse rejects empty or non-numeric text. These calibration fields are not
             // checked in validateInputData.
-            batchConfig.setRangeLow(double.Parse(txtBoxRangeLow.Text));
-            batchConfig.setSpan(double.Parse(txtBoxSpan.Text));
-            batchConfig.setOffset(double.Parse(txtBoxOffset.Text));
-            batchConfig.setMultiplier(double.Parse(txtBoxMultiplier.Text));
+            double rangeLow, span, offset, multiplier;
+            if (!double.TryParse(txtBoxRangeLow.Text, out rangeLow) || !double.TryParse(txtBoxSpan.Text, out span)
+                || !double.TryParse(txtBoxOffset.Text, out offset) || !double.TryParse(txtBoxMultiplier.Text, out multiplier))
+            {
+                MyMessageBox.ShowBox("Calibration values must be numeric", "Error",
+                                     MyMessageBox.MyMessageButtons.OK, MyMessageBox.MyMessageIcon.Error);
+                return;
+            }
+            batchConfig.setRangeLow(rangeLow);
+            batchConfig.setSpan(span);
+            batchConfig.setOffset(offset);
+            batchConfig.setMultiplier(multiplier);
 
             // The interval is written last so batchConfig holds the spinner values before it is
             // sent to the device.
@@ -206,6 +227,7 @@ namespace LMView
             try
             {
                 littleMasterDevice.setUpBatchConfiguration(batchConfig);
+                bBatchConfigured = true;
                 makeEnabled(false);
                 MyMessageBox.ShowBox("Batch configured sucessfully.", "Batch Config", MyMessageBox.MyMessageButtons.OK, MyMessageBox.MyMessageIcon.Information);
             }
@@ -268,6 +290,8 @@ namespace LMView
                                                        "\nConnected device has different configuration from batch setup.", "Multiple Batch Setup",
                                                        MyMessageBox.MyMessageButtons.OK,
                                                        MyMessageBox.MyMessageIcon.Information);
+                            littleMasterDevice = null;
+                            multipleDeviceBatchConfig();
                             return;
                         }
 
@@ -890,9 +914,11 @@ namespace LMView
 
         private void btnClockDateTime_Click(object sender, EventArgs e)
         {
-            // This sets the current, start and stop boxes to the PC clock, but leaves batchConfig
-            // untouched.
+            // This sets the current, start and stop boxes to the PC clock, and the start and stop
+            // times in batchConfig to match.
             currentDateTime = DateTime.Now;
+            batchConfig.setStartTime(currentDateTime.Ticks);
+            batchConfig.setStopTime(currentDateTime.Ticks);
             txtBoxCurrentTime.Text = currentDateTime.ToString("dd-MMM-yyyy HH:mm:ss");
             txtBoxStartTime.Text = currentDateTime.ToString("dd-MMM-yyyy HH:mm:ss");
             txtBoxStopTime.Text = currentDateTime.ToString("dd-MMM-yyyy HH:mm:ss");
