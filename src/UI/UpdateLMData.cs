@@ -75,6 +75,7 @@ namespace LMView.UI
             // CellValueChanged for every cell as if the user had typed it.
             dataGridView.DataError += new DataGridViewDataErrorEventHandler(dataGridView_DataError);
             dataGridView.CellClick += new DataGridViewCellEventHandler(dataGridView_CellClick);
+            dataGridView.CellBeginEdit += new DataGridViewCellCancelEventHandler(dataGridView_CellBeginEdit);
             dataGridView.CellValueChanged += new DataGridViewCellEventHandler(dataGridView_CellValueChanged);
         }
 
@@ -319,6 +320,11 @@ namespace LMView.UI
             }
         }
 
+        private void dataGridView_CellBeginEdit(object sender, DataGridViewCellCancelEventArgs e)
+        {
+            sOldValue = Convert.ToString(dataGridView[e.ColumnIndex, e.RowIndex].Value);
+        }
+
 
         private void dataGridView_CellValueChanged(object sender, DataGridViewCellEventArgs e)
         {
@@ -393,7 +399,7 @@ namespace LMView.UI
                 irowNo--;
                 double dValue = Convert.ToDouble(sValue);
                 LMDevice objLMDevice = objListLMDevice.FirstOrDefault(x => x.SerialNumber == serialNumber);
-                if (columnName == "Temperature (C)")
+                if (columnName == "Temperature (C)" || columnName == "Temperature (F)")
                     objLMDevice.BatchData[0][irowNo] = dValue;
                 else
                     objLMDevice.BatchData[1][irowNo] = dValue;
@@ -416,7 +422,7 @@ namespace LMView.UI
                 LMDevice objLMDevice = objListLMDevice.FirstOrDefault(x => x.SerialNumber == serialNumber);
                 var taggedData = objLMDevice.TaggedData;
                 TaggedData objTaggedData = taggedData.FirstOrDefault(x => x.TagTime.ToString(Constants.DATE_AND_TIME_FORMAT) == dateTime && x.TagName == sTagName);
-                if (columnName == "Temperature (C)")
+                if (columnName == "Temperature (C)" || columnName == "Temperature (F)")
                     objTaggedData.TagTempValue = dValue;
                 else
                     objTaggedData.TagHumValue = dValue;
@@ -746,7 +752,7 @@ namespace LMView.UI
                     for (int i = 0; i < taggedData.Count; i++)
                     {
                         // Each tag record holds: the tag code, the RTC-formatted time, the tag
-                        // code twice more, then the temperature and humidity each x100 as shorts.
+                        // code twice more, then the temperature and humidity scaled like the readings, as shorts.
                         writer.Write(GetTagByteValue(taggedData[i].TagName));
 
                         String rtcTagTime = taggedData[i].TagTime.ToString(Constants.RTC_FORMAT);
@@ -758,9 +764,9 @@ namespace LMView.UI
                         writer.Write(GetTagByteValue(taggedData[i].TagName));
                         double dblTagTempValue = 0;
                         double dblTagHumValue = 0;
-                        dblTagTempValue = taggedData[i].TagTempValue*100;
+                        dblTagTempValue = Math.Round(taggedData[i].TagTempValue*adcValue);
                         writer.Write((short)dblTagTempValue);                        
-                        dblTagHumValue = taggedData[i].TagHumValue*100;
+                        dblTagHumValue = Math.Round(taggedData[i].TagHumValue*adcValue);
                         writer.Write((short)dblTagHumValue);
                     }
                     lmFile.write(memoryStream.ToArray());
