@@ -117,8 +117,8 @@ namespace LMView.Class
                 //Report Generation start
 
                 DateTime dtLast = new DateTime();
-                // -1 never matches a DayOfWeek value, so the first row always gets a date heading.
-                int weekLast = -1;
+                // -1 never matches a day number, so the first row always gets a date heading.
+                int dayLast = -1;
                 int previousDateRec = 0;
                 int itemsPerPage = maxRecordPerPage;
 
@@ -129,9 +129,7 @@ namespace LMView.Class
 
                     String strDate = null;
 
-                    // Compares day of week, not the date, so two consecutive records exactly seven
-                    // days apart get no new heading.
-                    if ((int)dtLast.DayOfWeek != weekLast)
+                    if ((int)(dtLast.Ticks / TimeSpan.TicksPerDay) != dayLast)
                     {
                         strDate = (dtLast.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture)); //Insert the background color of the date heading
                         Chunk header = new Chunk(strDate, ReportConstants.DATA_TABLE_HEADER_FONT);
@@ -142,7 +140,7 @@ namespace LMView.Class
                         header2.HorizontalAlignment = Element.ALIGN_CENTER;
                         header2.Colspan = colCount;
                         dataTable.AddCell(header2);
-                        weekLast = (int)dtLast.DayOfWeek;
+                        dayLast = (int)(dtLast.Ticks / TimeSpan.TicksPerDay);
                         // A date heading takes about two record rows of space, so the page budget
                         // shrinks by 2.
                         itemsPerPage -= 2;

@@ -220,10 +220,8 @@ namespace LMView.Class
 
                         string sampleTimeString = null;
 
-                        // A full-width date banner is inserted whenever the weekday changes. Two
-                        // consecutive rows exactly a week apart share a weekday and would get no
-                        // new banner.
-                        if ((int)sampleTime.DayOfWeek != referenceDay)
+                        // A full-width date banner is inserted whenever the date changes.
+                        if ((int)(sampleTime.Ticks / TimeSpan.TicksPerDay) != referenceDay)
                         {
                             sampleTimeString = sampleTime.ToString(formats[0], System.Globalization.CultureInfo.InvariantCulture);
                             Chunk chunk = new Chunk(sampleTimeString, ReportConstants.DATA_TABLE_HEADER_FONT);
@@ -234,7 +232,7 @@ namespace LMView.Class
                             cell.HorizontalAlignment = Element.ALIGN_CENTER;
                             cell.Colspan = colCount + 2;
                             pdfTable.AddCell(cell);
-                            referenceDay = (int)sampleTime.DayOfWeek;
+                            referenceDay = (int)(sampleTime.Ticks / TimeSpan.TicksPerDay);
                         }
                         sampleTimeString = sampleTime.ToString(ReportConstants.TIME_STAMP_FORMAT);
                         BaseColor rowBGColor = null;

@@ -192,9 +192,9 @@ namespace LMView.Class
 
                         string sampleTimeString = null;
 
-                        // A new date banner appears only when the weekday differs from the
+                        // A new date banner appears only when the date differs from the
                         // previous row's.
-                        if ((int)sampleTime.DayOfWeek != referenceDay)
+                        if ((int)(sampleTime.Ticks / TimeSpan.TicksPerDay) != referenceDay)
                         {
                             sampleTimeString = sampleTime.ToString(ReportConstants.DATE_STAMP_FORMAT, System.Globalization.CultureInfo.InvariantCulture);
 
@@ -206,7 +206,7 @@ namespace LMView.Class
                             cell.HorizontalAlignment = Element.ALIGN_CENTER;
                             cell.Colspan = colCount + 2;
                             pdfTable.AddCell(cell);
-                            referenceDay = (int)sampleTime.DayOfWeek;
+                            referenceDay = (int)(sampleTime.Ticks / TimeSpan.TicksPerDay);
                         }
                         sampleTimeString = sampleTime.ToString(ReportConstants.TIME_STAMP_FORMAT);
                         BaseColor rowBGColor = null;

@@ -106,7 +106,7 @@ namespace LMView.Class
                 this.ReportFormat.createTableHeaders(table, columschema);
 
                 DateTime ts = new DateTime();
-                int currentDayOfWeek = -1;
+                int currentDay = -1;
                 int maxRecords = maxRecordPerPage;
                 int currentPageRecords = 0;
 
@@ -123,7 +123,7 @@ namespace LMView.Class
                     string time;
 
                     //BlockDateTime
-                    if (((int)(ts.DayOfWeek)) != currentDayOfWeek)
+                    if (((int)(ts.Ticks / TimeSpan.TicksPerDay)) != currentDay)
                     {
                         time = ts.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
                         Chunk chunk = new Chunk(time, ReportConstants.DATA_TABLE_HEADER_FONT);
@@ -136,7 +136,7 @@ namespace LMView.Class
                         cell.Colspan = totColumns;
                         table.AddCell(cell);
 
-                        currentDayOfWeek = (int)ts.DayOfWeek;
+                        currentDay = (int)(ts.Ticks / TimeSpan.TicksPerDay);
                         // A day header row uses up two records of the current page budget.
                         maxRecords -= 2;
                     }

@@ -127,7 +127,6 @@ namespace LMView.Class
                 ReportFormat.createTableHeaders(dataTable, headers);
 
                 DateTime prevDateTime = DateTime.MinValue;
-                int prevDayOfWeek = -1;
                 // Page capacity counts in rows; a date stamp row uses two of them, so the budget
                 // shrinks by two whenever a new day begins.
                 int recordsLeftForPage = maxRecordPerPage;
@@ -146,7 +145,7 @@ namespace LMView.Class
                     string dateStr = null;
 
                     //Date Change report add date stamp row
-                    if (((int)date.DayOfWeek) != prevDayOfWeek)
+                    if (date.Date != prevDateTime)
                     {
                         dateStr = date.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
 
@@ -159,7 +158,7 @@ namespace LMView.Class
                         dateCell.Colspan = columnsCount + 2;
                         dataTable.AddCell(dateCell);
 
-                        prevDayOfWeek = (int)date.DayOfWeek;
+                        prevDateTime = date.Date;
                         recordsLeftForPage -= 2; //date stamp contain two rows
                     }
 

@@ -209,7 +209,6 @@ namespace LMView.Class
                     ReportFormat.createTableHeaders(dataTable, headers);
 
                     DateTime prevDateTime = DateTime.MinValue;
-                    int prevDayOfWeek = -1;
                     int recordsLeftForPage = maxRecordPerPage;
                     int recordsOnPage = 0;
 
@@ -227,7 +226,7 @@ namespace LMView.Class
 
                         //Date Change report add date stamp row
 
-                        if ((int)date.DayOfWeek != prevDayOfWeek)
+                        if (date.Date != prevDateTime)
                         {
                             dateStr = date.ToString(dateTimeFormats[0], CultureInfo.InvariantCulture);
 
@@ -240,7 +239,7 @@ namespace LMView.Class
                             dateCell.Colspan = columnsCount + 1;
                             dataTable.AddCell(dateCell);
 
-                            prevDayOfWeek = (int)date.DayOfWeek;
+                            prevDateTime = date.Date;
 
                             recordsLeftForPage -= 2;//date stamp contribute two rows
                         }

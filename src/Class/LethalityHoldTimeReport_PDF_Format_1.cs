@@ -168,9 +168,9 @@ namespace LMView.Class
                                           (row + bcs.getF0DataStartIndex()) * ((DateTime.ParseExact(BatchDataTable.Rows[1][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture).Ticks) -
                                           (DateTime.ParseExact(BatchDataTable.Rows[0][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture).Ticks)));
                     string str = null;
-                    // A full-width date band is added whenever the weekday changes from the
+                    // A full-width date band is added whenever the date changes from the
                     // previous row. prevDay starts at -1, so the first row always gets a band.
-                    if ((int)dt.DayOfWeek != prevDay)
+                    if ((int)(dt.Ticks / TimeSpan.TicksPerDay) != prevDay)
                     {
                         str = dt.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
                         Chunk chunk = new Chunk(str, ReportConstants.DATA_TABLE_HEADER_FONT);
@@ -180,7 +180,7 @@ namespace LMView.Class
                         cell.HorizontalAlignment = Element.ALIGN_CENTER;
                         cell.Colspan = noOfColumns;
                         table.AddCell(cell);
-                        prevDay = (int)dt.DayOfWeek;
+                        prevDay = (int)(dt.Ticks / TimeSpan.TicksPerDay);
                     }
                     str = dt.ToString(ReportConstants.TIME_STAMP_FORMAT);
                     ReportFormat.createCell(table, str, false, ReportConstants.DATA_TABLE_TEXT_FONT,

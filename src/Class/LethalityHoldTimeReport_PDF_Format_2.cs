@@ -215,10 +215,8 @@ namespace LMView.Class
 
                         string strTimeStamp = null;
 
-                        // Compares the day of the week, not the full date. A date banner row is
-                        // inserted whenever the weekday changes, and a gap of exactly seven days
-                        // would not trigger one.
-                        if ((int)dtEachRow.DayOfWeek != prevDay)
+                        // A date banner row is inserted whenever the date changes.
+                        if ((int)(dtEachRow.Ticks / TimeSpan.TicksPerDay) != prevDay)
                         {
                             strTimeStamp = dtEachRow.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
 
@@ -230,7 +228,7 @@ namespace LMView.Class
                             cellTS.Colspan = iColumns + 1;
                             table.AddCell(cellTS);
 
-                            prevDay = (int)dtEachRow.DayOfWeek;
+                            prevDay = (int)(dtEachRow.Ticks / TimeSpan.TicksPerDay);
                         }
                         
                         strTimeStamp = dtEachRow.ToString(ReportConstants.TIME_STAMP_FORMAT);

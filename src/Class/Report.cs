@@ -77,9 +77,8 @@ namespace LMView.Class
 
                 //adds data row wise
                 DateTime batchRecordDate = new DateTime();
-                // -1 matches no DayOfWeek value (0–6), so the first row always gets a date
-                // heading.
-                int dayOfTheWeek = -1;
+                // -1 matches no day number, so the first row always gets a date heading.
+                int previousDay = -1;
 
                 // One statistics object is reused for every row. compute must run before the
                 // getters are read for that row.
@@ -93,9 +92,9 @@ namespace LMView.Class
                     batchRecordDate = DateTime.ParseExact(BatchDataTable.Rows[iBatchDataRow][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture);
                     string strStampingDate = null;
 
-                    // A heading row is added whenever the weekday differs from the previous
+                    // A heading row is added whenever the date differs from the previous
                     // record's. The start value -1 guarantees a heading before the first record.
-                    if ((int)batchRecordDate.DayOfWeek != dayOfTheWeek)
+                    if ((int)(batchRecordDate.Ticks / TimeSpan.TicksPerDay) != previousDay)
                     {
                         //cell for showing date
                         strStampingDate = batchRecordDate.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
@@ -109,7 +108,7 @@ namespace LMView.Class
                         cellDate.Colspan = tabColumnCount;
                         tab.AddCell(cellDate);
 
-                        dayOfTheWeek = (int)batchRecordDate.DayOfWeek;
+                        previousDay = (int)(batchRecordDate.Ticks / TimeSpan.TicksPerDay);
                     }
 
                     //cell for showing timestamp
@@ -349,9 +348,9 @@ namespace LMView.Class
 
                 //adds data row wise
                 DateTime batchRecordDate = new DateTime();
-                // -1 never equals a DayOfWeek value, so the first record opens with a date
+                // -1 never equals a day number, so the first record opens with a date
                 // heading.
-                int dayOfTheWeek = -1;
+                int previousDay = -1;
 
                 //For Max and Min calculation
                 BatchRecordStatistics batchStatsData = new BatchRecordStatistics(BatchDataTable, ChannelDataTable, SelectedChannels);
@@ -372,7 +371,7 @@ namespace LMView.Class
 
                     // bNewPage forces a date heading at the top of every page after a break, even
                     // within the same day. It also does so for the first row.
-                    if ((int)batchRecordDate.DayOfWeek != dayOfTheWeek || bNewPage)
+                    if ((int)(batchRecordDate.Ticks / TimeSpan.TicksPerDay) != previousDay || bNewPage)
                     {
                         //cell for showing date
                         strStampingDate = batchRecordDate.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
@@ -385,13 +384,13 @@ namespace LMView.Class
                         cellDate.Colspan = tabColumnCount;
                         tab.AddCell(cellDate);
 
-                        dayOfTheWeek = (int)batchRecordDate.DayOfWeek;
+                        previousDay = (int)(batchRecordDate.Ticks / TimeSpan.TicksPerDay);
                         // Each date heading takes roughly two record rows of height, so the page's
                         // record budget shrinks by 2.
                         iMaxRecordPerPage -= 2;
                     }
                     // Cleared after the first record of a page, so later rows only get headings on
-                    // a weekday change.
+                    // a date change.
                     bNewPage = false;
 
                     //cell for showing timestamp
@@ -741,7 +740,7 @@ namespace LMView.Class
 
                 //adds data row wise
                 DateTime batchRecordDate = new DateTime();
-                int dayOfTheWeek = -1;
+                int previousDay = -1;
                 int iMaxRecordPerPage = maxRecordPerPage;
                 int iRecordCount = 0;
 
@@ -756,10 +755,10 @@ namespace LMView.Class
                     batchRecordDate = DateTime.ParseExact(BatchDataTable.Rows[iBatchDataRow][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture);
                     string strStampingDate = null;
 
-                    // A heading row is added whenever the weekday changes. The start value -1
+                    // A heading row is added whenever the date changes. The start value -1
                     // makes the first record always get one. No heading is forced after a page
                     // break here.
-                    if ((int)batchRecordDate.DayOfWeek != dayOfTheWeek)
+                    if ((int)(batchRecordDate.Ticks / TimeSpan.TicksPerDay) != previousDay)
                     {
                         //cell for showing date
                         strStampingDate = batchRecordDate.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
@@ -772,7 +771,7 @@ namespace LMView.Class
                         cellDate.Colspan = tabColumnCount;
                         tab.AddCell(cellDate);
 
-                        dayOfTheWeek = (int)batchRecordDate.DayOfWeek;
+                        previousDay = (int)(batchRecordDate.Ticks / TimeSpan.TicksPerDay);
                         // A date heading costs two rows of this page's budget. The budget is
                         // restored only when a chunk is flushed.
                         iMaxRecordPerPage -= 2;

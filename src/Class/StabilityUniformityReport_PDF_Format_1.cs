@@ -134,10 +134,8 @@ namespace LMView.Class
 
                     string stringValue = null;
                     BaseColor color;
-                    // A date banner row is added whenever the weekday changes. Two different days
-                    // that fall on the same weekday in consecutive rows, such as exactly a week
-                    // apart, get no new banner.
-                    if ((int)timeStamp.DayOfWeek != day)
+                    // A date banner row is added whenever the date changes.
+                    if ((int)(timeStamp.Ticks / TimeSpan.TicksPerDay) != day)
                     {
                         stringValue = timeStamp.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
                         Chunk chunk = new Chunk(stringValue, ReportConstants.DATA_TABLE_HEADER_FONT);
@@ -148,7 +146,7 @@ namespace LMView.Class
                         newCell.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
                         newCell.Colspan = columns + 1;//In case you need to set colspan
                         datatable.AddCell(newCell);
-                        day = (int)timeStamp.DayOfWeek;
+                        day = (int)(timeStamp.Ticks / TimeSpan.TicksPerDay);
                         // Each banner leaves two fewer data rows for the current page.
                         breakPageRowCount -= 2; // Added because taking two extra rows column name and average data headers
                     }

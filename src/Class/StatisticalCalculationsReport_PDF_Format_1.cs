@@ -71,9 +71,9 @@ namespace LMView.Class
                     timeStamp = DateTime.ParseExact(BatchDataTable.Rows[row][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture);
                     string stringValue = null;
 
-                    // A date banner appears on each weekday change, the same rule as in the
+                    // A date banner appears on each date change, the same rule as in the
                     // stability report.
-                    if ((int)timeStamp.DayOfWeek != day)
+                    if ((int)(timeStamp.Ticks / TimeSpan.TicksPerDay) != day)
                     {
                         stringValue = timeStamp.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
                         Chunk chunk = new Chunk(stringValue, ReportConstants.DATA_TABLE_HEADER_FONT);
@@ -84,7 +84,7 @@ namespace LMView.Class
                         newCell.HorizontalAlignment = 1; //0=Left, 1=Centre, 2=Right
                         newCell.Colspan = columns;//In case you need to set colspan
                         datatable.AddCell(newCell);
-                        day = (int)timeStamp.DayOfWeek;
+                        day = (int)(timeStamp.Ticks / TimeSpan.TicksPerDay);
                     }
 
                     stringValue = timeStamp.ToString(ReportConstants.TIME_STAMP_FORMAT);

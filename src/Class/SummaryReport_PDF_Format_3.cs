@@ -211,7 +211,7 @@ namespace LMView.Class
                     #region Print Data as Rows
 
                     DateTime dtStartTime = new DateTime();
-                    // -1 is never a DayOfWeek value, so the first row always gets a date heading.
+                    // -1 is never a day number, so the first row always gets a date heading.
                     int nPreviousDay = -1;
                     int nMaxRecordPerPage = maxRecordPerPage;
                     int nRecordCount = 0;
@@ -220,12 +220,10 @@ namespace LMView.Class
                         nRecordCount++;
                         dtStartTime = DateTime.ParseExact(this.BatchDataTable.Rows[nRecNo][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture);
 
-                        #region Update date only when the day of the week changes
+                        #region Update date only when the date changes
 
                         string strCurrentTime = null;
-                        // This compares day of week, not date. Two rows exactly seven days apart
-                        // with no rows between them would get no new heading.
-                        if ((int)dtStartTime.DayOfWeek != nPreviousDay)
+                        if ((int)(dtStartTime.Ticks / TimeSpan.TicksPerDay) != nPreviousDay)
                         {
                             strCurrentTime = dtStartTime.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
                             Chunk chunk = new Chunk(strCurrentTime, ReportConstants.DATA_TABLE_HEADER_FONT);
@@ -237,7 +235,7 @@ namespace LMView.Class
                             cell.Colspan = nChannelColumns + 1;
                             table.AddCell(cell);
 
-                            nPreviousDay = (int)dtStartTime.DayOfWeek;
+                            nPreviousDay = (int)(dtStartTime.Ticks / TimeSpan.TicksPerDay);
                             // The full-width date heading takes the place of two data rows in the
                             // page budget.
                             nMaxRecordPerPage = nMaxRecordPerPage - 2;

@@ -208,7 +208,7 @@ namespace LMView.Class
                     #region Print Data as Rows
 
                     DateTime dtStartTime = new DateTime();
-                    // -1 is never a DayOfWeek value, so the first row always gets a date heading.
+                    // -1 is never a day number, so the first row always gets a date heading.
                     int nPreviousDay = -1;
                     int nMaxRecordPerPage = maxRecordPerPage;
                     int nRecordCount = 0;
@@ -217,12 +217,10 @@ namespace LMView.Class
                         nRecordCount++;
                         dtStartTime = DateTime.ParseExact(this.BatchDataTable.Rows[nRecNo][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture);
 
-                        #region Update date only when the day of the week changes
+                        #region Update date only when the date changes
 
                         string strCurrentTime = null;
-                        // This compares day of week, not date. Rows a week apart with none between
-                        // them get no new heading.
-                        if ((int)dtStartTime.DayOfWeek != nPreviousDay)
+                        if ((int)(dtStartTime.Ticks / TimeSpan.TicksPerDay) != nPreviousDay)
                         {
                             strCurrentTime = dtStartTime.ToString(ReportConstants.DATE_STAMP_FORMAT, CultureInfo.InvariantCulture);
                             Chunk chunk = new Chunk(strCurrentTime, ReportConstants.DATA_TABLE_HEADER_FONT);
@@ -235,7 +233,7 @@ namespace LMView.Class
                             cell.Colspan = nChannelColumns + 3;
                             table.AddCell(cell);
 
-                            nPreviousDay = (int)dtStartTime.DayOfWeek;
+                            nPreviousDay = (int)(dtStartTime.Ticks / TimeSpan.TicksPerDay);
                             // The date heading takes the place of two data rows in the page
                             // budget.
                             nMaxRecordPerPage = nMaxRecordPerPage - 2;
