@@ -70,8 +70,8 @@
                 {
                     string _channelName = this.ChannelDataTable.Rows[ReportConstants.CHANNELDATATABLE_CHANNELNAME_INDEX][i - 1].ToString();
                     // Row 0 of AlarmDataTable is read as the high limit and row 1 as the low
-                    // limit; a value that is not a number throws and ends the whole page through
-                    // the outer catch.
+                    // limit; a value that is not a number throws, and the outer catch passes it
+                    // on to the caller.
                     double _alarmHigh = Double.Parse(this.AlarmDataTable.Rows[0][i - 1].ToString());
                     double _alarmLow = Double.Parse(this.AlarmDataTable.Rows[1][i - 1].ToString());
                     string strAlarmLow = String.Format(this.ReportInputs.GetPrecision, _alarmLow);
@@ -82,9 +82,9 @@
                     ReportFormat.createCell(pqstable, _channelName, true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
                     ReportFormat.createCell(pqstable, "", true, ReportConstants.DATA_TABLE_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
                     ReportFormat.createCell(pqstable, "Alarm High : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
-                    ReportFormat.createCell(pqstable, strAlarmLow, true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
-                    ReportFormat.createCell(pqstable, "Alarm Low : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
                     ReportFormat.createCell(pqstable, strAlarmHigh, true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
+                    ReportFormat.createCell(pqstable, "Alarm Low : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
+                    ReportFormat.createCell(pqstable, strAlarmLow, true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10f);
                     // hasAlarm marks an open episode, alarmOnOFF marks that it has just closed,
                     // and ctr keeps the row where the open episode began.
                     bool hasAlarm = false;
@@ -206,6 +206,7 @@
             }
             catch (Exception)
             { 
+                throw;
             }
         }
 

@@ -47,8 +47,7 @@ namespace LMView.Class
             try
             {
                 // SetMargins may already have added the title paragraphs. If anything below
-                // throws, the catch swallows it and the title stays in the document with no table
-                // after it.
+                // throws, the catch passes it on to the caller.
                 SetMargins(document);
                 //get number of columns
                 #region Normal Report
@@ -104,9 +103,9 @@ namespace LMView.Class
                     ReportFormat.createCell(pdfTable1, chname, true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10, 1);
                     ReportFormat.createCell(pdfTable1, "", true, ReportConstants.DATA_TABLE_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10, 1);
                     ReportFormat.createCell(pdfTable1, "Alarm High : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10);
-                    ReportFormat.createCell(pdfTable1, value2.ToString(), true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10);
-                    ReportFormat.createCell(pdfTable1, "Alarm Low : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10);
                     ReportFormat.createCell(pdfTable1, value1.ToString(), true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10);
+                    ReportFormat.createCell(pdfTable1, "Alarm Low : ", true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10);
+                    ReportFormat.createCell(pdfTable1, value2.ToString(), true, ReportConstants.DATA_TABLE_ALARM_TEXT_FONT, BaseColor.LightGray, 0, 0, 5, 10);
                     // ckon means an episode is open and intaron is the row where it started. ckoff
                     // means the first in-range sample after it has been seen.
                     bool ckon = false;
@@ -253,6 +252,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
