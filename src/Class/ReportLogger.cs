@@ -67,18 +67,21 @@ namespace LMView.Class
             string oldLogName = loggerPath + "\\" + "ReportUtility0.bin";
             StreamWriter sw = null;
 
-            if ( File.Exists( curLogName ) )
+            lock ( locker )
             {
-                FileInfo fFileInfo = new FileInfo( curLogName );
-                // Once the log passes the limit, the previous old copy is deleted and the current
-                // log is renamed to the old name. The next write then starts a new file.
-                if ( fFileInfo.Length > lMb )
+                if ( File.Exists( curLogName ) )
                 {
-                    if ( File.Exists( oldLogName ) == true )
+                    FileInfo fFileInfo = new FileInfo( curLogName );
+                    // Once the log passes the limit, the previous old copy is deleted and the current
+                    // log is renamed to the old name. The next write then starts a new file.
+                    if ( fFileInfo.Length > lMb )
                     {
-                        File.Delete( oldLogName );
+                        if ( File.Exists( oldLogName ) == true )
+                        {
+                            File.Delete( oldLogName );
+                        }
+                        fFileInfo.MoveTo( oldLogName );
                     }
-                    fFileInfo.MoveTo( oldLogName );
                 }
             }
 
