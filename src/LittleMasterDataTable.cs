@@ -159,9 +159,8 @@ namespace LMView
         }
 
         /// <summary>
-        /// Returns a boxed DateTime for column 0 and a boxed double for the others. On any
-        /// exception it shows the error and returns null, so the callers that unbox it with
-        /// (double) would then throw.
+        /// Returns a boxed DateTime for column 0 and a boxed double for the others. Any exception
+        /// is passed on to the caller.
         /// </summary>
         public object getValueAt(int iDeviceNo, int row, int col)
         {
@@ -239,7 +238,7 @@ namespace LMView
             }
             catch (Exception ex)
             {
-                MessageBox.Show(ex.ToString());
+                throw;
             }
             return null;
         }
