@@ -216,6 +216,7 @@ namespace LMView
             }
             catch (Exception e)
             {
+                throw;
             }
         }
 

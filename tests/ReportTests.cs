@@ -149,6 +149,7 @@ namespace LMView.Tests
             // Hold period at or above 121.1 C: 10:02 to 10:04, F0 10^0.04 + 10^0.09 + 10^0.04; a constant 45 never holds.
             Assert.Contains("Ch 1\n01-12-2026 10:02:00\n01-12-2026 10:04:00\n00:02:00\n3.42\nCh 2\n01-01-0001 00:00:00\n01-01-0001 00:00:00\n00:00:00\n0.00\n", text);
             Assert.Contains("MKT\n388.21\nDeg K", text);
+            Assert.Contains("Formula for Lethality or Sterilization :\n", text); // the lethality graph's chapter, with no formula image
             // Hold-time acceptance with the dialog's default 00:15:00; stability over the channel averages.
             Assert.Contains("Sterilization Total Time\nMin.\n00:15:00\n00:00:00\n", text);
             Assert.Contains("Average\n111.67\n45.00\n---\nAverage Max\nAverage Min\nStability\nAverage Max\nAverage Min\nUniformity\n111.67\n45.00\n66.67\n83.50\n67.50\n16.00\n", text);

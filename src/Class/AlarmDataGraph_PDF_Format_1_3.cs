@@ -137,8 +137,8 @@ namespace LMView.Class
                     legend.AddCell(cell);
                 }
 
-                // AnnotationDataTable must be non-null here; otherwise the exception is swallowed
-                // and nothing is added.
+                // AnnotationDataTable must be non-null here; otherwise the exception is passed on
+                // to the caller.
                 int totalRecords = AnnotationDataTable.Rows.Count;
 
                 // Must equal the number of PickReportParameter values, or filling the header array
@@ -203,6 +203,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
+                throw;
             }
         }
 

@@ -62,7 +62,7 @@ namespace LMView.Class
 
         /// <summary>
         /// Channels are split into groups of MAXIMUM_CHANNELS_FOR_PAGE, and each group gets its own
-        /// full table over all rows. Any exception ends the section silently.
+        /// full table over all rows. Any exception is passed on to the caller.
         /// </summary>
         internal override void Generate(Document document)
         {
@@ -318,6 +318,7 @@ namespace LMView.Class
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
         }

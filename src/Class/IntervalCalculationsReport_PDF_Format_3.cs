@@ -42,8 +42,7 @@ namespace LMView.Class
         #region GENERATE PDF SECTIONS
 
         /// <summary>
-        /// Any exception thrown here is caught and discarded, so a failure leaves the document with
-        /// whatever was added before it.
+        /// Any exception thrown here is passed on to the caller.
         /// </summary>
         internal override void Generate(Document document)
         {
@@ -308,6 +307,7 @@ namespace LMView.Class
 
             catch (Exception e)
             {
+                throw;
             }
         }
 

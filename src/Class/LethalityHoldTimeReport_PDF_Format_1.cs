@@ -216,6 +216,7 @@ namespace LMView.Class
             }
             catch (System.Exception)
             {
+                throw;
             }
         }
 
@@ -388,13 +389,15 @@ namespace LMView.Class
             if (ReportInputs.IsCombineReport)
             {
                 document.Add(para12);
-                document.Add(img2);
+                if (img2 != null)
+                    document.Add(img2);
                 document.Add(para10);
             }
             else
             {
                 section2.Add(para12);
-                section3.Add(img2);
+                if (img2 != null)
+                    section3.Add(img2);
                 section4.Add(para10);
                 document.Add(chapter);
             }

@@ -99,8 +99,7 @@ namespace LMView.Class
 
         /// <summary>
         /// Writes the per-minute lethality table split into pages of channel columns, then the
-        /// graph and formula. Any exception is swallowed, so a failure simply leaves the output
-        /// partial.
+        /// graph and formula. Any exception is passed on to the caller.
         /// </summary>
         private void GenerateReport(bool bISF0FhReport)
         {
@@ -266,7 +265,7 @@ namespace LMView.Class
                 generateF0Graph(bISF0FhReport, selectedChannelsF0Statistics);
             }
             catch (Exception ex)
-            { }
+            { throw; }
         }
 
         /// <summary>
@@ -445,14 +444,16 @@ namespace LMView.Class
             if (ReportInputs.IsCombineReport)
             {
                 document.Add(equationTitle);
-                document.Add(eqImage);
+                if (eqImage != null)
+                    document.Add(eqImage);
                 document.Add(eqDescription);
             }
             else
             {
                 eqSec.Add(equationTitle);
 
-                iTitle.Add(eqImage);
+                if (eqImage != null)
+                    iTitle.Add(eqImage);
                 iSubTitle.Add(eqDescription);
 
                 document.Add(ichapter);

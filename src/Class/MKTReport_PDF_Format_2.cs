@@ -98,7 +98,7 @@ namespace LMView.Class
                 for (int i = 0; i < MKTDataTable.Columns.Count; i++)
                 {
                     // The caption must hold the tag and name separated by a newline. Without one,
-                    // index 1 throws, the outer catch swallows it, and the table is never added.
+                    // index 1 throws and the outer catch passes it on to the caller.
                     string sSensorTag = MKTDataTable.Columns[i].Caption.Split("\n".ToCharArray())[0];
                     string sSensorName = MKTDataTable.Columns[i].Caption.Split("\n".ToCharArray())[1];
                     double dMKTInDegreeCelsius = calculateMKT(i);
@@ -155,6 +155,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
+                throw;
              
             }
         }

@@ -102,7 +102,7 @@ namespace LMView.Class
                 for (int i = 0; i < MKTDataTable.Columns.Count; i++)
                 {                    
                     // The caption must be "tag\nname". A caption without a newline throws here,
-                    // and the catch drops the whole table.
+                    // and the catch passes it on to the caller.
                     string sSensorTag = MKTDataTable.Columns[i].Caption.Split("\n".ToCharArray())[0];
                     string sSensorName = MKTDataTable.Columns[i].Caption.Split("\n".ToCharArray())[1];
                     double dMKTInDegreeCelsius = calculateMKT(i);
@@ -117,8 +117,8 @@ namespace LMView.Class
                     sMKTInKelvinFormat = string.Format("{0:F}", dMKTInKelvinFormat);
 
                     // Row 3 of AlarmDataTable holds a numeric precision code per channel. A
-                    // non-numeric entry makes int.Parse throw, and the table is lost through the
-                    // outer catch.
+                    // non-numeric entry makes int.Parse throw, and the outer catch passes it on to
+                    // the caller.
                     if( AlarmDataTable.Rows.Count > 3 )
                     {
                         sMKTInDegreeCelsiusFormat = string.Format(ReportConstants.GetPrecision(int.Parse(AlarmDataTable.Rows[3][i].ToString())),
@@ -177,6 +177,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
+                throw;
              
             }
         }

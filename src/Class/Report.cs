@@ -853,6 +853,7 @@ namespace LMView.Class
             }
             catch (Exception e)
             {
+                throw;
 
             }
             finally

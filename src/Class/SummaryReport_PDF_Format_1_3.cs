@@ -126,7 +126,7 @@ namespace LMView.Class
                     dataRowCount++;
 
                     // Each timestamp must match DATE_TIME_FORMAT exactly. A mismatch throws, and
-                    // the empty catch ends the report silently.
+                    // the catch passes it on to the caller.
                     dtNextDay = DateTime.ParseExact(BatchDataTable.Rows[recNo][0].ToString(), ReportConstants.DATE_TIME_FORMAT, CultureInfo.InvariantCulture);
 
                     string strData = null;
@@ -238,6 +238,7 @@ namespace LMView.Class
             }
             catch (Exception)
             {
+                throw;
             }
         }
 
